@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class CameraRay : MonoBehaviour
+{
+    [Header("メインカメラ")]
+    public Camera MainCamera;
+    /// <summary>
+    /// The centre is taken once when the component is created, so a later window resize does not
+    /// move it.
+    /// </summary>
+    private Vector3 cameraCenter = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+    private GameObject rayColider;
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+        //画面中心からレイを飛ばす
+        Ray ray = MainCamera.ScreenPointToRay(cameraCenter);
+
+        // The ray reuses the camera's centre direction but starts from this object, so it aims
+        // where the camera aims from the holder's position.
+        Ray ray2 = new Ray(transform.position, ray.direction);
+
+        Debug.DrawRay(ray2.origin, ray2.direction*10, Color.red);
+
+        RaycastHit hit;
+
+        //レイが何らかのコライダーに接触した場合
+        if (Physics.Raycast(ray2.origin, ray2.direction, out hit, 10))
+        {
+            if(hit.collider.gameObject.GetComponent<RayHitColider>())
+            {
+                // Only the last tagged collider is kept, so an earlier one keeps hit set to true
+                // when the ray moves straight to another.
+                rayColider = hit.collider.gameObject;
+                rayColider.GetComponent<RayHitColider>().hit = true;
+            }
+        }
+        else if(rayColider != null)
+        {
+            rayColider.GetComponent<RayHitColider>().hit = false;
+        }
+    }
+}

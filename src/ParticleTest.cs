@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class ParticleTest : MonoBehaviour
+{
+    [SerializeField] private ParticleSystem ps;
+    [SerializeField] private Rigidbody rb;
+    
+    float dur;
+    
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Emission grows with speed, three particles per second per unit of speed, capped at 300
+        // (reached at 100 units/s).
+        dur = Mathf.Min(rb.velocity.magnitude*3, 300.0f);
+        var power = ps.emission;
+        power.rateOverTimeMultiplier = dur;
+    }
+}
