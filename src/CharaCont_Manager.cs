@@ -345,8 +345,8 @@ public class CharaCont_Manager : MonoBehaviour
 
         // cont_Speed is set further down, so this uses last frame's value. On the first frame it
         // is still 0.
-        MoveDirection.x *= Speed * cont_Speed;
-        MoveDirection.z *= Speed * cont_Speed;
+        MoveDirection.x *= Speed * cont_Speed * speedchange;
+        MoveDirection.z *= Speed * cont_Speed * speedchange;
 
         // Caps the orbit height so the free-look camera never reaches the top rig.
         if (cam.GetComponent<CinemachineFreeLook>().m_YAxis.Value > 0.9)

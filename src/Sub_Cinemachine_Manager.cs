@@ -8,7 +8,7 @@ using UnityEngine.AI;
 public class Material_TextName : PropertyAttribute
 {
     public readonly string[] names;
-    public Material_TextName(string[] names)
+    public Material_TextName(params string[] names)
     {
         this.names = names;
     }

@@ -1,0 +1,161 @@
+using Cinemachine;
+using CriWare;
+using StandIn;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// The player rig that every stage holds, built as its prefab would be: "Matel" with its parts and
+/// effects, the heart "MochiHeart", the mouse and pad FreeLook cameras and the brain, KeyController,
+/// the pause UI with PauseUI and PlayerHP_Manager, Respawn_Manager, TutrialChecker and the sound
+/// supervisor.
+/// </summary>
+public static class PlayerRig
+{
+    public const int PlayerLayer = 9;
+    public const int GroundLayer = 8;
+
+    public static GameObject Obj(string name, Transform parent = null, Vector3 position = default, bool active = true)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent, false);
+        go.transform.localPosition = position;
+        go.SetActive(active);
+        return go;
+    }
+
+    public static T Add<T>(GameObject go, params (string field, object value)[] fields) where T : Component
+    {
+        var c = go.AddComponent<T>();
+        foreach (var (field, value) in fields) Engine.Set(c, field, value);
+        return c;
+    }
+
+    /// <summary>A solid box on the ground layer, top face at the given height.</summary>
+    public static GameObject Ground(string name, Vector3 center, Vector3 size)
+    {
+        var go = Obj(name, null, center);
+        go.layer = GroundLayer;
+        go.transform.localScale = size;
+        go.AddComponent<BoxCollider>();
+        return go;
+    }
+
+    static Text Label(string name, Transform parent) => Obj(name, parent).AddComponent<Text>();
+
+    public static GameObject Build(Vector3 start)
+    {
+        var player = Obj("Matel", null, start);
+        player.tag = "METAL";
+        player.layer = PlayerLayer;
+        var cc = Add<CharacterController>(player);
+        cc.radius = 0.9f;
+        cc.height = 2.6f;
+        player.AddComponent<Animator>();
+        player.AddComponent<CriAtomSource>();
+
+        var body = Obj("Body", player.transform);
+        body.AddComponent<SkinnedMeshRenderer>();
+        var bodyGlass = Obj("Body_Glass", player.transform);
+        var eyeGlass = Obj("Eye_Glass", player.transform);
+        var broke = Obj("Broke_Glass", player.transform, default, false);
+        var brokeBody = Obj("Broke_Glass_body", broke.transform, new Vector3(0, -0.3f, 0));
+        var brokeEye = Obj("Broke_Glass_eye", broke.transform, new Vector3(0, 0.3f, 0.2f));
+        foreach (var piece in new[] { brokeBody, brokeEye })
+        {
+            piece.AddComponent<Rigidbody>();
+            piece.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+        }
+        Add<GlassBodyFirstPositions>(broke, ("parts", new[] { brokeBody, brokeEye }));
+        var particleGlass = Obj("Particle_Glass", null, new Vector3(0, -100, 0));
+        var dropEffect = Obj("DropEffect", player.transform, default, false);
+        dropEffect.AddComponent<CriAtomSource>();
+        var powerMetal = Obj("Power_Metal", player.transform, default, false);
+        powerMetal.transform.localScale = new Vector3(0, 1, 0);
+        var stars = Obj("ConfuseStars", player.transform, new Vector3(0, 1.5f, 0), false);
+        stars.AddComponent<CriAtomSource>();
+        var sand = Obj("SandParticle", player.transform, new Vector3(0, -1.3f, 0), false);
+
+        var heart = Obj("MochiHeart", player.transform);
+        heart.AddComponent<Rigidbody>().isKinematic = true;
+        var heartCollider = heart.AddComponent<SphereCollider>();
+        heartCollider.isTrigger = true;
+
+        var mainCamera = Obj("Main Camera", null, start + new Vector3(0, 2.5f, -3f));
+        mainCamera.tag = "MainCamera";
+        mainCamera.AddComponent<Camera>();
+        mainCamera.AddComponent<CinemachineBrain>();
+        var mouseCam = FreeLook("CM FreeLook Mouse", player.transform, "Mouse X", "Mouse Y", 1);
+        var padCam = FreeLook("CM FreeLook Pad", player.transform, "RStickLR", "RStickUpDown", 10);
+
+        var keys = Obj("KeyController");
+        var keyController = Add<KeyController>(keys,
+            ("KeyConfigText", Label("KeyConfigText", keys.transform)),
+            ("JumpKeyText", Label("JumpKeyText", keys.transform)),
+            ("MoveFowordKeyText", Label("MoveFowordKeyText", keys.transform)),
+            ("MoveBackKeyText", Label("MoveBackKeyText", keys.transform)),
+            ("MoveRightKeyText", Label("MoveRightKeyText", keys.transform)),
+            ("MoveLeftKeyText", Label("MoveLeftKeyText", keys.transform)));
+
+        var sound = Obj("CRIWARE");
+        sound.AddComponent<CriAtom>();
+        sound.AddComponent<CriOperater>();
+
+        var ui = Obj("PauseUI");
+        GameObject Panel(string name) => Obj(name, ui.transform);
+        var playPanel = Panel("PlayPanel");
+        var hp = Add<PlayerHP_Manager>(ui,
+            ("HP_ProgressBar", Obj("HP_ProgressBar", playPanel.transform).AddComponent<Image>()),
+            ("Heal_Item_HPBar", Obj("Heal_Item_HPBar", playPanel.transform).AddComponent<Image>()),
+            ("HP_Text", Label("HP_Text", playPanel.transform)),
+            ("HealEnergy_Txet", Label("HealEnergy_Txet", playPanel.transform)),
+            ("HPCountMax", 3), ("Initial_HP", 3), ("Lost_HealEnergy", 50), ("Add_HealEnergy", 10),
+            ("HealItemNum_Max", 10f), ("Player", player));
+        var checker = Add<TutrialChecker>(Obj("TutrialChecker"), ("UIs", new GameObject[0]));
+        var pausePanel = Panel("PausePanel");
+        var first = Obj("FirstButton", pausePanel.transform);
+        first.AddComponent<Button>();
+        var second = Obj("SecondButton", pausePanel.transform);
+        second.AddComponent<Button>();
+        var pause = Add<PauseUI>(ui,
+            ("PausePanel", pausePanel), ("SoundPanel", Panel("SoundPanel")), ("KeyConfigPanel", Panel("KeyConfigPanel")),
+            ("PadKeyConfigPanel", Panel("PadKeyConfigPanel")), ("OtherSettingPanel", Panel("OtherSettingPanel")),
+            ("PlayPanel", playPanel), ("MedalPanel", Panel("MedalPanel")), ("DeadPanel", Obj("DeadPanel", ui.transform, default, false)),
+            ("OnTitle", false), ("FirstButton", first), ("SecondButton", second), ("Player", player),
+            ("tc", checker), ("Titles", new GameObject[0]));
+
+        var startObj = Obj("StartObj", null, start - new Vector3(0, 1.3f, 0));
+
+        var attacks = new CharaCont_Manager.MatHipAtk[3];
+        string[] forms = { "METAL", "RUBBER", "GLASS" };
+        for (int i = 0; i < 3; i++) attacks[i] = new CharaCont_Manager.MatHipAtk { matTag = forms[i], action = new UnityEvent() };
+
+        var chara = Add<CharaCont_Manager>(player,
+            ("rubberJumpPoewr", 2f), ("Gravity", 20f), ("slipAngle", 50f), ("Speed", 8f),
+            ("spchen", new[] { 0.8f, 1.2f, 1f }), ("jumpSpeed", 10f), ("jpchen", new[] { 0.8f, 1.3f, 1f }),
+            ("MainCamera", mainCamera), ("cam", mouseCam), ("cam2", padCam),
+            ("GroundLM", (LayerMask)(1 << GroundLayer)), ("Exclusion_BreakGrass_mask", (LayerMask)(1 << GroundLayer)),
+            ("HipDropTime", 0.3f), ("FallSpeed", 25f), ("Body", body), ("Heart", heart), ("StartPos", start),
+            ("attacks", attacks), ("dropEffect", dropEffect), ("power_Metal", powerMetal),
+            ("body_Glass", bodyGlass), ("eye_Glass", eyeGlass), ("Broke_Glass", broke), ("Broke_Glass_body", brokeBody),
+            ("Broke_Glass_eye", brokeEye), ("Particle_Glass", particleGlass), ("StartObj", startObj),
+            ("keyController", keyController), ("_pauseUI", ui), ("_characont", cc), ("ConfuseStars", stars),
+            ("sandParticle", sand), ("soundManeger", sound));
+
+        Add<Respawn_Manager>(Obj("Respawn_Manager"), ("_pauseUI", pause), ("_characont", chara));
+        return player;
+    }
+
+    static GameObject FreeLook(string name, Transform target, string xAxis, string yAxis, int priority)
+    {
+        var go = Obj(name);
+        var cam = go.AddComponent<CinemachineFreeLook>();
+        cam.Follow = target;
+        cam.LookAt = target;
+        cam.m_XAxis.m_InputAxisName = xAxis;
+        cam.m_YAxis.m_InputAxisName = yAxis;
+        cam.Priority = priority;
+        return go;
+    }
+}

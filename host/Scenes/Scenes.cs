@@ -1,0 +1,12 @@
+using StandIn;
+
+/// <summary>
+/// The scenes the host can load, each registered under its name as the build settings list them.
+/// </summary>
+public static class Scenes
+{
+    public static void RegisterAll()
+    {
+        Engine.RegisterScene(StageScene.Name, StageScene.Build);
+    }
+}

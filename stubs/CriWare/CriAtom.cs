@@ -1,0 +1,39 @@
+// Stand-in for CRI ADX2 (CriWare): no sound is made; a source records what it was asked to play, its status and its bus send levels, and CriAtom holds the DSP bus setting.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace CriWare
+{
+    public class CriAtom : MonoBehaviour
+    {
+        internal static string s_DspBusSetting;
+        internal static bool s_BusAnalyzer;
+
+        public static void AttachDspBusSetting(string settingName) => s_DspBusSetting = settingName;
+        public static void SetBusAnalyzer(bool sw) => s_BusAnalyzer = sw;
+    }
+
+    public class CriAtomSource : MonoBehaviour
+    {
+        public enum Status { Stop, Prep, Playing, PlayEnd, Error }
+
+        internal readonly Dictionary<int, float> m_BusSendLevels = new Dictionary<int, float>();
+        internal bool m_Paused;
+
+        public string cueSheet = "";
+        public Status status { get; private set; }
+
+        // What the source was last asked to play, as "sheet/cue"; null before any Play.
+        public string LastPlayed { get; private set; }
+
+        public void Play(int cueId)
+        {
+            LastPlayed = cueSheet + "/" + cueId;
+            status = Status.Playing;
+            m_Paused = false;
+        }
+
+        public void Pause(bool sw) => m_Paused = sw;
+        public void SetBusSendLevel(int busId, float level) => m_BusSendLevels[busId] = level;
+    }
+}

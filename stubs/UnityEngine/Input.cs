@@ -1,0 +1,91 @@
+// Stand-in for UnityEngine.Input and KeyCode: a keyboard, mouse and pad whose state the host sets through StandIn.Engine; key-down and key-up last the one frame after a change.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    // Unity's numeric values; the scripts store pad buttons as 330 to 353.
+    public enum KeyCode
+    {
+        None = 0,
+        Return = 13,
+        Escape = 27,
+        Space = 32,
+        A = 97, D = 100, E = 101, H = 104, I = 105, M = 109, P = 112, Q = 113, S = 115, T = 116, W = 119,
+        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
+        LeftShift = 304,
+        JoystickButton0 = 330, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4, JoystickButton5,
+        JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9, JoystickButton10, JoystickButton11,
+        JoystickButton12, JoystickButton13,
+        Joystick1Button0 = 350, Joystick1Button1, Joystick1Button2, Joystick1Button3,
+    }
+
+    public static class Input
+    {
+        internal static readonly HashSet<int> s_Held = new HashSet<int>();
+        internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+        static HashSet<int> s_Cur = new HashSet<int>();
+        static HashSet<int> s_Prev = new HashSet<int>();
+
+        internal static void BeginFrame()
+        {
+            s_Prev = s_Cur;
+            s_Cur = new HashSet<int>(s_Held);
+        }
+
+        internal static void Reset()
+        {
+            s_Held.Clear();
+            s_Axes.Clear();
+            s_Cur = new HashSet<int>();
+            s_Prev = new HashSet<int>();
+        }
+
+        // Unity's key names: "a", "space", "left shift", "up", "joystick button 3".
+        internal static int Code(string name)
+        {
+            name = name.Trim().ToLowerInvariant();
+            if (name.StartsWith("joystick button ")) return 330 + int.Parse(name.Substring(16));
+            switch (name)
+            {
+                case "space": return 32;
+                case "return": case "enter": return 13;
+                case "escape": return 27;
+                case "left shift": return 304;
+                case "up": return 273;
+                case "down": return 274;
+                case "right": return 275;
+                case "left": return 276;
+            }
+            if (name.Length == 1) return name[0];
+            if (Enum.TryParse<KeyCode>(name, true, out var code)) return (int)code;
+            throw new ArgumentException("Input Key named: " + name + " is unknown");
+        }
+
+        public static bool GetKey(KeyCode key) => s_Cur.Contains((int)key);
+        public static bool GetKeyDown(KeyCode key) => s_Cur.Contains((int)key) && !s_Prev.Contains((int)key);
+        public static bool GetKeyUp(KeyCode key) => !s_Cur.Contains((int)key) && s_Prev.Contains((int)key);
+        public static bool GetKeyDown(string name) => GetKeyDown((KeyCode)Code(name));
+
+        public static bool anyKeyDown
+        {
+            get
+            {
+                foreach (var k in s_Cur)
+                    if (!s_Prev.Contains(k)) return true;
+                return false;
+            }
+        }
+
+        public static float GetAxis(string axisName)
+        {
+            s_Axes.TryGetValue(axisName, out var v);
+            if (axisName == "Horizontal") v += Keys(KeyCode.D, KeyCode.RightArrow) - Keys(KeyCode.A, KeyCode.LeftArrow);
+            else if (axisName == "Vertical") v += Keys(KeyCode.W, KeyCode.UpArrow) - Keys(KeyCode.S, KeyCode.DownArrow);
+            else return v;
+            return Mathf.Clamp(v, -1f, 1f);
+        }
+
+        static float Keys(KeyCode a, KeyCode b) => GetKey(a) || GetKey(b) ? 1f : 0f;
+    }
+}

@@ -1,0 +1,119 @@
+// Stand-in for Unity's engine services (Time, Debug, Gizmos, Cursor, the inspector attributes) and its data-only rendering and animation components.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        internal static double s_Time;
+        internal static bool s_InFixed;
+        static float s_TimeScale = 1f;
+
+        public static float timeScale { get => s_TimeScale; set => s_TimeScale = Math.Max(0f, value); }
+        public static float deltaTime => s_InFixed ? World.FrameTime : World.FrameTime * s_TimeScale;
+        public static float unscaledDeltaTime => World.FrameTime;
+        public static float time => (float)s_Time;
+        public static int frameCount { get; private set; }
+
+        internal static void BeginFrame()
+        {
+            frameCount++;
+            s_Time += World.FrameTime * s_TimeScale;
+        }
+
+        internal static void Reset()
+        {
+            s_Time = 0;
+            frameCount = 0;
+            s_TimeScale = 1f;
+        }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Console.WriteLine(message);
+        public static void LogException(Exception e) => Console.Error.WriteLine(e);
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+    }
+
+    public static class Gizmos
+    {
+        public static Color color { get; set; }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+    }
+
+    public enum CursorLockMode { None, Locked, Confined }
+
+    public static class Cursor
+    {
+        public static bool visible { get; set; } = true;
+        public static CursorLockMode lockState { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public class PropertyAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class HeaderAttribute : PropertyAttribute
+    {
+        public readonly string header;
+        public HeaderAttribute(string header) { this.header = header; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        internal readonly Type m_Type;
+        public RequireComponent(Type requiredComponent) { m_Type = requiredComponent; }
+    }
+
+    public class Material : Object
+    {
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class Renderer : Component
+    {
+        Material m_Material;
+
+        public bool enabled { get; set; } = true;
+        public Material material
+        {
+            get
+            {
+                if (m_Material == null) m_Material = new Material();
+                return m_Material;
+            }
+            set => m_Material = value;
+        }
+    }
+
+    public class SkinnedMeshRenderer : Renderer
+    {
+    }
+
+    public class Animator : Behaviour
+    {
+        internal readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
+
+        public void SetBool(string name, bool value) => m_Parameters[name] = value;
+        public bool GetBool(string name) => m_Parameters.TryGetValue(name, out var v) && v is bool b && b;
+    }
+
+    public class Camera : Behaviour
+    {
+    }
+}
