@@ -112,4 +112,19 @@ public class PlayerMovementTests
         Play.Hold("joystick button 3", 2);
         Assert.Equal((1, 10), (mouse.Priority, pad.Priority));
     }
+
+    [Fact]
+    public void AHighCameraIsCappedBelowTheTopRigAndDoublesTheWalkSpeed()
+    {
+        Play.Load(StageScene.Name);
+        Play.Hold("d", 30);
+        float normal = Play.Player.transform.position.x;
+
+        Play.Load(StageScene.Name);
+        var pad = GameObject.Find("CM FreeLook Pad").GetComponent<CinemachineFreeLook>();
+        pad.m_YAxis.Value = 1f;
+        Play.Hold("d", 30);
+        Assert.Equal(0.9f, pad.m_YAxis.Value, 3);
+        Assert.Equal(2f, Play.Player.transform.position.x / normal, 1);
+    }
 }
