@@ -18,6 +18,9 @@ public static class Program
     public const string Help =
         "hold KEY [KEY...] N   hold keys or buttons (W, space, LeftShift, \"joystick button 1\" as joystick_button_1) for N frames\n" +
         "axis NAME VALUE N     hold an input axis (Mouse X, RStickLR, ...; spaces as _) at VALUE for N frames\n" +
+        "mouse X Y             put the mouse at screen point X Y (the screen is 1920x1080)\n" +
+        "joystick [NAME]       list a pad as connected, or none\n" +
+        "event OBJECT METHOD   an animation event: call METHOD on the active object OBJECT\n" +
         "wait N                run N frames\n" +
         "click NAME            click the button on the active object NAME\n" +
         "scene NAME            load a scene through SceneManager.LoadScene\n" +
@@ -69,6 +72,18 @@ public static class Program
                 Engine.SetAxis(axis, float.Parse(w[2], CultureInfo.InvariantCulture));
                 Engine.Step(int.Parse(w[3]));
                 Engine.SetAxis(axis, 0f);
+                break;
+            case "mouse":
+                Engine.SetMousePosition(new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture), 0));
+                Engine.Step();
+                break;
+            case "joystick":
+                Engine.SetJoysticks(w.Skip(1).ToArray());
+                Engine.Step();
+                break;
+            case "event":
+                (GameObject.Find(w[1]) ?? throw new ArgumentException("no active object " + w[1])).SendMessage(w[2]);
+                Engine.Step();
                 break;
             case "wait":
                 Engine.Step(int.Parse(w[1]));

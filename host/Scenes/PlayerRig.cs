@@ -15,6 +15,8 @@ public static class PlayerRig
 {
     public const int PlayerLayer = 9;
     public const int GroundLayer = 8;
+    public const int HeartLayer = 10;
+    public static readonly string[] Forms = { "METAL", "RUBBER", "GLASS" };
 
     public static GameObject Obj(string name, Transform parent = null, Vector3 position = default, bool active = true)
     {
@@ -44,6 +46,20 @@ public static class PlayerRig
 
     static Text Label(string name, Transform parent) => Obj(name, parent).AddComponent<Text>();
 
+    static RectTransform Rect(string name, Transform parent, bool active = true)
+    {
+        var rt = Obj(name, parent, default, active).AddComponent<RectTransform>();
+        return rt;
+    }
+
+    /// <summary>A button whose onClick runs the call, as the scene's inspector wires it.</summary>
+    public static Button Button(string name, Transform parent, UnityAction call)
+    {
+        var button = Obj(name, parent).AddComponent<Button>();
+        if (call != null) button.onClick.AddListener(call);
+        return button;
+    }
+
     public static GameObject Build(Vector3 start)
     {
         var player = Obj("Matel", null, start);
@@ -64,6 +80,7 @@ public static class PlayerRig
         var brokeEye = Obj("Broke_Glass_eye", broke.transform, new Vector3(0, 0.3f, 0.2f));
         foreach (var piece in new[] { brokeBody, brokeEye })
         {
+            piece.layer = HeartLayer;
             piece.AddComponent<Rigidbody>();
             piece.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
         }
@@ -78,6 +95,8 @@ public static class PlayerRig
         var sand = Obj("SandParticle", player.transform, new Vector3(0, -1.3f, 0), false);
 
         var heart = Obj("MochiHeart", player.transform);
+        heart.layer = HeartLayer;
+        Physics.IgnoreLayerCollision(PlayerLayer, HeartLayer);
         heart.AddComponent<Rigidbody>().isKinematic = true;
         var heartCollider = heart.AddComponent<SphereCollider>();
         heartCollider.isTrigger = true;
@@ -89,22 +108,40 @@ public static class PlayerRig
         var mouseCam = FreeLook("CM FreeLook Mouse", player.transform, "Mouse X", "Mouse Y", 1);
         var padCam = FreeLook("CM FreeLook Pad", player.transform, "RStickLR", "RStickUpDown", 10);
 
+        var ui = Obj("PauseUI");
+        GameObject Panel(string name) => Obj(name, ui.transform);
+        var playPanel = Panel("PlayPanel");
+        var pausePanel = Panel("PausePanel");
+        var keyPanel = Panel("KeyConfigPanel");
+        var padPanel = Panel("PadKeyConfigPanel");
+
         var keys = Obj("KeyController");
         var keyController = Add<KeyController>(keys,
-            ("KeyConfigText", Label("KeyConfigText", keys.transform)),
-            ("JumpKeyText", Label("JumpKeyText", keys.transform)),
-            ("MoveFowordKeyText", Label("MoveFowordKeyText", keys.transform)),
-            ("MoveBackKeyText", Label("MoveBackKeyText", keys.transform)),
-            ("MoveRightKeyText", Label("MoveRightKeyText", keys.transform)),
-            ("MoveLeftKeyText", Label("MoveLeftKeyText", keys.transform)));
+            ("KeyConfigText", Label("KeyConfigText", keyPanel.transform)),
+            ("JumpKeyText", Label("JumpKeyText", keyPanel.transform)),
+            ("MoveFowordKeyText", Label("MoveFowordKeyText", keyPanel.transform)),
+            ("MoveBackKeyText", Label("MoveBackKeyText", keyPanel.transform)),
+            ("MoveRightKeyText", Label("MoveRightKeyText", keyPanel.transform)),
+            ("MoveLeftKeyText", Label("MoveLeftKeyText", keyPanel.transform)));
+        var keyButtons = new[] { ("JumpKeyButton", "ジャンプ"), ("HipDropKeyButton", "ヒップドロップ"), ("ForwardKeyButton", "前に移動"),
+            ("BackKeyButton", "後ろに移動"), ("RightKeyButton", "右に移動"), ("LeftKeyButton", "左に移動") };
+        foreach (var (name, binding) in keyButtons) Button(name, keyPanel.transform, () => keyController.KeyChange(binding));
+        Button("ResetKeyButton", keyPanel.transform, keyController.ResetKey);
+
+        var padKeys = Add<PadKeyConfig>(Obj("PadKeyConfig"),
+            ("KeyConfigText", Label("PadKeyConfigText", padPanel.transform)),
+            ("JumpKeyText", Label("PadJumpKeyText", padPanel.transform)),
+            ("NextModeText", Label("PadNextModeText", padPanel.transform)),
+            ("BackModeText", Label("PadBackModeText", padPanel.transform)));
+        var padButtons = new[] { ("PadJumpKeyButton", "ジャンプ"), ("PadHipDropKeyButton", "ヒップドロップ"),
+            ("PadNextModeKeyButton", "次のモード"), ("PadBackModeKeyButton", "前のモード") };
+        foreach (var (name, binding) in padButtons) Button(name, padPanel.transform, () => padKeys.KeyChange(binding));
+        Button("PadResetKeyButton", padPanel.transform, padKeys.ResetKey);
 
         var sound = Obj("CRIWARE");
         sound.AddComponent<CriAtom>();
         sound.AddComponent<CriOperater>();
 
-        var ui = Obj("PauseUI");
-        GameObject Panel(string name) => Obj(name, ui.transform);
-        var playPanel = Panel("PlayPanel");
         var hp = Add<PlayerHP_Manager>(ui,
             ("HP_ProgressBar", Obj("HP_ProgressBar", playPanel.transform).AddComponent<Image>()),
             ("Heal_Item_HPBar", Obj("Heal_Item_HPBar", playPanel.transform).AddComponent<Image>()),
@@ -113,14 +150,13 @@ public static class PlayerRig
             ("HPCountMax", 3), ("Initial_HP", 3), ("Lost_HealEnergy", 50), ("Add_HealEnergy", 10),
             ("HealItemNum_Max", 10f), ("Player", player));
         var checker = Add<TutrialChecker>(Obj("TutrialChecker"), ("UIs", new GameObject[0]));
-        var pausePanel = Panel("PausePanel");
         var first = Obj("FirstButton", pausePanel.transform);
         first.AddComponent<Button>();
         var second = Obj("SecondButton", pausePanel.transform);
         second.AddComponent<Button>();
         var pause = Add<PauseUI>(ui,
-            ("PausePanel", pausePanel), ("SoundPanel", Panel("SoundPanel")), ("KeyConfigPanel", Panel("KeyConfigPanel")),
-            ("PadKeyConfigPanel", Panel("PadKeyConfigPanel")), ("OtherSettingPanel", Panel("OtherSettingPanel")),
+            ("PausePanel", pausePanel), ("SoundPanel", Panel("SoundPanel")), ("KeyConfigPanel", keyPanel),
+            ("PadKeyConfigPanel", padPanel), ("OtherSettingPanel", Panel("OtherSettingPanel")),
             ("PlayPanel", playPanel), ("MedalPanel", Panel("MedalPanel")), ("DeadPanel", Obj("DeadPanel", ui.transform, default, false)),
             ("OnTitle", false), ("FirstButton", first), ("SecondButton", second), ("Player", player),
             ("tc", checker), ("Titles", new GameObject[0]));
@@ -128,8 +164,7 @@ public static class PlayerRig
         var startObj = Obj("StartObj", null, start - new Vector3(0, 1.3f, 0));
 
         var attacks = new CharaCont_Manager.MatHipAtk[3];
-        string[] forms = { "METAL", "RUBBER", "GLASS" };
-        for (int i = 0; i < 3; i++) attacks[i] = new CharaCont_Manager.MatHipAtk { matTag = forms[i], action = new UnityEvent() };
+        for (int i = 0; i < 3; i++) attacks[i] = new CharaCont_Manager.MatHipAtk { matTag = Forms[i], action = new UnityEvent() };
 
         var chara = Add<CharaCont_Manager>(player,
             ("rubberJumpPoewr", 2f), ("Gravity", 20f), ("slipAngle", 50f), ("Speed", 8f),
@@ -144,6 +179,38 @@ public static class PlayerRig
             ("sandParticle", sand), ("soundManeger", sound));
 
         Add<Respawn_Manager>(Obj("Respawn_Manager"), ("_pauseUI", pause), ("_characont", chara));
+        attacks[0].action.AddListener(chara.IronSkill);
+        attacks[1].action.AddListener(chara.RubberSkill);
+        attacks[2].action.AddListener(chara.GlassSkill);
+
+        var forms = new MaterialMochiMochi.Materials[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var particle = Obj("Particle_" + Forms[i], player.transform, default, false);
+            particle.AddComponent<ParticleSystem>();
+            forms[i] = new MaterialMochiMochi.Materials
+            {
+                name = Forms[i], icon = new Sprite { name = Forms[i] }, mat = new Material { name = Forms[i] }, mass = 1f,
+                bounces = new PhysicMaterial { name = Forms[i] }, tag = Forms[i], Particle = particle,
+            };
+        }
+        var ringPrefab = Rect("SelectArea", null, false).gameObject;
+        ringPrefab.AddComponent<Image>();
+        Add<MaterialMochiMochi>(player, ("materialFolder", forms), ("bodyParts", body), ("ringPartsPrefab", ringPrefab),
+            ("ringpartsParent", Rect("RingParts", playPanel.transform).gameObject), ("iconParent", Rect("RingIcons", playPanel.transform).gameObject),
+            ("keyController", keyController), ("_characont_mag", chara));
+
+        var wheel = Rect("MaterialWheel", playPanel.transform).gameObject;
+        var icons = new GameObject[3];
+        var texts = new RectTransform[3];
+        for (int i = 0; i < 3; i++)
+        {
+            icons[i] = Rect("WheelIcon_" + Forms[i], wheel.transform).gameObject;
+            texts[i] = Rect("WheelText_" + Forms[i], wheel.transform);
+        }
+        Add<MaterialUI>(wheel, ("player", player), ("icons", icons), ("texts", texts));
+        Add<CriMATELManager>(player, ("soundManeger", sound), ("matel", player), ("ccm", chara));
+        player.AddComponent<BreakKnockBack>();
         return player;
     }
 

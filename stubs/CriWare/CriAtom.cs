@@ -17,7 +17,7 @@ namespace CriWare
     {
         public enum Status { Stop, Prep, Playing, PlayEnd, Error }
 
-        internal readonly Dictionary<int, float> m_BusSendLevels = new Dictionary<int, float>();
+        readonly Dictionary<int, float> m_BusSendLevels = new Dictionary<int, float>();
         internal bool m_Paused;
 
         public string cueSheet = "";
@@ -32,6 +32,9 @@ namespace CriWare
             status = Status.Playing;
             m_Paused = false;
         }
+
+        // The send level last set for each bus.
+        public IReadOnlyDictionary<int, float> BusSendLevels => m_BusSendLevels;
 
         public void Pause(bool sw) => m_Paused = sw;
         public void SetBusSendLevel(int busId, float level) => m_BusSendLevels[busId] = level;

@@ -110,6 +110,14 @@ namespace DG.Tweening
                 return e => { var s = target.localScale; s.y = start + (endValue - start) * e; target.localScale = s; };
             });
 
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration) =>
+            TweenManager.To(target, duration, () =>
+            {
+                var start = target.rotation;
+                var end = Quaternion.Euler(endValue);
+                return e => target.rotation = Quaternion.Slerp(start, end, e);
+            });
+
         // Moves along the waypoints from the current local position, at an even speed along the path.
         public static Tweener DOLocalPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
             PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null) =>

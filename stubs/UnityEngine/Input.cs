@@ -24,6 +24,8 @@ namespace UnityEngine
     {
         internal static readonly HashSet<int> s_Held = new HashSet<int>();
         internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+        internal static string[] s_Joysticks = new string[0];
+        internal static Vector3 s_MousePosition;
         static HashSet<int> s_Cur = new HashSet<int>();
         static HashSet<int> s_Prev = new HashSet<int>();
 
@@ -37,6 +39,8 @@ namespace UnityEngine
         {
             s_Held.Clear();
             s_Axes.Clear();
+            s_Joysticks = new string[0];
+            s_MousePosition = Vector3.zero;
             s_Cur = new HashSet<int>();
             s_Prev = new HashSet<int>();
         }
@@ -46,6 +50,7 @@ namespace UnityEngine
         {
             name = name.Trim().ToLowerInvariant();
             if (name.StartsWith("joystick button ")) return 330 + int.Parse(name.Substring(16));
+            if (name.StartsWith("mouse ")) return 323 + int.Parse(name.Substring(6));
             switch (name)
             {
                 case "space": return 32;
@@ -66,6 +71,11 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => s_Cur.Contains((int)key) && !s_Prev.Contains((int)key);
         public static bool GetKeyUp(KeyCode key) => !s_Cur.Contains((int)key) && s_Prev.Contains((int)key);
         public static bool GetKeyDown(string name) => GetKeyDown((KeyCode)Code(name));
+
+        public static bool GetMouseButton(int button) => GetKey((KeyCode)(323 + button));
+        public static bool GetMouseButtonUp(int button) => GetKeyUp((KeyCode)(323 + button));
+        public static Vector3 mousePosition => s_MousePosition;
+        public static string[] GetJoystickNames() => (string[])s_Joysticks.Clone();
 
         public static bool anyKeyDown
         {

@@ -85,6 +85,16 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
+    public class Sprite : Object
+    {
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
+    }
+
     public class Renderer : Component
     {
         Material m_Material;

@@ -23,6 +23,7 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
+        public PhysicMaterial material { get; set; }
 
         public Rigidbody attachedRigidbody
         {
@@ -59,6 +60,10 @@ namespace UnityEngine
                 if (t == root) return true;
             return false;
         }
+    }
+
+    public class PhysicMaterial : Object
+    {
     }
 
     public class BoxCollider : Collider
@@ -101,7 +106,7 @@ namespace UnityEngine
             var box = WorldBox();
             var solids = new List<Box>();
             foreach (var c in Physics.Colliders())
-                if (!c.isTrigger && !c.IsPartOf(transform)) solids.Add(c.WorldBox());
+                if (!c.isTrigger && !c.IsPartOf(transform) && Physics.Collide(this, c)) solids.Add(c.WorldBox());
             bool below = false;
             var moved = Vector3.zero;
             foreach (int a in new[] { 1, 0, 2 })
@@ -189,6 +194,21 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~(1 << 2);
 
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+
+        static readonly HashSet<(int, int)> s_IgnoredLayers = new HashSet<(int, int)>();
+
+        // The project's layer collision matrix.
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            var key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
+            if (ignore) s_IgnoredLayers.Add(key); else s_IgnoredLayers.Remove(key);
+        }
+
+        internal static bool Collide(Collider a, Collider b)
+        {
+            int la = a.gameObject.layer, lb = b.gameObject.layer;
+            return !s_IgnoredLayers.Contains((Math.Min(la, lb), Math.Max(la, lb)));
+        }
 
         static HashSet<(Collider, Collider, bool)> s_Contacts = new HashSet<(Collider, Collider, bool)>();
 
@@ -316,7 +336,7 @@ namespace UnityEngine
                 if (own.isTrigger || own.attachedRigidbody != rb) continue;
                 foreach (var other in colliders)
                 {
-                    if (other.isTrigger || other.attachedRigidbody == rb) continue;
+                    if (other.isTrigger || other.attachedRigidbody == rb || !Collide(own, other)) continue;
                     var a = own.WorldBox();
                     var b = other.WorldBox();
                     if (!a.Overlaps(b, 0f)) continue;
@@ -345,7 +365,7 @@ namespace UnityEngine
                 {
                     var a = colliders[i];
                     var b = colliders[j];
-                    if (a.gameObject == b.gameObject) continue;
+                    if (a.gameObject == b.gameObject || !Collide(a, b)) continue;
                     Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if (ra != null && ra == rb) continue;
                     bool aBody = ra != null || a is CharacterController, bBody = rb != null || b is CharacterController;

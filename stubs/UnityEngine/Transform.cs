@@ -73,4 +73,9 @@ namespace UnityEngine
             return null;
         }
     }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 anchoredPosition { get; set; }
+    }
 }

@@ -29,6 +29,7 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public float fillAmount { get; set; } = 1f;
+        public Sprite sprite { get; set; }
     }
 
     public class Text : Graphic

@@ -64,12 +64,26 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (go.GetComponent(req.m_Type) == null) AddComponent(go, req.m_Type);
-            if (type == typeof(Transform)) return go.transform;
+            if (type == typeof(Transform) || type.IsInstanceOfType(go.transform)) return go.transform;
+            if (type == typeof(RectTransform)) return ToRect(go);
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = go;
             go.m_Components.Add(c);
             if (s_LoadDepth == 0 && go.activeInHierarchy) Awake(c);
             return c;
+        }
+
+        // A UI object's Transform becomes a RectTransform in place, keeping its pose and hierarchy.
+        static RectTransform ToRect(GameObject go)
+        {
+            var old = go.transform;
+            var rt = new RectTransform { m_GameObject = go, localPosition = old.localPosition, localRotation = old.localRotation, localScale = old.localScale };
+            rt.m_Parent = old.m_Parent;
+            if (old.m_Parent != null) old.m_Parent.m_Children[old.m_Parent.m_Children.IndexOf(old)] = rt;
+            foreach (var child in old.m_Children) { child.m_Parent = rt; rt.m_Children.Add(child); }
+            go.m_Transform = rt;
+            go.m_Components[0] = rt;
+            return rt;
         }
 
         static void Awake(Component c)
@@ -306,6 +320,7 @@ namespace UnityEngine
             var dst = new GameObject(src.name) { tag = src.tag, layer = src.layer };
             dst.m_ActiveSelf = src.m_ActiveSelf;
             map[src] = dst;
+            if (src.transform is RectTransform srcRect) ToRect(dst).anchoredPosition = srcRect.anchoredPosition;
             map[src.transform] = dst.transform;
             dst.transform.localPosition = src.transform.localPosition;
             dst.transform.localRotation = src.transform.localRotation;
