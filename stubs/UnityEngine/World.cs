@@ -422,9 +422,9 @@ namespace UnityEngine
             }
             RunStarts();
             CallAll("Update");
+            DG.Tweening.TweenManager.Update(Time.deltaTime, Time.unscaledDeltaTime);
             StepCoroutines();
             StepInvokes();
-            DG.Tweening.TweenManager.Update(Time.deltaTime, Time.unscaledDeltaTime);
             CallAll("LateUpdate");
             StepDestroys();
             InFrame = false;
