@@ -1,0 +1,67 @@
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Rebinding the keyboard and pad keys from the config panels.</summary>
+public class KeyConfigTests
+{
+    static void Click(string button) => GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
+    static string Label(string name) => GameObject.Find(name).GetComponent<Text>().text;
+
+    static float JumpTop()
+    {
+        float top = 0f;
+        for (int i = 0; i < 30; i++)
+        {
+            Engine.Step();
+            top = System.Math.Max(top, Play.Player.transform.position.y - StageScene.Start.y);
+        }
+        return top;
+    }
+
+    [Fact]
+    public void AKeyboardBindingTakesTheNextKeyAndResetRestoresTheDefaults()
+    {
+        Play.Load(StageScene.Name);
+        Play.Axis("Mouse X", 0.5f, 1);
+        Object.FindObjectOfType<PauseUI>().OnKeyConfigPanel();
+        Click("JumpKeyButton");
+        Play.Hold("e", 1);
+        Assert.Equal(KeyCode.E, KeyController.JumpKey);
+        Assert.Equal("E", Label("JumpKeyText"));
+        Assert.Equal("ジャンプのKeyをEに変更しました", Label("KeyConfigText"));
+        Engine.Step(101);
+        Assert.Equal("", Label("KeyConfigText"));
+
+        Play.Hold("space", 1);
+        Assert.Equal(0f, JumpTop(), 3);
+        Play.Hold("e", 1);
+        Assert.True(JumpTop() > 1f);
+
+        Click("ResetKeyButton");
+        Assert.Equal(KeyCode.Space, KeyController.JumpKey);
+        Assert.Equal("Space", Label("JumpKeyText"));
+    }
+
+    [Fact]
+    public void APadBindingTakesADpadDirectionThatKeyControllerReadsBack()
+    {
+        Play.Load(StageScene.Name);
+        Engine.SetJoysticks("Wireless Controller");
+        Object.FindObjectOfType<PauseUI>().OnKeyConfigPanel();
+        Click("PadJumpKeyButton");
+        Engine.Step();
+        Play.Axis("PadCrossKeyLR", 1f, 1);
+        Assert.Equal(350, (int)PadKeyConfig.PadJumpKey);
+        Assert.Equal("→", Label("PadJumpKeyText"));
+        Engine.Step();
+
+        Play.Axis("PadCrossKeyLR", 1f, 1);
+        Assert.True(JumpTop() > 1f);
+
+        Click("PadResetKeyButton");
+        Assert.Equal(KeyCode.JoystickButton1, PadKeyConfig.PadJumpKey);
+        Assert.Equal("×", Label("PadJumpKeyText"));
+    }
+}
