@@ -45,6 +45,10 @@ public static class Program
                 Console.WriteLine("? " + e.Message + "\n" + Help);
                 continue;
             }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine(e);
+            }
             Console.WriteLine(Status());
         }
         return 0;

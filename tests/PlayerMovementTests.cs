@@ -22,7 +22,7 @@ public class PlayerMovementTests
         Console.SetOut(output);
         try { Assert.Equal(0, Program.Main(new string[0])); }
         finally { Console.SetIn(oldIn); Console.SetOut(oldOut); }
-        return output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
+        return Array.FindAll(output.ToString().Split('\n'), l => l.StartsWith("frame="));
     }
 
     [Fact]

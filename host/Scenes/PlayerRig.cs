@@ -150,16 +150,23 @@ public static class PlayerRig
             ("HPCountMax", 3), ("Initial_HP", 3), ("Lost_HealEnergy", 50), ("Add_HealEnergy", 10),
             ("HealItemNum_Max", 10f), ("Player", player));
         var checker = Add<TutrialChecker>(Obj("TutrialChecker"), ("UIs", new GameObject[0]));
-        var first = Obj("FirstButton", pausePanel.transform);
-        first.AddComponent<Button>();
-        var second = Obj("SecondButton", pausePanel.transform);
-        second.AddComponent<Button>();
+        var deadPanel = Obj("DeadPanel", ui.transform, default, false);
+        var first = Button("FirstButton", pausePanel.transform, null);
+        var second = Button("SecondButton", pausePanel.transform, null);
         var pause = Add<PauseUI>(ui,
             ("PausePanel", pausePanel), ("SoundPanel", Panel("SoundPanel")), ("KeyConfigPanel", keyPanel),
             ("PadKeyConfigPanel", padPanel), ("OtherSettingPanel", Panel("OtherSettingPanel")),
-            ("PlayPanel", playPanel), ("MedalPanel", Panel("MedalPanel")), ("DeadPanel", Obj("DeadPanel", ui.transform, default, false)),
-            ("OnTitle", false), ("FirstButton", first), ("SecondButton", second), ("Player", player),
+            ("PlayPanel", playPanel), ("MedalPanel", Panel("MedalPanel")), ("DeadPanel", deadPanel),
+            ("OnTitle", false), ("FirstButton", first.gameObject), ("SecondButton", second.gameObject), ("Player", player),
             ("tc", checker), ("Titles", new GameObject[0]));
+
+        first.onClick.AddListener(pause.Resume);
+        second.onClick.AddListener(pause.RestartGame);
+        Button("SoundTabButton", pausePanel.transform, pause.OnSoundPanel);
+        Button("KeyConfigTabButton", pausePanel.transform, pause.OnKeyConfigPanel);
+        Button("OtherSettingTabButton", pausePanel.transform, pause.OnOtherSettingPanel);
+        Button("RespawnButton", deadPanel.transform, pause.Respawn);
+        Button("DeadRestartButton", deadPanel.transform, pause.RestartGame);
 
         var startObj = Obj("StartObj", null, start - new Vector3(0, 1.3f, 0));
 
@@ -178,7 +185,7 @@ public static class PlayerRig
             ("keyController", keyController), ("_pauseUI", ui), ("_characont", cc), ("ConfuseStars", stars),
             ("sandParticle", sand), ("soundManeger", sound));
 
-        Add<Respawn_Manager>(Obj("Respawn_Manager"), ("_pauseUI", pause), ("_characont", chara));
+        Engine.Set(pause, "_respawn_Manager", Add<Respawn_Manager>(Obj("Respawn_Manager"), ("_pauseUI", pause), ("_characont", chara)));
         attacks[0].action.AddListener(chara.IronSkill);
         attacks[1].action.AddListener(chara.RubberSkill);
         attacks[2].action.AddListener(chara.GlassSkill);
