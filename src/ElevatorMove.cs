@@ -6,6 +6,7 @@ public class ElevatorMove : MonoBehaviour
 {
     [SerializeField] int nowPhase;
     [SerializeField] bool actioned;
+    Sequence sequence;
 
     [Header("ダメージ範囲")]
     [SerializeField] GameObject boxObj;   //　BoxCastを行うコライダーのオブジェクトを返す
@@ -37,7 +38,6 @@ public class ElevatorMove : MonoBehaviour
     void Update()
     {
         //序盤 降下アニメーション
-        Sequence sequence = DOTween.Sequence();
         if (nowPhase == 1 && !actioned)
         {
             sequence.Kill();

@@ -60,14 +60,27 @@ public static class PlayerRig
         return button;
     }
 
-    public static GameObject Build(Vector3 start)
+    /// <summary>What both player controllers are wired to.</summary>
+    public sealed class Parts
+    {
+        public GameObject player, body, heart, bodyGlass, eyeGlass, broke, brokeBody, brokeEye, particleGlass, dropEffect,
+            powerMetal, stars, sand, mainCamera, mouseCam, padCam, sound, ui, playPanel;
+        public KeyController keyController;
+        public PauseUI pause;
+    }
+
+    static GameObject Player(Vector3 start)
     {
         var player = Obj("Matel", null, start);
         player.tag = "METAL";
         player.layer = PlayerLayer;
-        var cc = Add<CharacterController>(player);
-        cc.radius = 0.9f;
-        cc.height = 2.6f;
+        return player;
+    }
+
+    // The body, glass and effect parts, the heart, the cameras, the keys, the sound supervisor and the pause UI.
+    static Parts Common(GameObject player)
+    {
+        var start = player.transform.position;
         player.AddComponent<Animator>();
         player.AddComponent<CriAtomSource>();
 
@@ -167,6 +180,25 @@ public static class PlayerRig
         Button("OtherSettingTabButton", pausePanel.transform, pause.OnOtherSettingPanel);
         Button("RespawnButton", deadPanel.transform, pause.Respawn);
         Button("DeadRestartButton", deadPanel.transform, pause.RestartGame);
+        return new Parts
+        {
+            player = player, body = body, heart = heart, bodyGlass = bodyGlass, eyeGlass = eyeGlass, broke = broke, brokeBody = brokeBody,
+            brokeEye = brokeEye, particleGlass = particleGlass, dropEffect = dropEffect, powerMetal = powerMetal, stars = stars, sand = sand,
+            mainCamera = mainCamera, mouseCam = mouseCam, padCam = padCam, sound = sound, ui = ui, playPanel = playPanel,
+            keyController = keyController, pause = pause,
+        };
+    }
+
+    /// <summary>The rig with the CharacterController player, CharaCont_Manager.</summary>
+    public static GameObject Build(Vector3 start)
+    {
+        var player = Player(start);
+        var cc = Add<CharacterController>(player);
+        cc.radius = 0.9f;
+        cc.height = 2.6f;
+        var p = Common(player);
+        var (body, heart, mainCamera, mouseCam, padCam, keyController, ui, pause, sound, playPanel) =
+            (p.body, p.heart, p.mainCamera, p.mouseCam, p.padCam, p.keyController, p.ui, p.pause, p.sound, p.playPanel);
 
         var startObj = Obj("StartObj", null, start - new Vector3(0, 1.3f, 0));
 
@@ -179,11 +211,11 @@ public static class PlayerRig
             ("MainCamera", mainCamera), ("cam", mouseCam), ("cam2", padCam),
             ("GroundLM", (LayerMask)(1 << GroundLayer)), ("Exclusion_BreakGrass_mask", (LayerMask)(1 << GroundLayer)),
             ("HipDropTime", 0.3f), ("FallSpeed", 25f), ("Body", body), ("Heart", heart), ("StartPos", start),
-            ("attacks", attacks), ("dropEffect", dropEffect), ("power_Metal", powerMetal),
-            ("body_Glass", bodyGlass), ("eye_Glass", eyeGlass), ("Broke_Glass", broke), ("Broke_Glass_body", brokeBody),
-            ("Broke_Glass_eye", brokeEye), ("Particle_Glass", particleGlass), ("StartObj", startObj),
-            ("keyController", keyController), ("_pauseUI", ui), ("_characont", cc), ("ConfuseStars", stars),
-            ("sandParticle", sand), ("soundManeger", sound));
+            ("attacks", attacks), ("dropEffect", p.dropEffect), ("power_Metal", p.powerMetal),
+            ("body_Glass", p.bodyGlass), ("eye_Glass", p.eyeGlass), ("Broke_Glass", p.broke), ("Broke_Glass_body", p.brokeBody),
+            ("Broke_Glass_eye", p.brokeEye), ("Particle_Glass", p.particleGlass), ("StartObj", startObj),
+            ("keyController", keyController), ("_pauseUI", ui), ("_characont", cc), ("ConfuseStars", p.stars),
+            ("sandParticle", p.sand), ("soundManeger", sound));
 
         Engine.Set(pause, "_respawn_Manager", Add<Respawn_Manager>(Obj("Respawn_Manager"), ("_pauseUI", pause), ("_characont", chara)));
         attacks[0].action.AddListener(chara.IronSkill);
@@ -218,6 +250,35 @@ public static class PlayerRig
         Add<MaterialUI>(wheel, ("player", player), ("icons", icons), ("texts", texts));
         Add<CriMATELManager>(player, ("soundManeger", sound), ("matel", player), ("ccm", chara));
         player.AddComponent<BreakKnockBack>();
+        return player;
+    }
+
+    /// <summary>The rig with the Rigidbody player, PlayerMove, and the Damage_Manager that enemies report hits to.</summary>
+    public static GameObject BuildRigidbody(Vector3 start)
+    {
+        var player = Player(start);
+        player.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
+        var capsule = player.AddComponent<CapsuleCollider>();
+        capsule.radius = 1.2f;
+        capsule.height = 2.5f;
+        var p = Common(player);
+        var body = p.body;
+        body.AddComponent<CapsuleCollider>().isTrigger = true;
+        body.AddComponent<DamageChecker>();
+
+        var attacks = new PlayerMove.MatHipAtk[3];
+        for (int i = 0; i < 3; i++) attacks[i] = new PlayerMove.MatHipAtk { matTag = Forms[i], action = new UnityEvent() };
+        var move = Add<PlayerMove>(player,
+            ("speed", 8f), ("spchen", new[] { 0.8f, 1.2f, 1f }), ("jumpPow", 500f), ("jpchen", new[] { 0.8f, 1.3f, 1f }),
+            ("_mass", new[] { 3f, 1f, 2f }), ("HipDropTime", 0.3f), ("FallSpeed", 15f), ("Body", body), ("Heart", p.heart),
+            ("StartPos", start), ("cam", p.mouseCam), ("cam2", p.padCam), ("mask", (LayerMask)(1 << GroundLayer)),
+            ("GroundLM", (LayerMask)(1 << GroundLayer)), ("attacks", attacks), ("dropEffect", p.dropEffect),
+            ("power_Metal", p.powerMetal), ("body_Glass", p.bodyGlass), ("eye_Glass", p.eyeGlass), ("Broke_Glass", p.broke),
+            ("Particle_Glass", p.particleGlass), ("_pauseUI", p.ui), ("keyController", p.keyController), ("soundManeger", p.sound));
+        attacks[0].action.AddListener(move.IronSkill);
+        attacks[1].action.AddListener(move.RubberSkill);
+        attacks[2].action.AddListener(move.GlassSkill);
+        Add<Damage_Manager>(player, ("CoolTime", 1f), ("_playerMove", move), ("_pauseUI", p.pause));
         return player;
     }
 

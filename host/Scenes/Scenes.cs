@@ -8,5 +8,6 @@ public static class Scenes
     public static void RegisterAll()
     {
         Engine.RegisterScene(StageScene.Name, StageScene.Build);
+        Engine.RegisterScene(RigidbodyStage.Name, RigidbodyStage.Build);
     }
 }

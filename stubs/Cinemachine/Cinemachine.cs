@@ -23,7 +23,8 @@ namespace Cinemachine
         void OnEnable() => s_All.Add(this);
         void OnDisable() => s_All.Remove(this);
 
-        internal virtual void UpdatePose(float deltaTime)
+        // Every enabled camera follows its target each frame; only the live one reads its input.
+        internal virtual void UpdatePose(float deltaTime, bool live)
         {
             if (LookAt != null) transform.rotation = Quaternion.LookRotation(LookAt.position - transform.position);
         }
@@ -41,11 +42,11 @@ namespace Cinemachine
         public AxisState m_XAxis = new AxisState { m_MaxSpeed = 300f, m_InputAxisName = "Mouse X" };
         public AxisState m_YAxis = new AxisState { Value = 0.5f, m_MaxSpeed = 2f, m_InputAxisName = "Mouse Y" };
 
-        internal override void UpdatePose(float deltaTime)
+        internal override void UpdatePose(float deltaTime, bool live)
         {
-            if (!string.IsNullOrEmpty(m_XAxis.m_InputAxisName))
+            if (live && !string.IsNullOrEmpty(m_XAxis.m_InputAxisName))
                 m_XAxis.Value += Input.GetAxis(m_XAxis.m_InputAxisName) * m_XAxis.m_MaxSpeed * deltaTime;
-            if (!string.IsNullOrEmpty(m_YAxis.m_InputAxisName))
+            if (live && !string.IsNullOrEmpty(m_YAxis.m_InputAxisName))
                 m_YAxis.Value -= Input.GetAxis(m_YAxis.m_InputAxisName) * m_YAxis.m_MaxSpeed * deltaTime;
             m_XAxis.Value = (m_XAxis.Value + 540f) % 360f - 180f;
             m_YAxis.Value = Mathf.Clamp01(m_YAxis.Value);
@@ -76,7 +77,8 @@ namespace Cinemachine
         {
             var live = ActiveVirtualCamera;
             if (live == null) return;
-            live.UpdatePose(Time.deltaTime);
+            foreach (var cam in CinemachineVirtualCameraBase.s_All.ToArray())
+                if (cam.isActiveAndEnabled) cam.UpdatePose(Time.deltaTime, cam == live);
             transform.position = live.transform.position;
             transform.rotation = live.transform.rotation;
         }

@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening): a small working tween engine; tweens move real values over the engine's time, with eases, delays, loops and callbacks.
+// Stand-in for DOTween (DG.Tweening): a small working tween engine; tweens and sequences move real values over the engine's time, with eases, delays, loops, relative mode, callbacks and kill.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,6 +9,10 @@ namespace DG.Tweening
 
     public enum Ease { Linear, OutQuad }
 
+    public enum LoopType { Restart, Yoyo, Incremental }
+
+    public enum RotateMode { Fast, FastBeyond360 }
+
     public enum PathType { Linear, CatmullRom }
 
     public enum PathMode { Ignore, Full3D }
@@ -16,39 +20,18 @@ namespace DG.Tweening
     public abstract class Tween
     {
         internal object m_Target;
-        internal float m_Duration, m_Delay, m_Waited, m_Elapsed;
+        internal float m_Duration, m_Delay, m_Elapsed;
+        internal int m_Loops = 1;
+        internal LoopType m_LoopType;
         internal Ease m_Ease = Ease.OutQuad;
+        internal bool m_Relative, m_Killed, m_Completed;
         internal TweenCallback m_OnComplete;
-        internal bool m_Killed;
-        Func<Action<float>> m_Begin;
-        Action<float> m_Apply;
+        internal Sequence m_Parent;
 
-        internal Tween(object target, float duration, Func<Action<float>> begin)
-        {
-            m_Target = target;
-            m_Duration = duration;
-            m_Begin = begin;
-        }
+        internal float FullDuration => m_Delay + m_Duration * Math.Max(1, m_Loops);
 
-        // Returns false once the tween is over.
-        internal bool Step(float dt)
-        {
-            if (m_Killed || (m_Target is UnityEngine.Object o && !o)) return false;
-            if (m_Waited < m_Delay)
-            {
-                m_Waited += dt;
-                if (m_Waited < m_Delay) return true;
-                dt = m_Waited - m_Delay;
-            }
-            if (m_Apply == null) m_Apply = m_Begin();
-            m_Elapsed += dt;
-            float t = m_Duration <= 0f ? 1f : Math.Min(1f, m_Elapsed / m_Duration);
-            m_Apply(Eval(m_Ease, t));
-            if (t < 1f) return true;
-            m_Killed = true;
-            m_OnComplete?.Invoke();
-            return false;
-        }
+        // Applies the state at time t since the tween began (after its delay); true once it is complete.
+        internal abstract bool Goto(float t);
 
         internal static float Eval(Ease ease, float t)
         {
@@ -58,16 +41,90 @@ namespace DG.Tweening
                 default: return -t * (t - 2f);
             }
         }
+
+        // Splits t into the loop it falls in and the eased position in that loop.
+        internal bool Position(float t, out int loop, out float u)
+        {
+            bool done = m_Loops >= 0 && t >= m_Duration * m_Loops;
+            if (m_Duration <= 0f) { loop = Math.Max(0, m_Loops - 1); u = 1f; return true; }
+            if (done) t = m_Duration * m_Loops;
+            loop = Math.Min((int)(t / m_Duration), done ? m_Loops - 1 : int.MaxValue);
+            float local = done && t >= m_Duration * (loop + 1) ? 1f : (t - loop * m_Duration) / m_Duration;
+            if (m_LoopType == LoopType.Yoyo && loop % 2 == 1) local = 1f - local;
+            u = Eval(m_Ease, local);
+            if (m_LoopType == LoopType.Incremental) u += loop;
+            return done;
+        }
+
+        internal void Complete()
+        {
+            if (m_Completed) return;
+            m_Completed = true;
+            m_OnComplete?.Invoke();
+        }
     }
 
-    public abstract class Tweener : Tween
+    public class Tweener : Tween
     {
-        internal Tweener(object target, float duration, Func<Action<float>> begin) : base(target, duration, begin) { }
+        readonly Func<bool, Action<float>> m_Begin;
+        Action<float> m_Apply;
+
+        internal Tweener(object target, float duration, Func<bool, Action<float>> begin)
+        {
+            m_Target = target;
+            m_Duration = duration;
+            m_Begin = begin;
+        }
+
+        internal override bool Goto(float t)
+        {
+            if (m_Apply == null) m_Apply = m_Begin(m_Relative);
+            bool done = Position(t, out _, out float u);
+            m_Apply(u);
+            return done;
+        }
     }
 
-    sealed class ValueTweener : Tweener
+    public sealed class Sequence : Tween
     {
-        internal ValueTweener(object target, float duration, Func<Action<float>> begin) : base(target, duration, begin) { }
+        readonly List<(float at, Tween tween)> m_Items = new List<(float, Tween)>();
+        readonly List<(float at, TweenCallback call, bool done)> m_Calls = new List<(float, TweenCallback, bool)>();
+        float m_LastStart;
+
+        internal Sequence() { m_Ease = Ease.Linear; }
+
+        internal void Add(float at, Tween t)
+        {
+            TweenManager.Remove(t);
+            t.m_Parent = this;
+            m_Items.Add((at, t));
+            m_Duration = Math.Max(m_Duration, at + t.FullDuration);
+        }
+
+        public Sequence Append(Tween t)
+        {
+            m_LastStart = m_Duration;
+            Add(m_Duration, t);
+            return this;
+        }
+
+        public Sequence AppendInterval(float interval)
+        {
+            m_Duration += interval;
+            return this;
+        }
+
+        internal override bool Goto(float t)
+        {
+            bool done = Position(t, out _, out float u);
+            float local = u * m_Duration;
+            foreach (var (at, tween) in m_Items)
+            {
+                if (tween.m_Killed || local < at + tween.m_Delay) continue;
+                if (tween.Goto(local - at - tween.m_Delay)) tween.Complete();
+            }
+            return done;
+        }
     }
 
     internal static class TweenManager
@@ -80,48 +137,90 @@ namespace DG.Tweening
             return tween;
         }
 
-        internal static Tweener To(object target, float duration, Func<Action<float>> begin) =>
-            Add(new ValueTweener(target, duration, begin));
+        internal static void Remove(Tween t) => s_Tweens.Remove(t);
+
+        internal static Tweener To(object target, float duration, Func<bool, Action<float>> begin) =>
+            Add(new Tweener(target, duration, begin));
 
         internal static void Update(float deltaTime, float unscaledDeltaTime)
         {
             foreach (var t in s_Tweens.ToArray())
-                if (!t.Step(deltaTime)) s_Tweens.Remove(t);
+            {
+                if (!t.m_Killed && t.m_Target is UnityEngine.Object o && !o) t.m_Killed = true;
+                if (t.m_Killed) { s_Tweens.Remove(t); continue; }
+                t.m_Elapsed += deltaTime;
+                if (t.m_Elapsed < t.m_Delay) continue;
+                if (!t.Goto(t.m_Elapsed - t.m_Delay)) continue;
+                s_Tweens.Remove(t);
+                t.m_Killed = true;
+                t.Complete();
+            }
+        }
+
+        internal static int Kill(object target)
+        {
+            int n = 0;
+            foreach (var t in s_Tweens)
+                if (!t.m_Killed && Equals(t.m_Target, target)) { t.m_Killed = true; n++; }
+            return n;
         }
 
         internal static void Clear() => s_Tweens.Clear();
+    }
+
+    public static class DOTween
+    {
+        public static Sequence Sequence() => TweenManager.Add(new Sequence());
     }
 
     public static class ShortcutExtensions
     {
         static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 
-        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
-            TweenManager.To(target, duration, () =>
+        // A tween of a Vector3 from its value at the start to the end value (or by it, when relative).
+        static Tweener Vector(object target, Func<Vector3> get, Action<Vector3> set, Vector3 endValue, float duration) =>
+            TweenManager.To(target, duration, relative =>
             {
-                var start = target.localScale;
-                return e => target.localScale = Lerp(start, endValue, e);
+                var start = get();
+                var end = relative ? start + endValue : endValue;
+                return u => set(Lerp(start, end, u));
             });
+
+        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
+            Vector(target, () => target.localScale, v => target.localScale = v, endValue, duration);
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration) =>
-            TweenManager.To(target, duration, () =>
+            TweenManager.To(target, duration, relative =>
             {
-                float start = target.localScale.y;
-                return e => { var s = target.localScale; s.y = start + (endValue - start) * e; target.localScale = s; };
+                float start = target.localScale.y, end = relative ? start + endValue : endValue;
+                return u => { var s = target.localScale; s.y = start + (end - start) * u; target.localScale = s; };
             });
 
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration) =>
-            TweenManager.To(target, duration, () =>
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) =>
+            Vector(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
+
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
+            Rotate(target, () => target.rotation, q => target.rotation = q, endValue, duration, mode);
+
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
+            Rotate(target, () => target.localRotation, q => target.localRotation = q, endValue, duration, mode);
+
+        // Fast takes the shortest way to the end rotation; FastBeyond360 turns through the Euler angles as given, full turns too.
+        static Tweener Rotate(Transform target, Func<Quaternion> get, Action<Quaternion> set, Vector3 endValue, float duration, RotateMode mode) =>
+            TweenManager.To(target, duration, relative =>
             {
-                var start = target.rotation;
-                var end = Quaternion.Euler(endValue);
-                return e => target.rotation = Quaternion.Slerp(start, end, e);
+                var start = get();
+                var startEuler = start.eulerAngles;
+                var endEuler = relative ? startEuler + endValue : endValue;
+                if (mode == RotateMode.FastBeyond360) return u => set(Quaternion.Euler(Lerp(startEuler, endEuler, u)));
+                var end = Quaternion.Euler(endEuler);
+                return u => set(Quaternion.Slerp(start, end, u));
             });
 
         // Moves along the waypoints from the current local position, at an even speed along the path.
         public static Tweener DOLocalPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
             PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null) =>
-            TweenManager.To(target, duration, () =>
+            TweenManager.To(target, duration, relative =>
             {
                 var pts = new List<Vector3> { target.localPosition };
                 pts.AddRange(path);
@@ -129,12 +228,12 @@ namespace DG.Tweening
                 var lengths = new float[samples.Count];
                 for (int i = 1; i < samples.Count; i++) lengths[i] = lengths[i - 1] + Vector3.Distance(samples[i - 1], samples[i]);
                 float total = lengths[lengths.Length - 1];
-                return e =>
+                return u =>
                 {
-                    float d = e * total;
+                    float d = Mathf.Clamp01(u) * total;
                     int i = 1;
                     while (i < samples.Count - 1 && lengths[i] < d) i++;
-                    float seg = lengths[i] - lengths[i - 1];
+                    float seg = samples.Count > 1 ? lengths[i] - lengths[i - 1] : 0f;
                     target.localPosition = samples.Count == 1 ? samples[0]
                         : Lerp(samples[i - 1], samples[i], seg > 0 ? (d - lengths[i - 1]) / seg : 1f);
                 };
@@ -165,10 +264,39 @@ namespace DG.Tweening
             return t;
         }
 
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween
+        {
+            t.m_Ease = ease;
+            return t;
+        }
+
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
+        {
+            t.m_Loops = loops == 0 ? 1 : loops;
+            t.m_LoopType = loopType;
+            return t;
+        }
+
+        public static T SetRelative<T>(this T t) where T : Tween
+        {
+            t.m_Relative = true;
+            return t;
+        }
+
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             t.m_OnComplete = action;
             return t;
+        }
+    }
+
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween t, bool complete = false)
+        {
+            if (t == null || t.m_Killed) return;
+            if (complete && t.Goto(t.m_Duration * Math.Max(1, t.m_Loops))) t.Complete();
+            t.m_Killed = true;
         }
     }
 }

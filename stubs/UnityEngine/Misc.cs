@@ -34,13 +34,14 @@ namespace UnityEngine
     {
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogException(Exception e) => Console.Error.WriteLine(e);
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
     }
 
     public static class Gizmos
     {
         public static Color color { get; set; }
         public static void DrawWireSphere(Vector3 center, float radius) { }
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
     }
 
     public enum CursorLockMode { None, Locked, Confined }

@@ -85,6 +85,16 @@ namespace UnityEngine
         }
     }
 
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+
+        // An upright capsule, held as the box around it.
+        internal override Box WorldBox() => BoxOf(center, new Vector3(radius * 2f, Math.Max(height, radius * 2f), radius * 2f));
+    }
+
     public class CharacterController : Collider
     {
         public Vector3 center { get; set; }
@@ -146,17 +156,32 @@ namespace UnityEngine
         FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126,
     }
 
+    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+
     public class Rigidbody : Component
     {
-        internal Vector3 m_PendingForce;
+        internal Vector3 m_PendingForce, m_PendingImpulse;
 
         public Vector3 velocity { get; set; }
+        public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
         public RigidbodyConstraints constraints { get; set; }
 
-        // Force mode: the push reaches the velocity at the next physics step.
+        // Forces reach the velocity at the next physics step.
+        public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
+        public void AddForce(Vector3 force, ForceMode mode)
+        {
+            switch (mode)
+            {
+                case ForceMode.Force: m_PendingForce += force; break;
+                case ForceMode.Acceleration: m_PendingForce += force * mass; break;
+                case ForceMode.Impulse: m_PendingImpulse += force; break;
+                default: m_PendingImpulse += force * mass; break;
+            }
+        }
+
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
         {
             var d = transform.position - explosionPosition;
@@ -226,11 +251,13 @@ namespace UnityEngine
 
         // ---- queries: rays and swept boxes against the colliders' boxes ----
 
-        static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float maxDistance, float half, int layerMask, bool all)
+        static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float maxDistance, float half, int layerMask, bool all) =>
+            Cast(origin, direction, maxDistance, new Vector3(half, half, half), layerMask, all);
+
+        static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float maxDistance, Vector3 h, int layerMask, bool all)
         {
             var hits = new List<RaycastHit>();
             var dir = direction.normalized;
-            var h = new Vector3(half, half, half);
             foreach (var c in Colliders())
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
@@ -289,6 +316,10 @@ namespace UnityEngine
         public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance, int layerMask) =>
             Cast(ray.origin, ray.direction, maxDistance, radius, layerMask, true).ToArray();
 
+        // The box keeps its axes: the orientation is not turned.
+        public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance, int layerMask) =>
+            Cast(center, direction, maxDistance, Collider.Abs(halfExtents), layerMask, true).ToArray();
+
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) =>
             First(Cast(start, end - start, (end - start).magnitude, 0f, layerMask, false), out hitInfo);
 
@@ -313,11 +344,12 @@ namespace UnityEngine
                 var rb = go.GetComponent<Rigidbody>();
                 if (rb == null) continue;
                 var force = rb.m_PendingForce;
-                rb.m_PendingForce = Vector3.zero;
+                var impulse = rb.m_PendingImpulse;
+                rb.m_PendingForce = rb.m_PendingImpulse = Vector3.zero;
                 if (rb.isKinematic) continue;
                 var v = rb.velocity;
                 if (rb.useGravity) v += gravity * dt;
-                v += force / rb.mass * dt;
+                v += force / rb.mass * dt + impulse / rb.mass;
                 var c = rb.constraints;
                 if ((c & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
                 if ((c & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;

@@ -50,6 +50,13 @@ namespace UnityEngine.UI
     }
 }
 
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : Behaviour
+    {
+    }
+}
+
 namespace UnityEngine.SceneManagement
 {
     public struct Scene

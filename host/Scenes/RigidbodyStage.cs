@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// The stage of the Rigidbody player (PlayerMove): ground, an enemy's attacking part with its
+/// DamageArea, an elevator, a glass press, a can battle zone, and a LifeResource block.
+/// </summary>
+public static class RigidbodyStage
+{
+    public const string Name = "RigidbodyStage";
+    public static readonly Vector3 Start = new Vector3(0, 1.25f, 0);
+
+    public static void Build()
+    {
+        PlayerRig.Ground("Ground", new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200));
+        PlayerRig.BuildRigidbody(Start);
+        var playerMask = (LayerMask)(1 << PlayerRig.PlayerLayer);
+
+        var claw = PlayerRig.Obj("EnemyClaw", null, new Vector3(-8, 1, 0));
+        var clawCollider = claw.AddComponent<BoxCollider>();
+        clawCollider.isTrigger = true;
+        PlayerRig.Add<DamageArea>(claw, ("attackableColliders", new Collider[] { clawCollider }));
+
+        // The elevator's box hangs in a model turned so that its local back is down, at a hundred times scale.
+        var elevator = PlayerRig.Obj("Elevator", null, new Vector3(10, 1, 0));
+        elevator.transform.localScale = new Vector3(3, 2, 3);
+        elevator.AddComponent<BoxCollider>().isTrigger = true;
+        var frame = PlayerRig.Obj("ElevatorFrame", null, new Vector3(10, 0, 0));
+        frame.transform.localRotation = Quaternion.Euler(-90, 0, 0);
+        frame.transform.localScale = new Vector3(100, 100, 100);
+        var box = PlayerRig.Obj("ElevatorBox", frame.transform, new Vector3(0, 0, 0.06f));
+        box.transform.localScale = new Vector3(0.03f, 0.03f, 0.005f);
+        box.AddComponent<BoxCollider>();
+        var pressPoint = PlayerRig.Obj("ElevatorPressPoint", box.transform, new Vector3(0, 0, -0.6f));
+        var gear = PlayerRig.Obj("ElevatorGear", frame.transform, new Vector3(0.03f, 0, 0.04f));
+        PlayerRig.Add<ElevatorMove>(elevator, ("boxObj", pressPoint), ("halfSize", new Vector3(3, 1, 3)), ("direction", Vector3.down),
+            ("length", 1f), ("mask", playerMask), ("box", box), ("gears", new[] { gear }));
+
+        PlayerRig.Add<GlassPress>(PlayerRig.Obj("GlassPress", null, new Vector3(20, 4, 0)),
+            ("halfSize", new Vector3(3, 2, 3)), ("direction", Vector3.down), ("length", 3f), ("mask", playerMask));
+
+        var zone = PlayerRig.Obj("CanBattleZone", null, new Vector3(-20, 1, 0));
+        zone.transform.localScale = new Vector3(4, 2, 4);
+        zone.AddComponent<BoxCollider>().isTrigger = true;
+        var wall = PlayerRig.Obj("BattleWall", null, new Vector3(-20, 0, 6), false);
+        wall.transform.localScale = new Vector3(0.9f, 0f, 0.9f);
+        var targets = new[] { PlayerRig.Obj("Can", null, new Vector3(-24, 1, 4), false), PlayerRig.Obj("Can", null, new Vector3(-16, 1, 4), false) };
+        PlayerRig.Add<CanBattleZone>(zone, ("wallObj", wall), ("targetScale", new Vector3(8, 4, 1)), ("targets", targets),
+            ("rewards", PlayerRig.Obj("Rewards", null, new Vector3(-20, 1, 8), false)));
+
+        PlayerRig.Ground("Target", new Vector3(30, 0.5f, 0), new Vector3(2, 1, 2)).AddComponent<LifeResource>().HP = 3;
+    }
+}

@@ -1,0 +1,199 @@
+using System;
+using CriWare;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The Rigidbody player PlayerMove and the parts that act on it.</summary>
+public class RigidbodyPlayerTests
+{
+    static PlayerMove Move => Play.Player.GetComponent<PlayerMove>();
+    static Rigidbody Body => Play.Player.GetComponent<Rigidbody>();
+    static Vector3 Pos => Play.Player.transform.position;
+
+    static void Load(string form = "METAL", Vector3? at = null)
+    {
+        Play.Load(RigidbodyStage.Name);
+        Play.Player.tag = form;
+        Engine.Step();
+        if (at != null) Play.Player.transform.position = at.Value;
+    }
+
+    static float Walk(string form)
+    {
+        Load(form);
+        Play.Hold("w", 30);
+        return Pos.z;
+    }
+
+    static float JumpTop(string form)
+    {
+        Load(form);
+        Play.Hold("space", 1);
+        float top = 0f;
+        for (int i = 0; i < 150; i++)
+        {
+            Engine.Step();
+            top = Math.Max(top, Pos.y - RigidbodyStage.Start.y);
+        }
+        return top;
+    }
+
+    [Fact]
+    public void WalkAndJumpFollowTheFormsSpeedJumpAndMass()
+    {
+        Assert.Equal(1.2f / 0.8f, Walk("RUBBER") / Walk("METAL"), 1);
+        Assert.Equal(3f, Body.mass);
+        Play.Hold("d", 40);
+        Assert.True(Vector3.Dot(Play.Player.transform.forward, Vector3.right) > 0.95f);
+
+        Load();
+        Engine.SetAxis("Vertical", 0.4f);
+        Engine.Step(10);
+        Assert.Equal(0f, Pos.z, 2);
+        Play.Axis("Vertical", 0.6f, 10);
+        Assert.True(Pos.z > 0.5f);
+
+        float metal = JumpTop("METAL"), rubber = JumpTop("RUBBER");
+        Assert.Equal(1f, Body.mass);
+        Assert.InRange(metal, 2.5f, 3.5f);
+        Assert.InRange(rubber / metal, 2.5f, 2.8f);
+    }
+
+    [Fact]
+    public void TheHipDropRunsTheFormsAttackAndTheMetalSkillStrikesBelow()
+    {
+        Load("METAL", new Vector3(30, 8, 0));
+        Engine.Step(20);
+        Play.Hold("space", 1);
+        Engine.Step();
+        Assert.True(Body.velocity.y < -10f);
+        Engine.Step(40);
+        Assert.Equal("Metal_SFX/3", Play.Player.GetComponent<CriAtomSource>().LastPlayed);
+        var target = UnityEngine.Object.FindObjectOfType<LifeResource>();
+        Assert.True(target.direct);
+        Assert.Equal(2f, target.HP);
+    }
+
+    [Fact]
+    public void FastRubberAndGlassLandingsSquashAndBreak()
+    {
+        Load("RUBBER", new Vector3(0, 30, 0));
+        Engine.Hold("space");
+        for (int i = 0; i < 200 && !Move.flag_Rubber; i++) Engine.Step();
+        Engine.Step(15);
+        Assert.Equal(0.5f, Play.Player.transform.localScale.y, 2);
+        Engine.Release("space");
+        Engine.Step(20);
+        Assert.False(Move.flag_Rubber);
+        Assert.True(Pos.y > 3f);
+
+        Load("GLASS", new Vector3(0, 30, 0));
+        for (int i = 0; i < 200 && !Move.flag_Glass; i++) Engine.Step();
+        Assert.True(Move.flag_Glass);
+        Engine.Step(60);
+        var heart = GameObject.Find("MochiHeart").transform.position;
+        Play.Hold("LeftShift", 1);
+        Assert.False(Move.flag_Glass);
+        Assert.Equal(heart + new Vector3(0, 2, 0), Pos);
+    }
+
+    [Fact]
+    public void AnEnemyHitCostsOneHpPerCoolTimeAndKnocksThePlayerBack()
+    {
+        Load();
+        var damage = Play.Player.GetComponent<Damage_Manager>();
+        var hp = UnityEngine.Object.FindObjectOfType<PlayerHP_Manager>();
+        Engine.Step(50);
+        damage.OnDamage = true;
+        Engine.Step(3);
+        Assert.Equal(2, hp.HPCount);
+        Assert.True(Pos.y > RigidbodyStage.Start.y + 0.01f);
+        damage.OnDamage = true;
+        Engine.Step();
+        Assert.Equal(2, hp.HPCount);
+        Engine.Step(60);
+        damage.OnDamage = true;
+        Engine.Step();
+        Assert.Equal(1, hp.HPCount);
+    }
+
+    [Fact]
+    public void TouchingAnAttackingPartKnocksBackAndBlinksForTheInvulnerableTime()
+    {
+        Load("METAL", new Vector3(-8, 1.25f, 0));
+        var mesh = GameObject.Find("Body").GetComponent<SkinnedMeshRenderer>();
+        Engine.Step(3);
+        Assert.False(mesh.enabled);
+        Assert.True(Body.velocity.y > 1f);
+        Play.Player.transform.position = RigidbodyStage.Start;
+        int blinks = 0;
+        bool last = mesh.enabled;
+        for (int i = 0; i < 250; i++)
+        {
+            Engine.Step();
+            if (mesh.enabled != last) blinks++;
+            last = mesh.enabled;
+        }
+        Assert.True(blinks > 10, blinks.ToString());
+        Assert.True(mesh.enabled);
+    }
+
+    [Fact]
+    public void TheElevatorComesDownInTwoStepsReturnsAndTurnsBackOverAPlayer()
+    {
+        Load("METAL", new Vector3(10, 1.25f, 0));
+        var box = GameObject.Find("ElevatorBox").transform;
+        var trigger = GameObject.Find("Elevator").GetComponent<BoxCollider>();
+        Engine.Step(2);
+        Play.Player.transform.position = new Vector3(0, 1.25f, 0);
+        Engine.Step(60);
+        Assert.InRange(box.position.y, 5.2f, 5.4f);
+        Assert.False(trigger.enabled);
+        Engine.Step(90);
+        Assert.Equal(0f, box.position.y, 1);
+        Engine.Step(330);
+        Assert.Equal(6f, box.position.y, 1);
+        Assert.True(trigger.enabled);
+
+        Load("GLASS", new Vector3(10, 1.25f, 0));
+        box = GameObject.Find("ElevatorBox").transform;
+        float lowest = 10f;
+        for (int i = 0; i < 300; i++)
+        {
+            Engine.Step();
+            lowest = Math.Min(lowest, box.position.y);
+        }
+        Assert.True(lowest > 3f, lowest.ToString());
+        Assert.True(Move.flag_Glass);
+    }
+
+    [Fact]
+    public void TheGlassPressBreaksAWholeGlassPlayerOnly()
+    {
+        Load("METAL", new Vector3(20, 1.25f, 0));
+        Engine.Step(5);
+        Assert.False(Move.flag_Glass);
+        Load("GLASS", new Vector3(20, 1.25f, 0));
+        Engine.Step(2);
+        Assert.True(Move.flag_Glass);
+    }
+
+    [Fact]
+    public void TheCanBattleZoneRaisesTheWallAndGivesTheRewardsOnceTheTargetsAreGone()
+    {
+        Load("METAL", new Vector3(-20, 1.25f, 0));
+        Engine.Step(20);
+        var wall = GameObject.Find("BattleWall");
+        Assert.Equal(new Vector3(8, 4, 1), wall.transform.localScale);
+        var cans = GameObject.FindObjectsOfType<Transform>();
+        int destroyed = 0;
+        foreach (var t in cans)
+            if (t.name == "Can") { UnityEngine.Object.Destroy(t.gameObject); destroyed++; }
+        Assert.Equal(2, destroyed);
+        Engine.Step(2);
+        Assert.True(GameObject.Find("Rewards") != null);
+        Engine.Step(15);
+        Assert.False(wall.activeSelf);
+    }
+}
