@@ -111,7 +111,7 @@ public static class Program
     public static string Status()
     {
         var s = new List<string> { "frame=" + Time.frameCount, "scene=" + SceneManager.GetActiveScene().name };
-        var player = GameObject.Find("Matel");
+        var player = GameObject.Find("Matel") ?? GameObject.Find("Player");
         if (player != null)
         {
             s.Add("pos=" + player.transform.position);

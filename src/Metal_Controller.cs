@@ -83,8 +83,8 @@ public class Metal_Controller : MonoBehaviour
 
 
 /// <summary>
-/// The differences are absolute values, so the move is always in +X, +Y and +Z whichever side the
-/// magnet is on. For example, a 2-unit gap with Mforce 0.1 gives 0.2 units per step.
+/// Each axis moves toward the magnet by its gap times Mforce. For example, a 2-unit gap with Mforce
+/// 0.1 gives 0.2 units per step.
 /// </summary>
 private void OnTriggerStay(Collider other)
 {
@@ -93,9 +93,9 @@ private void OnTriggerStay(Collider other)
         {
 
             //引き寄せ座標-引き寄せられている座標
-            X = Mathf.Abs(other.transform.position.x - Metal.transform.position.x);
-            Y = Mathf.Abs(other.transform.position.y - Metal.transform.position.y);
-            Z = Mathf.Abs(other.transform.position.z - Metal.transform.position.z);
+            X = other.transform.position.x - Metal.transform.position.x;
+            Y = other.transform.position.y - Metal.transform.position.y;
+            Z = other.transform.position.z - Metal.transform.position.z;
 
             //差分にMforceを掛けた分だけ引き寄せる
             Metal.transform.position += new Vector3(X*Mforce, Y*Mforce, Z*Mforce);

@@ -161,7 +161,7 @@ public class Player_Manager : MonoBehaviour
 		// on selection, and the player to be airborne.
 		if(gameObject.CompareTag("METAL") && !isJump && Input.GetKeyDown(KeyCode.LeftShift))
         {
-            RaycastHit[] hits=Physics.BoxCastAll(transform.position,Vector3.one*1.5f,transform.up * -0.01f,Quaternion.identity,(int)layermask);
+            RaycastHit[] hits=Physics.BoxCastAll(transform.position,Vector3.one*1.5f,transform.up * -0.01f,Quaternion.identity,1.0f,(int)layermask);
             for (int i = 0; i < hits.Length; i++)
 			{	
                 // hipAttacked is set only when the cast hits something, and a later grounded frame

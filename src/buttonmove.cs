@@ -19,20 +19,19 @@ public class buttonmove : MonoBehaviour
     {
         if (collision.gameObject.tag == "Player")
         {
-            // Once i reaches 1 it is reset to 0, so the second check also runs in the same hit.
-            // The button always ends with mat2.
+            // Hits alternate: the first gives mat1, the next mat2, and i starts over.
             i++;
             if (i == 1)
             {
                 gameObject.GetComponent<Renderer>().material = mat1;
                 gameObject.tag = "mat1";
-                i = 0;
             }
 
-            if (i == 0)
+            if (i == 2)
             {
                 gameObject.GetComponent<Renderer>().material = mat2;
                 gameObject.tag = "mat2";
+                i = 0;
             }
         }
     }

@@ -69,8 +69,8 @@ public class metalCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Ice slowdown: this runs every physics step on top of the Update movement, adding 1 unit per
-    /// second in the same direction rather than replacing it.
+    /// Ice slowdown: this runs every physics step on top of the Update movement, taking 1 unit per
+    /// second off it, against the input's direction.
     /// </summary>
     private void OnTriggerStay(Collider other)
     {
@@ -80,22 +80,22 @@ public class metalCtrl : MonoBehaviour
                     
             if(Input.GetKey(KeyCode.UpArrow))
             {
-                this.transform.Translate(1.0f * Time.deltaTime, 0, 0);
+                this.transform.Translate(-1.0f * Time.deltaTime, 0, 0);
             }
 
             if(Input.GetKey(KeyCode.DownArrow))
             {
-                this.transform.Translate(-1.0f * Time.deltaTime, 0, 0);
+                this.transform.Translate(1.0f * Time.deltaTime, 0, 0);
             }
 
             if(Input.GetKey(KeyCode.RightArrow))
             {
-                this.transform.Translate(0, 0, -1.0f * Time.deltaTime);
+                this.transform.Translate(0, 0, 1.0f * Time.deltaTime);
             }
 
             if(Input.GetKey(KeyCode.LeftArrow))
             {
-                this.transform.Translate(0, 0, 1.0f * Time.deltaTime);
+                this.transform.Translate(0, 0, -1.0f * Time.deltaTime);
             }
         }
     }

@@ -9,5 +9,6 @@ public static class Scenes
     {
         Engine.RegisterScene(StageScene.Name, StageScene.Build);
         Engine.RegisterScene(RigidbodyStage.Name, RigidbodyStage.Build);
+        Engine.RegisterScene(RingPlayerScene.Name, RingPlayerScene.Build);
     }
 }

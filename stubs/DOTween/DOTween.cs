@@ -157,11 +157,11 @@ namespace DG.Tweening
             }
         }
 
-        internal static int Kill(object target)
+        internal static int Kill(object target, bool complete)
         {
             int n = 0;
-            foreach (var t in s_Tweens)
-                if (!t.m_Killed && Equals(t.m_Target, target)) { t.m_Killed = true; n++; }
+            foreach (var t in s_Tweens.ToArray())
+                if (!t.m_Killed && ReferenceEquals(t.m_Target, target)) { t.Kill(complete); n++; }
             return n;
         }
 
@@ -185,6 +185,9 @@ namespace DG.Tweening
                 var end = relative ? start + endValue : endValue;
                 return u => set(Lerp(start, end, u));
             });
+
+        // Kills the tweens of the target; the count killed.
+        public static int DOKill(this Component target, bool complete = false) => TweenManager.Kill(target, complete);
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
             Vector(target, () => target.localScale, v => target.localScale = v, endValue, duration);

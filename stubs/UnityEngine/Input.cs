@@ -71,6 +71,8 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => s_Cur.Contains((int)key) && !s_Prev.Contains((int)key);
         public static bool GetKeyUp(KeyCode key) => !s_Cur.Contains((int)key) && s_Prev.Contains((int)key);
         public static bool GetKeyDown(string name) => GetKeyDown((KeyCode)Code(name));
+        public static bool GetKey(string name) => GetKey((KeyCode)Code(name));
+        public static bool GetKeyUp(string name) => GetKeyUp((KeyCode)Code(name));
 
         public static bool GetMouseButton(int button) => GetKey((KeyCode)(323 + button));
         public static bool GetMouseButtonUp(int button) => GetKeyUp((KeyCode)(323 + button));
@@ -95,6 +97,9 @@ namespace UnityEngine
             else return v;
             return Mathf.Clamp(v, -1f, 1f);
         }
+
+        // No smoothing here, so the raw value is the same.
+        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 
         static float Keys(KeyCode a, KeyCode b) => GetKey(a) || GetKey(b) ? 1f : 0f;
     }

@@ -74,6 +74,11 @@ namespace UnityEngine
         public HeaderAttribute(string header) { this.header = header; }
     }
 
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class SpaceAttribute : PropertyAttribute
+    {
+    }
+
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
@@ -92,6 +97,15 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
+        internal float m_Rate = 10f;
+
+        public struct EmissionModule
+        {
+            internal ParticleSystem m_System;
+            public float rateOverTimeMultiplier { get => m_System.m_Rate; set => m_System.m_Rate = value; }
+        }
+
+        public EmissionModule emission => new EmissionModule { m_System = this };
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
     }
@@ -112,6 +126,17 @@ namespace UnityEngine
         }
     }
 
+    public class LineRenderer : Renderer
+    {
+        internal readonly Vector3[] m_Positions = new Vector3[2];
+
+        public void SetPosition(int index, Vector3 position) => m_Positions[index] = position;
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
     public class SkinnedMeshRenderer : Renderer
     {
     }
@@ -124,7 +149,33 @@ namespace UnityEngine
         public bool GetBool(string name) => m_Parameters.TryGetValue(name, out var v) && v is bool b && b;
     }
 
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1920;
+        public static int height { get; private set; } = 1080;
+    }
+
     public class Camera : Behaviour
     {
+        public float fieldOfView { get; set; } = 60f;
+
+        // The first enabled camera tagged MainCamera.
+        public static Camera main
+        {
+            get
+            {
+                foreach (var o in World.AllObjects())
+                    if (o is Camera c && c.enabled && c.CompareTag("MainCamera")) return c;
+                return null;
+            }
+        }
+
+        // A perspective ray from the camera through a screen point (pixels, origin bottom left).
+        public Ray ScreenPointToRay(Vector3 pos)
+        {
+            float t = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f), aspect = Screen.width / (float)Screen.height;
+            float x = (pos.x / Screen.width * 2f - 1f) * t * aspect, y = (pos.y / Screen.height * 2f - 1f) * t;
+            return new Ray(transform.position, transform.forward + transform.right * x + transform.up * y);
+        }
     }
 }

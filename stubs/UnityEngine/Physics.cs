@@ -171,6 +171,7 @@ namespace UnityEngine
 
         // Forces reach the velocity at the next physics step.
         public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
+        public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z), ForceMode.Force);
         public void AddForce(Vector3 force, ForceMode mode)
         {
             switch (mode)
@@ -303,6 +304,8 @@ namespace UnityEngine
             return hits.Count > 0;
         }
 
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) =>
+            Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) =>
             Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) =>
@@ -313,9 +316,13 @@ namespace UnityEngine
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) =>
             First(Cast(origin, direction, maxDistance, radius, layerMask, false), out hitInfo);
 
+        public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask) =>
+            Cast(origin, direction, maxDistance, radius, layerMask, true).ToArray();
         public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance, int layerMask) =>
             Cast(ray.origin, ray.direction, maxDistance, radius, layerMask, true).ToArray();
 
+        public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance) =>
+            BoxCastAll(center, halfExtents, direction, orientation, maxDistance, DefaultRaycastLayers);
         // The box keeps its axes: the orientation is not turned.
         public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance, int layerMask) =>
             Cast(center, direction, maxDistance, Collider.Abs(halfExtents), layerMask, true).ToArray();

@@ -50,6 +50,14 @@ namespace UnityEngine.UI
     }
 }
 
+namespace UnityEngine.UIElements
+{
+    // The namespace is imported by a script that uses nothing from it.
+    public class VisualElement
+    {
+    }
+}
+
 namespace UnityEngine.EventSystems
 {
     public class EventSystem : Behaviour
