@@ -64,6 +64,23 @@ public static class Prototype
         return (body, eye, broke, PlayerRig.Obj("Particle_Glass", null, new Vector3(0, -100, 0)));
     }
 
+    /// <summary>A ring menu's material entries, one per form, as its inspector lists them.</summary>
+    public static T[] Folder<T>(GameObject[] models, GameObject[] particles, params string[] names) where T : new()
+    {
+        var folder = new T[3];
+        float[] mass = { 3, 1, 2 };
+        for (int i = 0; i < 3; i++)
+        {
+            folder[i] = new T();
+            var form = PlayerRig.Forms[i];
+            foreach (var (field, value) in new (string, object)[] { ("name", names.Length > 0 ? names[i] : form), ("icon", new Sprite()),
+                ("mat", new Material { name = form }), ("mass", mass[i]), ("bounces", new PhysicMaterial { name = form }), ("tag", form),
+                ("playerModel", models[i]), ("Particle", particles[i]) })
+                StandIn.Engine.Set(folder[i], field, value);
+        }
+        return folder;
+    }
+
     public static GameObject Body(string name, Vector3 position, string tag, Vector3 size)
     {
         var go = PlayerRig.Obj(name, null, position);

@@ -29,14 +29,7 @@ public static class RingPlayerScene
         sphere.center = new Vector3(0, 0.5f, 0);
         sphere.enabled = false;
         var (models, particles) = Prototype.Forms(player);
-        var folder = new RingComand_Manager.Materials[3];
-        float[] mass = { 3, 1, 2 };
-        for (int i = 0; i < 3; i++)
-            folder[i] = new RingComand_Manager.Materials
-            {
-                name = PlayerRig.Forms[i], icon = new Sprite(), mat = new Material { name = PlayerRig.Forms[i] }, mass = mass[i],
-                bounces = new PhysicMaterial { name = PlayerRig.Forms[i] }, tag = PlayerRig.Forms[i], playerModel = models[i], Particle = particles[i],
-            };
+        var folder = Prototype.Folder<RingComand_Manager.Materials>(models, particles);
         PlayerRig.Add<RingComand_Manager>(player, ("materialFolder", folder), ("ringPartsPrefab", prefab), ("ringpartsParent", rings), ("iconParent", icons));
 
         var dropEffect = PlayerRig.Obj("DropEffect", player.transform, default, false);

@@ -10,5 +10,8 @@ public static class Scenes
         Engine.RegisterScene(StageScene.Name, StageScene.Build);
         Engine.RegisterScene(RigidbodyStage.Name, RigidbodyStage.Build);
         Engine.RegisterScene(RingPlayerScene.Name, RingPlayerScene.Build);
+        Engine.RegisterScene(RingPlayer1Scene.Name, RingPlayer1Scene.Build);
+        Engine.RegisterScene(RingPlayerAScene.Name, RingPlayerAScene.Build);
+        Engine.RegisterScene(MagnetPlayerScene.Name, MagnetPlayerScene.Build);
     }
 }

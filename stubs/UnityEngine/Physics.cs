@@ -367,7 +367,8 @@ namespace UnityEngine
             SendContacts(colliders);
         }
 
-        // Pushes the body out of each solid collider along the shortest axis and stops the velocity into it.
+        // Pushes the body out of each solid collider along the shortest axis and stops the velocity into it;
+        // friction (Unity's default 0.6) takes up to 0.6 of that stopped speed off the sliding speed.
         static Vector3 PushApart(Rigidbody rb, List<Collider> colliders, Vector3 v)
         {
             foreach (var own in colliders)
@@ -390,7 +391,11 @@ namespace UnityEngine
                     var push = Vector3.zero;
                     push[axis] = best * sign;
                     rb.transform.position += push;
-                    if (v[axis] * sign < 0) v[axis] = 0;
+                    if (v[axis] * sign >= 0) continue;
+                    float stopped = Math.Abs(v[axis]);
+                    v[axis] = 0;
+                    float slide = v.magnitude;
+                    if (slide > 0) v *= Math.Max(0f, slide - 0.6f * stopped) / slide;
                 }
             }
             return v;
