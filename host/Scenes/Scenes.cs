@@ -13,5 +13,6 @@ public static class Scenes
         Engine.RegisterScene(RingPlayer1Scene.Name, RingPlayer1Scene.Build);
         Engine.RegisterScene(RingPlayerAScene.Name, RingPlayerAScene.Build);
         Engine.RegisterScene(MagnetPlayerScene.Name, MagnetPlayerScene.Build);
+        Engine.RegisterScene(PrototypesScene.Name, PrototypesScene.Build);
     }
 }
