@@ -14,5 +14,6 @@ public static class Scenes
         Engine.RegisterScene(RingPlayerAScene.Name, RingPlayerAScene.Build);
         Engine.RegisterScene(MagnetPlayerScene.Name, MagnetPlayerScene.Build);
         Engine.RegisterScene(PrototypesScene.Name, PrototypesScene.Build);
+        Engine.RegisterScene(MaterialControllersScene.Name, MaterialControllersScene.Build);
     }
 }
