@@ -34,6 +34,9 @@ public static class PlayerRig
         return c;
     }
 
+    /// <summary>A prefab asset: not in the scene, copied by Instantiate.</summary>
+    public static GameObject Prefab(string name) => Engine.Prefab(new GameObject(name));
+
     /// <summary>A solid box on the ground layer, top face at the given height.</summary>
     public static GameObject Ground(string name, Vector3 center, Vector3 size)
     {
@@ -98,7 +101,7 @@ public static class PlayerRig
             piece.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
         }
         Add<GlassBodyFirstPositions>(broke, ("parts", new[] { brokeBody, brokeEye }));
-        var particleGlass = Obj("Particle_Glass", null, new Vector3(0, -100, 0));
+        var particleGlass = Prefab("Particle_Glass");
         var dropEffect = Obj("DropEffect", player.transform, default, false);
         dropEffect.AddComponent<CriAtomSource>();
         var powerMetal = Obj("Power_Metal", player.transform, default, false);
@@ -233,7 +236,8 @@ public static class PlayerRig
                 bounces = new PhysicMaterial { name = Forms[i] }, tag = Forms[i], Particle = particle,
             };
         }
-        var ringPrefab = Rect("SelectArea", null, false).gameObject;
+        var ringPrefab = Prefab("SelectArea");
+        ringPrefab.AddComponent<RectTransform>();
         ringPrefab.AddComponent<Image>();
         Add<MaterialMochiMochi>(player, ("materialFolder", forms), ("bodyParts", body), ("ringPartsPrefab", ringPrefab),
             ("ringpartsParent", Rect("RingParts", playPanel.transform).gameObject), ("iconParent", Rect("RingIcons", playPanel.transform).gameObject),

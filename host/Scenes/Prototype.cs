@@ -21,7 +21,7 @@ public static class Prototype
     /// <summary>The ring slice prefab and the parents the ring menu fills.</summary>
     public static (GameObject prefab, GameObject rings, GameObject icons) RingUi()
     {
-        var prefab = PlayerRig.Obj("SelectArea", null, default, false);
+        var prefab = PlayerRig.Prefab("SelectArea");
         prefab.AddComponent<RectTransform>();
         prefab.AddComponent<Image>();
         var canvas = PlayerRig.Obj("Canvas");
@@ -61,7 +61,7 @@ public static class Prototype
             shard.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
         }
         PlayerRig.Add<GlassBodyFirstPositions>(broke, ("parts", shards));
-        return (body, eye, broke, PlayerRig.Obj("Particle_Glass", null, new Vector3(0, -100, 0)));
+        return (body, eye, broke, PlayerRig.Prefab("Particle_Glass"));
     }
 
     /// <summary>A ring menu's material entries, one per form, as its inspector lists them.</summary>

@@ -22,7 +22,7 @@ public static class PrototypesScene
         var actionA = Body("ActionA", 10);
         actionA.AddComponent<LineRenderer>();
         actionA.AddComponent<ActionA>();
-        PlayerRig.Add<HipDropA>(Body("HipDropA", 20), ("particleObject", PlayerRig.Obj("HipImpact", null, new Vector3(0, -100, 0))));
+        PlayerRig.Add<HipDropA>(Body("HipDropA", 20), ("particleObject", PlayerRig.Prefab("HipImpact")));
         var anim = Body("AnimationCtrl", 30);
         anim.tag = "RUBBER";
         anim.AddComponent<Animator>();

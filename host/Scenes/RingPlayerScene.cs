@@ -41,7 +41,7 @@ public static class RingPlayerScene
         };
         var manager = PlayerRig.Add<Player_Manager>(player, ("rgb", rb), ("MoveSpeed", 6f), ("Jump", 7f), ("RotateSpeed", 10f),
             ("RUBBERBoundSpeed", -5f), ("layermask", (LayerMask)(1 << Prototype.EnemyLayer)), ("SpecialAction", special), ("DropEffect", dropEffect));
-        var metal = PlayerRig.Add<MetalAction>(player, ("Player", player), ("Impact", PlayerRig.Obj("Impact", null, new Vector3(0, -100, 0))),
+        var metal = PlayerRig.Add<MetalAction>(player, ("Player", player), ("Impact", PlayerRig.Prefab("Impact")),
             ("HipDropTime", 0.3f), ("power_Metal", powerMetal));
         var scale = PlayerRig.Add<ScaleChange_Manager>(player, ("player", manager), ("NormalMoveSpeed", 6f), ("MoveSpeedChangeAmount", 3f),
             ("JumpChangeAmount", 6f), ("HipDropTime", 0.3f));
@@ -60,7 +60,7 @@ public static class RingPlayerScene
         var hearts = new Image[2];
         for (int i = 0; i < 2; i++) hearts[i] = PlayerRig.Obj("EnemyHeart" + i, enemy.transform).AddComponent<Image>();
         PlayerRig.Add<EnemyHP_Manager>(enemy, ("Enemy_HP", 2), ("Enemy_Hearts", hearts));
-        PlayerRig.Add<Damage_Effect_Manager>(enemy, ("effect", PlayerRig.Obj("HitEffect", null, new Vector3(0, -100, 0))));
+        PlayerRig.Add<Damage_Effect_Manager>(enemy, ("effect", PlayerRig.Prefab("HitEffect")));
         PlayerRig.Add<MetalActionDebug>(enemy, ("Player", player));
     }
 }

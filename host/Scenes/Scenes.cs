@@ -15,5 +15,6 @@ public static class Scenes
         Engine.RegisterScene(MagnetPlayerScene.Name, MagnetPlayerScene.Build);
         Engine.RegisterScene(PrototypesScene.Name, PrototypesScene.Build);
         Engine.RegisterScene(MaterialControllersScene.Name, MaterialControllersScene.Build);
+        Engine.RegisterScene(PetStageScene.Name, PetStageScene.Build);
     }
 }

@@ -45,6 +45,9 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) => s_Objects.Add(go);
 
+        // A prefab: an asset outside the scene that Instantiate copies; it gets no callbacks.
+        internal static void MakeAsset(GameObject go) => Subtree(go, g => s_Objects.Remove(g));
+
         internal static IEnumerable<GameObject> GameObjects() => s_Objects.ToArray();
 
         internal static IEnumerable<Object> AllObjects()
