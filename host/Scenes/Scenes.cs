@@ -16,5 +16,6 @@ public static class Scenes
         Engine.RegisterScene(PrototypesScene.Name, PrototypesScene.Build);
         Engine.RegisterScene(MaterialControllersScene.Name, MaterialControllersScene.Build);
         Engine.RegisterScene(PetStageScene.Name, PetStageScene.Build);
+        Engine.RegisterScene(StagePartsScene.Name, StagePartsScene.Build);
     }
 }
