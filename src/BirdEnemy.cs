@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using UnityChan;
 
 /// <summary>
 /// Bird enemy: idles and shakes its head, notices the player through the patrol script, then flies

@@ -7,7 +7,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Linear, OutQuad }
+    public enum Ease { Linear, InSine, OutSine, OutQuad, InOutQuad, InQuart, OutQuart, InOutQuart, OutBack, OutBounce, OutElastic }
 
     public enum LoopType { Restart, Yoyo, Incremental }
 
@@ -35,9 +35,24 @@ namespace DG.Tweening
 
         internal static float Eval(Ease ease, float t)
         {
+            const float pi = (float)Math.PI;
             switch (ease)
             {
                 case Ease.Linear: return t;
+                case Ease.InSine: return 1f - (float)Math.Cos(t * pi / 2f);
+                case Ease.OutSine: return (float)Math.Sin(t * pi / 2f);
+                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
+                case Ease.InQuart: return t * t * t * t;
+                case Ease.OutQuart: return 1f - (float)Math.Pow(1f - t, 4);
+                case Ease.InOutQuart: return t < 0.5f ? 8f * t * t * t * t : 1f - 8f * (float)Math.Pow(1f - t, 4);
+                case Ease.OutBack: return 1f + 2.70158f * (float)Math.Pow(t - 1f, 3) + 1.70158f * (float)Math.Pow(t - 1f, 2);
+                case Ease.OutElastic: return t <= 0f || t >= 1f ? t : (float)(Math.Pow(2, -10 * t) * Math.Sin((t * 10 - 0.75) * (2 * Math.PI / 3)) + 1);
+                case Ease.OutBounce:
+                    if (t < 1f / 2.75f) return 7.5625f * t * t;
+                    if (t < 2f / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
+                    if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
+                    t -= 2.625f / 2.75f;
+                    return 7.5625f * t * t + 0.984375f;
                 default: return -t * (t - 2f);
             }
         }
@@ -108,6 +123,18 @@ namespace DG.Tweening
             return this;
         }
 
+        public Sequence Join(Tween t)
+        {
+            Add(m_LastStart, t);
+            return this;
+        }
+
+        public Sequence AppendCallback(TweenCallback callback)
+        {
+            m_Calls.Add((m_Duration, callback, false));
+            return this;
+        }
+
         public Sequence AppendInterval(float interval)
         {
             m_Duration += interval;
@@ -118,7 +145,13 @@ namespace DG.Tweening
         {
             bool done = Position(t, out _, out float u);
             float local = u * m_Duration;
-            foreach (var (at, tween) in m_Items)
+            for (int i = 0; i < m_Calls.Count; i++)
+            {
+                if (m_Calls[i].done || local < m_Calls[i].at) continue;
+                m_Calls[i] = (m_Calls[i].at, m_Calls[i].call, true);
+                m_Calls[i].call?.Invoke();
+            }
+            foreach (var (at, tween) in m_Items.ToArray())
             {
                 if (tween.m_Killed || local < at + tween.m_Delay) continue;
                 if (tween.Goto(local - at - tween.m_Delay)) tween.Complete();
@@ -171,6 +204,9 @@ namespace DG.Tweening
     public static class DOTween
     {
         public static Sequence Sequence() => TweenManager.Add(new Sequence());
+
+        // The stand-in grows as needed.
+        public static void SetTweensCapacity(int tweenersCapacity, int sequencesCapacity) { }
     }
 
     public static class ShortcutExtensions
@@ -192,6 +228,21 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
             Vector(target, () => target.localScale, v => target.localScale = v, endValue, duration);
 
+        public static Tweener DOScale(this Transform target, float endValue, float duration) =>
+            target.DOScale(new Vector3(endValue, endValue, endValue), duration);
+
+        // Shakes the rotation by random angles up to strength, fading out to the start rotation.
+        public static Tweener DOShakeRotation(this Transform target, float duration, float strength = 90f, int vibrato = 10, float randomness = 90f, bool fadeOut = true) =>
+            TweenManager.To(target, duration, relative =>
+            {
+                var start = target.localRotation;
+                return u =>
+                {
+                    float amount = strength * (fadeOut ? 1f - u : 1f) * (u >= 1f ? 0f : 1f);
+                    target.localRotation = start * Quaternion.Euler(UnityEngine.Random.Range(-amount, amount), UnityEngine.Random.Range(-amount, amount), UnityEngine.Random.Range(-amount, amount));
+                };
+            });
+
         public static Tweener DOScaleY(this Transform target, float endValue, float duration) =>
             TweenManager.To(target, duration, relative =>
             {
@@ -201,6 +252,36 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) =>
             Vector(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
+
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
+            Vector(target, () => target.position, v => target.position = v, endValue, duration);
+
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration) =>
+            Axis(target, () => target.position, v => target.position = v, 1, endValue, duration);
+
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) =>
+            Axis(target, () => target.localPosition, v => target.localPosition = v, 1, endValue, duration);
+
+        // One axis of a Vector3 to the end value.
+        static Tweener Axis(Transform target, Func<Vector3> get, Action<Vector3> set, int axis, float endValue, float duration) =>
+            TweenManager.To(target, duration, relative =>
+            {
+                float start = get()[axis], end = relative ? start + endValue : endValue;
+                return u => { var v = get(); v[axis] = start + (end - start) * u; set(v); };
+            });
+
+        // Moves to the end position in numJumps arcs of jumpPower height.
+        public static Tweener DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false) =>
+            TweenManager.To(target, duration, relative =>
+            {
+                var start = target.position;
+                var end = relative ? start + endValue : endValue;
+                return u =>
+                {
+                    float hop = u * numJumps % 1f;
+                    target.position = Lerp(start, end, u) + Vector3.up * (jumpPower * 4f * hop * (1f - hop));
+                };
+            });
 
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
             Rotate(target, () => target.rotation, q => target.rotation = q, endValue, duration, mode);
@@ -280,11 +361,13 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetRelative<T>(this T t) where T : Tween
+        public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween
         {
-            t.m_Relative = true;
+            t.m_Relative = isRelative;
             return t;
         }
+
+        public static T SetLoops<T>(this T t, int loops) where T : Tween => t.SetLoops(loops, LoopType.Restart);
 
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {

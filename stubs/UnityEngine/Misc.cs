@@ -13,6 +13,7 @@ namespace UnityEngine
         public static float timeScale { get => s_TimeScale; set => s_TimeScale = Math.Max(0f, value); }
         public static float deltaTime => s_InFixed ? World.FrameTime : World.FrameTime * s_TimeScale;
         public static float unscaledDeltaTime => World.FrameTime;
+        public static float fixedDeltaTime => World.FrameTime;
         public static float time => (float)s_Time;
         public static int frameCount { get; private set; }
 
@@ -30,10 +31,21 @@ namespace UnityEngine
         }
     }
 
+    // Seedable: Engine.Reset seeds it, so a run is repeatable.
+    public static class Random
+    {
+        static System.Random s_Random = new System.Random(1);
+
+        public static void InitState(int seed) => s_Random = new System.Random(seed);
+        public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : s_Random.Next(minInclusive, maxExclusive);
+        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)s_Random.NextDouble() * (maxInclusive - minInclusive);
+    }
+
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogException(Exception e) => Console.Error.WriteLine(e);
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
     }
 
@@ -72,6 +84,12 @@ namespace UnityEngine
     {
         public readonly string header;
         public HeaderAttribute(string header) { this.header = header; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class RangeAttribute : PropertyAttribute
+    {
+        public RangeAttribute(float min, float max) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
@@ -145,7 +163,12 @@ namespace UnityEngine
     {
         internal readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
 
+        internal string m_State = "";
+
         public void SetBool(string name, bool value) => m_Parameters[name] = value;
+        public void SetTrigger(string name) => m_Parameters[name] = true;
+        public void Play(string stateName) => m_State = stateName;
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { m_Name = m_State };
         public bool GetBool(string name) => m_Parameters.TryGetValue(name, out var v) && v is bool b && b;
     }
 
@@ -153,6 +176,12 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string m_Name;
+        public bool IsName(string name) => m_Name == name;
     }
 
     public class Camera : Behaviour

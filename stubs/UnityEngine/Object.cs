@@ -190,6 +190,7 @@ namespace UnityEngine
         internal bool m_Started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => World.StartCoroutine(this, routine);
+        public Coroutine StartCoroutine(string methodName) => World.StartCoroutine(this, (IEnumerator)World.Call(this, methodName, null));
         public void StopCoroutine(Coroutine routine) => World.StopCoroutine(this, routine);
         public void StopAllCoroutines() => World.StopCoroutines(this);
         public void Invoke(string methodName, float time) => World.AddInvoke(this, methodName, time, -1f);

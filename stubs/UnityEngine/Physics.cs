@@ -171,6 +171,7 @@ namespace UnityEngine
 
         // Forces reach the velocity at the next physics step.
         public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
+        public void AddTorque(Vector3 torque) => angularVelocity += torque / mass * Time.fixedDeltaTime;
         public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z), ForceMode.Force);
         public void AddForce(Vector3 force, ForceMode mode)
         {
@@ -316,6 +317,8 @@ namespace UnityEngine
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) =>
             First(Cast(origin, direction, maxDistance, radius, layerMask, false), out hitInfo);
 
+        public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance) =>
+            SphereCastAll(origin, radius, direction, maxDistance, DefaultRaycastLayers);
         public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask) =>
             Cast(origin, direction, maxDistance, radius, layerMask, true).ToArray();
         public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance, int layerMask) =>
@@ -362,6 +365,9 @@ namespace UnityEngine
                 if ((c & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
                 if ((c & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
                 rb.transform.position += v * dt;
+                var w = rb.angularVelocity;
+                if ((c & RigidbodyConstraints.FreezeRotation) != RigidbodyConstraints.FreezeRotation && w.sqrMagnitude > 1e-8f)
+                    rb.transform.rotation = Quaternion.AngleAxis(w.magnitude * Mathf.Rad2Deg * dt, w) * rb.transform.rotation;
                 rb.velocity = PushApart(rb, colliders, v);
             }
             SendContacts(colliders);

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum Space { World, Self }
+
     public class Transform : Component, IEnumerable
     {
         internal Transform m_Parent;
@@ -70,6 +72,14 @@ namespace UnityEngine
         public void Translate(Vector3 translation) => position += rotation * translation;
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(Vector3 eulers) => m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            if (relativeTo == Space.Self) Rotate(eulers);
+            else rotation = Quaternion.Euler(eulers) * rotation;
+        }
+        public void Rotate(float x, float y, float z, Space relativeTo) => Rotate(new Vector3(x, y, z), relativeTo);
+
+        public void LookAt(Transform target) => rotation = Quaternion.LookRotation(target.position - position);
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {

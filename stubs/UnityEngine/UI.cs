@@ -81,7 +81,66 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.AI
 {
+    // A plain stand-in: the agent moves straight toward its destination at its speed, and paths are straight.
     public class NavMeshAgent : Behaviour
     {
+        internal static readonly List<NavMeshAgent> s_All = new List<NavMeshAgent>();
+        Vector3 m_Destination;
+        bool m_HasPath;
+
+        public float speed { get; set; } = 3.5f;
+        public bool isStopped { get; set; }
+        public bool autoBraking { get; set; } = true;
+        public bool pathPending => false;
+        public bool isOnNavMesh => true;
+        public Vector3 destination { get => m_Destination; set => SetDestination(value); }
+        public float remainingDistance => m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f;
+
+        void OnEnable() => s_All.Add(this);
+        void OnDisable() => s_All.Remove(this);
+
+        public bool SetDestination(Vector3 target)
+        {
+            m_Destination = target;
+            m_HasPath = true;
+            return true;
+        }
+
+        public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
+        {
+            path.corners = new[] { transform.position, targetPosition };
+            return true;
+        }
+
+        internal static void StepAll(float dt)
+        {
+            foreach (var agent in s_All.ToArray())
+            {
+                if (!agent || !agent.isActiveAndEnabled || agent.isStopped || !agent.m_HasPath) continue;
+                var to = agent.m_Destination - agent.transform.position;
+                float step = agent.speed * dt;
+                agent.transform.position = to.magnitude <= step ? agent.m_Destination : agent.transform.position + to.normalized * step;
+            }
+        }
+    }
+
+    public sealed class NavMeshPath
+    {
+        public Vector3[] corners { get; internal set; } = new Vector3[0];
+    }
+
+    public struct NavMeshHit
+    {
+        public Vector3 position { get; set; }
+    }
+
+    public static class NavMesh
+    {
+        // Every point is on the mesh.
+        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
+        {
+            hit = new NavMeshHit { position = sourcePosition };
+            return true;
+        }
     }
 }

@@ -425,6 +425,7 @@ namespace UnityEngine
             }
             RunStarts();
             CallAll("Update");
+            AI.NavMeshAgent.StepAll(Time.deltaTime);
             DG.Tweening.TweenManager.Update(Time.deltaTime, Time.unscaledDeltaTime);
             StepCoroutines();
             StepInvokes();
