@@ -17,5 +17,6 @@ public static class Scenes
         Engine.RegisterScene(MaterialControllersScene.Name, MaterialControllersScene.Build);
         Engine.RegisterScene(PetStageScene.Name, PetStageScene.Build);
         Engine.RegisterScene(StagePartsScene.Name, StagePartsScene.Build);
+        Engine.RegisterScene(EnemiesScene.Name, EnemiesScene.Build);
     }
 }

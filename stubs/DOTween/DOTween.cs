@@ -144,17 +144,18 @@ namespace DG.Tweening
         internal override bool Goto(float t)
         {
             bool done = Position(t, out _, out float u);
+            // At the end every nested tween and callback is run to its end, whatever the rounding of the times.
             float local = u * m_Duration;
             for (int i = 0; i < m_Calls.Count; i++)
             {
-                if (m_Calls[i].done || local < m_Calls[i].at) continue;
+                if (m_Calls[i].done || (!done && local < m_Calls[i].at)) continue;
                 m_Calls[i] = (m_Calls[i].at, m_Calls[i].call, true);
                 m_Calls[i].call?.Invoke();
             }
             foreach (var (at, tween) in m_Items.ToArray())
             {
-                if (tween.m_Killed || local < at + tween.m_Delay) continue;
-                if (tween.Goto(local - at - tween.m_Delay)) tween.Complete();
+                if (tween.m_Killed || (!done && local < at + tween.m_Delay)) continue;
+                if (tween.Goto(done ? tween.m_Duration * Math.Max(1, tween.m_Loops) : local - at - tween.m_Delay)) tween.Complete();
             }
             return done;
         }

@@ -256,13 +256,13 @@ namespace UnityEngine
         static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float maxDistance, float half, int layerMask, bool all) =>
             Cast(origin, direction, maxDistance, new Vector3(half, half, half), layerMask, all);
 
-        static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float maxDistance, Vector3 h, int layerMask, bool all)
+        static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float maxDistance, Vector3 h, int layerMask, bool all, bool triggers = true)
         {
             var hits = new List<RaycastHit>();
             var dir = direction.normalized;
             foreach (var c in Colliders())
             {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                if ((layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !triggers)) continue;
                 var box = c.WorldBox();
                 var ex = box.Expand(h);
                 float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
@@ -332,6 +332,13 @@ namespace UnityEngine
 
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) =>
             First(Cast(start, end - start, (end - start).magnitude, 0f, layerMask, false), out hitInfo);
+
+        // The highest solid surface within range above or below the point (the navigation mesh's stand-in).
+        internal static Vector3 Surface(Vector3 point, float range)
+        {
+            var hits = Cast(point + Vector3.up * range, Vector3.down, range * 2f, Vector3.zero, DefaultRaycastLayers, false, false);
+            return hits.Count > 0 ? hits[0].point : point;
+        }
 
         public static bool CheckSphere(Vector3 position, float radius, int layerMask)
         {

@@ -81,10 +81,10 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.AI
 {
-    // A plain stand-in: the agent moves straight toward its destination at its speed, and paths are straight.
+    // A plain stand-in: the agent moves straight toward its destination at its speed, keeping its height;
+    // paths are straight, and the walkable surface is the top of the solid colliders.
     public class NavMeshAgent : Behaviour
     {
-        internal static readonly List<NavMeshAgent> s_All = new List<NavMeshAgent>();
         Vector3 m_Destination;
         bool m_HasPath;
 
@@ -94,10 +94,7 @@ namespace UnityEngine.AI
         public bool pathPending => false;
         public bool isOnNavMesh => true;
         public Vector3 destination { get => m_Destination; set => SetDestination(value); }
-        public float remainingDistance => m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f;
-
-        void OnEnable() => s_All.Add(this);
-        void OnDisable() => s_All.Remove(this);
+        public float remainingDistance => m_HasPath ? Vector3.Distance(new Vector3(transform.position.x, 0, transform.position.z), new Vector3(m_Destination.x, 0, m_Destination.z)) : 0f;
 
         public bool SetDestination(Vector3 target)
         {
@@ -114,12 +111,13 @@ namespace UnityEngine.AI
 
         internal static void StepAll(float dt)
         {
-            foreach (var agent in s_All.ToArray())
+            foreach (var o in World.AllObjects())
             {
-                if (!agent || !agent.isActiveAndEnabled || agent.isStopped || !agent.m_HasPath) continue;
+                if (!(o is NavMeshAgent agent) || !agent.enabled || agent.isStopped || !agent.m_HasPath) continue;
                 var to = agent.m_Destination - agent.transform.position;
+                to.y = 0f;
                 float step = agent.speed * dt;
-                agent.transform.position = to.magnitude <= step ? agent.m_Destination : agent.transform.position + to.normalized * step;
+                agent.transform.position += to.magnitude <= step ? to : to.normalized * step;
             }
         }
     }
@@ -136,10 +134,10 @@ namespace UnityEngine.AI
 
     public static class NavMesh
     {
-        // Every point is on the mesh.
+        // The walkable surface is every solid top face: the point is dropped onto the surface under it.
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition };
+            hit = new NavMeshHit { position = Physics.Surface(sourcePosition, maxDistance) };
             return true;
         }
     }

@@ -1,0 +1,108 @@
+using CriWare;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The enemies scene: can, drum, and the life orbs they drop.</summary>
+public class EnemyTests
+{
+    static Transform Find(string name) => GameObject.Find(name)?.transform;
+    static Transform Player => Find("Matel");
+    static string Cue(string name) => Find(name).GetComponent<CriAtomSource>().LastPlayed;
+
+    static void Near(string name, float dx)
+    {
+        var body = Find(name + "Body").position;
+        Player.position = new Vector3(body.x + dx, 1.3f, body.z);
+    }
+
+    // Brings the player near a roller and steps until it is dizzy from bumping into the player.
+    static void Dizzy(string name, int mode)
+    {
+        Near(name, -6);
+        for (int i = 0; i < 400 && Mode(name) != mode; i++) Engine.Step();
+        Assert.Equal(mode, Mode(name));
+    }
+
+    static int Mode(string name) => name == "Can" ? Find(name).GetComponent<CanMove>().mode : Find(name).GetComponent<DrumMove>().mode;
+
+    // A METAL landing straight onto the roller's body.
+    static void Slam(string name)
+    {
+        var body = Find(name + "Body").position;
+        Player.position = new Vector3(body.x, 20, body.z);
+        Engine.Step();
+        for (int i = 0; i < 100 && !Player.GetComponent<CharaCont_Manager>().exGround; i++) Engine.Step();
+        Engine.Step(2);
+    }
+
+    [Fact]
+    public void TheCanHopsChasesBumpsThePlayerAndDiesFromALandingWhileDizzy()
+    {
+        Play.Load(EnemiesScene.Name);
+        var start = Find("Can").position;
+        Engine.Step(200);
+        Assert.True(Vector3.Distance(start, Find("Can").position) > 1f);
+        Assert.Equal("Enemy_SFX/13", Cue("Can"));
+
+        Near("Can", -6);
+        Engine.Step(70);
+        Assert.Equal(2, Mode("Can"));
+        Assert.NotNull(Find("CanEye1"));
+        var before = Player.position;
+        Dizzy("Can", 4);
+        Assert.True(Vector3.Distance(before, Player.position) > 3f);
+        Assert.NotNull(Find("CanStars"));
+
+        Engine.Step(130);
+        Slam("Can");
+        Assert.Equal("Enemy_SFX/7", Cue("Can"));
+        Assert.Equal("MATEL_SFX/5", Player.GetComponent<CriAtomSource>().LastPlayed);
+        Assert.Equal(4, Object.FindObjectsOfType<LifeOrb>().Length);
+        Engine.Step(150);
+        Assert.Null(Find("Can"));
+    }
+
+    [Fact]
+    public void TheDrumIsSquashedOnEachLandingWhileDizzyAndDiesAtTheLast()
+    {
+        Play.Load(EnemiesScene.Name);
+        for (int squash = 1; squash <= 3; squash++)
+        {
+            Dizzy("Drum", 4);
+            Slam("Drum");
+            Assert.Equal(squash < 3 ? "Enemy_SFX/9" : "Enemy_SFX/10", Cue("Drum"));
+            Player.position = new Vector3(0, 1.3f, 0);
+            Engine.Step(20);
+            if (squash < 3) Assert.Equal((3f - squash) / 3f, Find("DrumScale").localScale.y, 2);
+        }
+        Engine.Step(150);
+        Assert.Null(Find("Drum"));
+    }
+
+    [Fact]
+    public void AChasingRollerThatLosesThePlayerGoesBackToHopping()
+    {
+        Play.Load(EnemiesScene.Name);
+        Near("Can", -8);
+        Engine.Step(60);
+        Assert.Equal(2, Mode("Can"));
+        Player.position = new Vector3(0, 1.3f, 0);
+        Engine.Step(40);
+        Assert.Equal(0, Mode("Can"));
+    }
+
+    [Fact]
+    public void LifeOrbsPopOutWaitAndAreCollectedByThePlayer()
+    {
+        Play.Load(EnemiesScene.Name);
+        Find("Can").GetComponent<LifeOrbGenerator>().OrbGen(Player.position + new Vector3(3, 0, 0));
+        Engine.Step(10);
+        var orbs = Object.FindObjectsOfType<LifeOrb>();
+        Assert.Equal(4, orbs.Length);
+        Assert.True(orbs[0].transform.position.y > Player.position.y + 0.5f);
+        Engine.Step(200);
+        Assert.Empty(Object.FindObjectsOfType<LifeOrb>());
+        Assert.Equal("MATEL_SFX/3", Player.GetComponent<CriAtomSource>().LastPlayed);
+    }
+}
