@@ -48,6 +48,8 @@ public class EnemyPatrolA : MonoBehaviour
 		if (playerDirection.magnitude <= enemySeachDirection && angle <= enemySearchAngle)
 		{
 			enemyStatus = EnemyStatus.Chase;
+			isChase = true;
+			Chase();
 		}
 		else if (enemyStatus == EnemyStatus.Chase)
 		{
@@ -58,6 +60,7 @@ public class EnemyPatrolA : MonoBehaviour
 			{
 				time = 0.0f;
 				enemyStatus = EnemyStatus.BackPosition;
+				isChase = false;
 			}
 		}
 		else

@@ -106,3 +106,103 @@ public class EnemyTests
         Assert.Equal("MATEL_SFX/3", Player.GetComponent<CriAtomSource>().LastPlayed);
     }
 }
+
+/// <summary>The Animator can and drum, and the bird with its patrol.</summary>
+public class AnimatedEnemyTests
+{
+    static Transform Find(string name) => GameObject.Find(name)?.transform;
+    static Transform Player => Find("Matel");
+
+    static void Slam(Transform target)
+    {
+        Player.position = new Vector3(target.position.x, 20, target.position.z);
+        Engine.Step();
+        for (int i = 0; i < 100 && !Player.GetComponent<CharaCont_Manager>().exGround; i++) Engine.Step();
+        Engine.Step(2);
+    }
+
+    static void Confuse(Transform enemy, string state)
+    {
+        enemy.GetComponent<Animator>().Play(state);
+        enemy.gameObject.SendMessage("OnConfuse");
+        Engine.Step(130);
+    }
+
+    [Fact]
+    public void TheAnimatorCanWakesChasesHurtsThePlayerAndDiesWhenHitWhileConfused()
+    {
+        Play.Load(EnemiesScene.Name);
+        var can = Find("AnimCan");
+        var animator = can.GetComponent<Animator>();
+        Engine.Step(50);
+        Player.position = new Vector3(114, 1.3f, 0);
+        Engine.Step();
+        Assert.True(animator.GetBool("Awake"));
+        can.gameObject.SendMessage("StartChase");
+        for (int i = 0; i < 200 && !animator.GetBool("Hit"); i++) Engine.Step();
+        Assert.True(animator.GetBool("Hit"));
+        Engine.Step();
+        Assert.Equal(2, Object.FindObjectOfType<PlayerHP_Manager>().HPCount);
+
+        can.gameObject.SendMessage("EndChase");
+        Confuse(can, "CanArmature_Confuse");
+        Assert.NotNull(Find("AnimCanConfuse"));
+        Slam(can);
+        Assert.True(animator.GetBool("Death"));
+        Assert.Equal("Enemy_SFX/7", can.GetComponent<CriAtomSource>().LastPlayed);
+        Assert.Equal(3, Object.FindObjectsOfType<LifeOrb>().Length);
+        can.gameObject.SendMessage("Death");
+        Engine.Step();
+        Assert.NotNull(Find("AnimCanRemains(Clone)"));
+        Engine.Step(70);
+        Assert.Null(Find("AnimCanRemains(Clone)"));
+    }
+
+    [Fact]
+    public void TheAnimatorDrumTakesTwoDamagesBeforeItsDeath()
+    {
+        Play.Load(EnemiesScene.Name);
+        var drum = Find("AnimDrum");
+        var animator = drum.GetComponent<Animator>();
+        var cues = new System.Collections.Generic.List<string>();
+        foreach (var trigger in new[] { "Damage_1", "Damage_2", "Death" })
+        {
+            Confuse(drum, "DrumArmature_Confuse");
+            Slam(drum);
+            Assert.True(animator.GetBool(trigger));
+            cues.Add(drum.GetComponent<CriAtomSource>().LastPlayed);
+            Player.position = new Vector3(0, 1.3f, 0);
+            Engine.Step(5);
+        }
+        Assert.Equal(new[] { "Enemy_SFX/9", "Enemy_SFX/9", "Enemy_SFX/10" }, cues);
+    }
+
+    [Fact]
+    public void ThePatrolSpotsThePlayerAndTheBirdRisesAndShoots()
+    {
+        Play.Load(EnemiesScene.Name);
+        var bird = Find("Bird");
+        Engine.Step(100);
+        Assert.NotEqual(0f, bird.position.z);
+        Player.position = new Vector3(155, 1.3f, bird.position.z);
+        Engine.Step(2);
+        Assert.True(bird.GetComponent<EnemyPatrolA>().isChase);
+        Assert.NotNull(Find("BirdEyes"));
+        Engine.Step(70);
+        Assert.Equal(BirdEnemy.EnemyStatus.FLY, bird.GetComponent<BirdEnemy>().enemyStatus);
+        Assert.True(bird.position.y > 9f);
+        BirdBullet shot = null;
+        for (int i = 0; i < 200 && shot == null; i++)
+        {
+            Engine.Step();
+            shot = Object.FindObjectOfType<BirdBullet>();
+        }
+        Assert.NotNull(shot);
+        Engine.Step(150);
+        Assert.True(shot == null);
+
+        bird.GetComponent<LifeResource>().Attacked(true);
+        Engine.Step();
+        Assert.True(bird.GetComponent<Animator>().GetBool("Death"));
+    }
+}
