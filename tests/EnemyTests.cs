@@ -206,3 +206,74 @@ public class AnimatedEnemyTests
         Assert.True(bird.GetComponent<Animator>().GetBool("Death"));
     }
 }
+
+/// <summary>Bombei and the Trabasami traps with the tiger-mouth gate.</summary>
+public class TrapEnemyTests
+{
+    static Transform Find(string name) => GameObject.Find(name)?.transform;
+    static Transform Player => Find("Matel");
+
+    [Fact]
+    public void AHitSetsOffBombeisMegaBombItsPartsFlyAndItIsGone()
+    {
+        Play.Load(EnemiesScene.Name);
+        Player.position = new Vector3(195, 1.3f, 3);
+        Engine.Step(2);
+        Assert.True(Find("BombeiEye").localPosition.x < 0f);
+        Find("Bombei").GetComponent<LifeResource>().Attacked(true);
+        Engine.Step(3);
+        var neighbour = Find("BombeiNeighbour").GetComponent<LifeResource>();
+        Assert.True(neighbour.responce);
+        Assert.Equal(2f, neighbour.HP);
+        Assert.NotNull(Find("BombeiShell").GetComponent<Rigidbody>());
+        Engine.Step(100);
+        Assert.Null(Find("Bombei"));
+    }
+
+    [Fact]
+    public void TheTrabasamiChasesBitesIsStunnedByAHitAndShattersOnADirectHit()
+    {
+        Play.Load(EnemiesScene.Name);
+        var tora = Find("Trabasami");
+        Player.position = new Vector3(234, 1.3f, 0);
+        Engine.Step(40);
+        Assert.True(tora.position.x < 238f);
+        for (int i = 0; i < 200 && Player.GetComponent<CriAtomSource>().LastPlayed != "MATEL_SFX/5"; i++) Engine.Step();
+        Assert.Equal("MATEL_SFX/5", Player.GetComponent<CriAtomSource>().LastPlayed);
+
+        Player.position = new Vector3(200, 1.3f, -20);
+        Engine.Step(100);
+        var life = tora.GetComponent<LifeResource>();
+        life.Attacked(false);
+        life.Unlock();
+        Engine.Step(30);
+        Assert.NotNull(Find("TrabasamiStar"));
+        Assert.True(Vector3.Dot(tora.up, Vector3.down) > 0.9f);
+        life.Attacked(true);
+        Engine.Step(2);
+        Assert.Null(Find("Trabasami"));
+        Assert.Null(Find("TrabasamiTop").parent);
+        Assert.Equal(2 + 1, Object.FindObjectsOfType<LifeOrb>().Length);
+    }
+
+    [Fact]
+    public void TheBombTrabasamiExplodesAfterItsStunBreaksTheGateAndComesBack()
+    {
+        Play.Load(EnemiesScene.Name);
+        Player.position = new Vector3(200, 1.3f, -20);
+        var fire = Find("ToraFire");
+        fire.GetComponent<LifeResource>().Attacked(false);
+        Engine.Step(2);
+        Assert.NotNull(Find("ToraFireStar"));
+        Assert.True(fire.GetComponent<TrabasamiNav>().bombed == false);
+        Engine.Step(260);
+        Assert.True(fire.GetComponent<TrabasamiNav>().bombed);
+        Assert.Null(Find("ToraMouthWall"));
+        Assert.Equal("Enemy_SFX/15", Find("ToraMouth").GetComponent<CriAtomSource>().LastPlayed);
+        Engine.Step(210);
+        var clone = Find("ToraFireClone");
+        Assert.NotNull(clone);
+        Assert.Equal(280f, clone.position.x, 0);
+        Assert.Null(Find("ToraFire"));
+    }
+}

@@ -34,6 +34,65 @@ public static class EnemiesScene
         Animated<EnemyCan_Dalmemex>("AnimCan", 120, new[] { "LeftEye", "RightEye" }, new[] { "LeftAngryEye", "RightAngryEye" }, "CanArmature", "pressCan");
         Animated<EnemyDrum_Dalmemex>("AnimDrum", 135, new[] { "Eye" }, new[] { "AngryEye" }, "DrumArmature", "pressDrum");
         Bird(160);
+        Bombei(200);
+        var gate = MouthGate(300);
+        Trabasami("Trabasami", 240, false, gate);
+        var fire = Trabasami("ToraFire", 280, true, gate);
+        StandIn.Engine.Set(fire.GetComponent<TrabasamiNav>(), "instObj", StandIn.Engine.Prefab(Trabasami("ToraFire", 280, true, gate)));
+    }
+
+    static void Bombei(float x)
+    {
+        var bombei = PlayerRig.Obj("Bombei", null, new Vector3(x, 1, 0));
+        bombei.layer = PlayerRig.GroundLayer;
+        bombei.AddComponent<BoxCollider>().isTrigger = true;
+        var life = bombei.AddComponent<LifeResource>();
+        life.HP = 1;
+        var parts = new[] { PlayerRig.Obj("BombeiShell", bombei.transform, new Vector3(0, 0.5f, 0)), PlayerRig.Obj("BombeiFuse", bombei.transform, new Vector3(0, 1, 0)) };
+        PlayerRig.Add<BombeiAction>(bombei, ("parts", parts), ("lr", life), ("mask", (LayerMask)(1 << PlayerRig.GroundLayer)), ("pow", 300f));
+        PlayerRig.Add<BombeiEye>(PlayerRig.Obj("BombeiEye", bombei.transform, new Vector3(0, 0.5f, 0.5f)), ("parent", bombei), ("player", player));
+        var neighbour = PlayerRig.Ground("BombeiNeighbour", new Vector3(x + 10, 0.5f, 5), Vector3.one);
+        neighbour.AddComponent<LifeResource>().HP = 3;
+    }
+
+    // A tiger-mouth gate: the mouth swings until a bomb breaks it, and the wall behind it goes.
+    static GameObject MouthGate(float x)
+    {
+        var gate = PlayerRig.Obj("ToraMouth", null, new Vector3(x, 1, 0));
+        gate.AddComponent<CriAtomSource>();
+        var mouth = PlayerRig.Obj("ToraMouthJaw", gate.transform, new Vector3(0, 1, 0));
+        var wall = PlayerRig.Obj("ToraMouthWall", gate.transform);
+        wall.transform.localScale = new Vector3(1, 3, 6);
+        wall.AddComponent<BoxCollider>();
+        PlayerRig.Add<ToraMouthBreak>(gate, ("mouthObj", mouth), ("wallObj", wall), ("dir", 30f), ("cas", gate.GetComponent<CriAtomSource>()));
+        return gate;
+    }
+
+    // The biting trap: model (TrabasamiAnime with gear and mouth) first, then star, parts and sources.
+    static GameObject Trabasami(string name, float x, bool bomb, GameObject gate)
+    {
+        var root = PlayerRig.Obj(name, null, new Vector3(x, 1, 0));
+        root.layer = PlayerRig.GroundLayer;
+        root.AddComponent<NavMeshAgent>().speed = 3f;
+        root.AddComponent<BoxCollider>().isTrigger = true;
+        root.AddComponent<LifeResource>().HP = 99;
+        Orbs(root, 2);
+        var model = PlayerRig.Obj(name + "Model", root.transform);
+        var gear = PlayerRig.Obj(name + "Gear", model.transform);
+        var jaw = PlayerRig.Obj(name + "Jaw", model.transform);
+        PlayerRig.Add<TrabasamiAnime>(model, ("gear", gear), ("mouth", jaw), ("gearAnime", true), ("eatAnime", true));
+        var parts = new[] { PlayerRig.Obj(name + "Top", root.transform, new Vector3(0, 0.5f, 0)), PlayerRig.Obj(name + "Bottom", root.transform, new Vector3(0, -0.5f, 0)) };
+        foreach (var part in parts) part.AddComponent<MeshRenderer>();
+        var sources = new CriAtomSource[3];
+        for (int i = 0; i < 3; i++) sources[i] = PlayerRig.Obj(name + "Source" + i, root.transform).AddComponent<CriAtomSource>();
+        var effects = new[] { PlayerRig.Prefab(name + "SpawnEffect"), PlayerRig.Prefab(name + "BlastEffect") };
+        PlayerRig.Add<TrabasamiNav>(root, ("target", player), ("searchTimeTarget", PlayerRig.Obj(name + "Home", null, new Vector3(x, 1, 0))),
+            ("star", PlayerRig.Obj(name + "Star", null, new Vector3(x, 3, 0), false)), ("MochiHeart", heart), ("distance", 8f), ("parts", parts),
+            ("_damage_mag", damage), ("_characont_mag", player.GetComponent<CharaCont_Manager>()), ("soundManager", sound),
+            ("casObj", sources[0].gameObject), ("cas", sources[0]), ("gearS", sources[1]), ("staS", sources[2]), ("bomb", bomb),
+            ("mats", new[] { new Material { name = "fire" }, new Material { name = "fire" } }), ("bombParts", bomb ? parts : new GameObject[0]),
+            ("mouth", new[] { gate }), ("effect", effects));
+        return root;
     }
 
     // The Animator can and drum: the animation events (StartChase, OnConfuse, Death, ...) are the scene's to call.

@@ -110,6 +110,8 @@ public static class PlayerRig
         stars.AddComponent<CriAtomSource>();
         var sand = Obj("SandParticle", player.transform, new Vector3(0, -1.3f, 0), false);
 
+        // The collider by which the player is found by name.
+        Obj("Collider", player.transform).AddComponent<CapsuleCollider>().isTrigger = true;
         var heart = Obj("MochiHeart", player.transform);
         heart.layer = HeartLayer;
         Physics.IgnoreLayerCollision(PlayerLayer, HeartLayer);

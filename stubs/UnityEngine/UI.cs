@@ -81,7 +81,8 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.AI
 {
-    // A plain stand-in: the agent moves straight toward its destination at its speed, keeping its height;
+    // A plain stand-in: the agent moves straight toward its destination at its speed, keeping its height
+    // and facing where it goes;
     // paths are straight, and the walkable surface is the top of the solid colliders.
     public class NavMeshAgent : Behaviour
     {
@@ -118,6 +119,7 @@ namespace UnityEngine.AI
                 to.y = 0f;
                 float step = agent.speed * dt;
                 agent.transform.position += to.magnitude <= step ? to : to.normalized * step;
+                if (to.sqrMagnitude > 1e-6f) agent.transform.rotation = Quaternion.LookRotation(to);
             }
         }
     }
