@@ -277,3 +277,103 @@ public class TrapEnemyTests
         Assert.Null(Find("ToraFire"));
     }
 }
+
+/// <summary>The other LifeResource targets and the prototype slime and block enemy.</summary>
+public class OtherEnemyTests
+{
+    static Transform Find(string name) => GameObject.Find(name)?.transform;
+    static Transform Player => Find("Matel");
+
+    static void Land(Vector3 at)
+    {
+        Player.position = at + new Vector3(0, 20, 0);
+        Engine.Step();
+        for (int i = 0; i < 100 && !Player.GetComponent<CharaCont_Manager>().exGround; i++) Engine.Step();
+        Engine.Step(2);
+    }
+
+    [Fact]
+    public void ALandingOnTheHipDropGroundCallsItsWalkerThere()
+    {
+        Play.Load(EnemiesScene.Name);
+        Land(new Vector3(339, 0, 1));
+        var walker = Find("GroundWalker");
+        float nearest = float.MaxValue;
+        for (int i = 0; i < 150; i++)
+        {
+            Engine.Step();
+            nearest = System.Math.Min(nearest, Vector3.Distance(new Vector3(walker.position.x, 0, walker.position.z), new Vector3(Player.position.x, 0, Player.position.z)));
+        }
+        Assert.True(nearest < 0.2f, nearest.ToString());
+        Player.position = new Vector3(300, 1.3f, -20);
+        Engine.Step(200);
+        Assert.Equal(346f, walker.position.x, 1);
+    }
+
+    [Fact]
+    public void TheDummyShrinksOnDirectHitsIsPushedByOthersAndGoesAtZero()
+    {
+        Play.Load(EnemiesScene.Name);
+        var dummy = Find("DamageDummy");
+        var life = dummy.GetComponent<LifeResource>();
+        life.Attacked(false);
+        life.Unlock();
+        Engine.Step(3);
+        Assert.True(dummy.GetComponent<Rigidbody>().velocity.y > 1f);
+        Assert.Equal(2f, dummy.localScale.y);
+        Assert.NotNull(Find("DamageEffect(Clone)"));
+        Engine.Step(150);
+        Land(new Vector3(352, 0, 0));
+        Assert.Null(Find("DamageDummy"));
+    }
+
+    [Fact]
+    public void TheBinIsFlungAwayFromThePlayerAndBrokenGlassScattersOrbsFromTheGrass()
+    {
+        Play.Load(EnemiesScene.Name);
+        Player.position = new Vector3(355, 1.3f, 0);
+        Engine.Step(2);
+        var bin = Find("Gomibako");
+        bin.GetComponent<LifeResource>().Attacked(false);
+        Engine.Step(5);
+        Assert.True(bin.GetComponent<Rigidbody>().velocity.x > 1f);
+        Assert.True(bin.position.y > 0.6f);
+
+        Player.tag = "GLASS";
+        Player.position = new Vector3(364, 25, 0);
+        for (int i = 0; i < 200 && Object.FindObjectsOfType<LifeOrb>().Length == 0; i++) Engine.Step();
+        Assert.True(Player.GetComponent<CharaCont_Manager>().flag_Glass);
+        Assert.Equal(20, Object.FindObjectsOfType<LifeOrb>().Length);
+        Assert.False(Find("Grass").GetComponent<Grass>().GlassFlag);
+    }
+
+    [Fact]
+    public void TheSlimePatrolsChasesNearbyGivesUpFarAwayAndDiesWhenHit()
+    {
+        Play.Load(StagePartsScene.Name);
+        var slime = Find("Slime");
+        var player = Find("Player");
+        Engine.Step(100);
+        Assert.NotEqual(100f, slime.position.z, 1);
+        player.position = slime.position + new Vector3(2, 0, 0);
+        Engine.Step(20);
+        Assert.True(Vector3.Distance(slime.position, player.position) < 1.5f);
+        player.position = slime.position + new Vector3(20, 0, 0);
+        Engine.Step(3);
+        var at = slime.position;
+        Engine.Step(20);
+        Assert.True(Vector3.Distance(slime.position, player.position) > 18f);
+        slime.GetComponent<LifeResource>().Attacked(true);
+        Engine.Step();
+        Assert.Null(Find("Slime"));
+    }
+
+    [Fact]
+    public void TheBlockEnemyLosesItsHpWhenLandedOn()
+    {
+        Play.Load(StagePartsScene.Name);
+        Find("Player").position = Find("EnemyBlock").position + new Vector3(0, 2, 0);
+        Engine.Step(30);
+        Assert.Null(Find("EnemyBlock"));
+    }
+}

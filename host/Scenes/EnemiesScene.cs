@@ -39,6 +39,35 @@ public static class EnemiesScene
         Trabasami("Trabasami", 240, false, gate);
         var fire = Trabasami("ToraFire", 280, true, gate);
         StandIn.Engine.Set(fire.GetComponent<TrabasamiNav>(), "instObj", StandIn.Engine.Prefab(Trabasami("ToraFire", 280, true, gate)));
+        Others(340);
+    }
+
+    // The LifeResource targets of the METAL landing: the hip-drop ground and its walker, the damage dummy, the bin, the grass.
+    static void Others(float x)
+    {
+        var patch = PlayerRig.Ground("HipDropGround", new Vector3(x, 0.25f, 0), new Vector3(4, 0.5f, 4));
+        patch.AddComponent<LifeResource>().HP = 99;
+        PlayerRig.Add<HipDropGroundA>(patch, ("Player", player));
+        var walker = PlayerRig.Obj("GroundWalker", null, new Vector3(x + 6, 1, 0));
+        walker.AddComponent<NavMeshAgent>();
+        PlayerRig.Add<NvmeshTest>(walker, ("hipDropGroundA", patch));
+
+        var dummy = PlayerRig.Ground("DamageDummy", new Vector3(x + 12, 1, 0), new Vector3(1, 2, 1));
+        var dummyBody = dummy.AddComponent<Rigidbody>();
+        dummyBody.constraints = RigidbodyConstraints.FreezeRotation;
+        dummyBody.mass = 100f;
+        dummy.AddComponent<LifeResource>().HP = 2;
+        PlayerRig.Add<DamageTest>(dummy, ("effect", PlayerRig.Prefab("DamageEffect")));
+
+        var bin = PlayerRig.Ground("Gomibako", new Vector3(x + 18, 0.5f, 0), Vector3.one);
+        bin.AddComponent<Rigidbody>();
+        bin.AddComponent<LifeResource>().HP = 99;
+        PlayerRig.Add<Gomibako>(bin, ("Player", player));
+
+        var grass = PlayerRig.Obj("Grass", null, new Vector3(x + 24, 0.5f, 0));
+        grass.transform.localScale = new Vector3(4, 1, 4);
+        grass.AddComponent<BoxCollider>().isTrigger = true;
+        PlayerRig.Add<Grass>(grass, ("LifeOrb", orb));
     }
 
     static void Bombei(float x)

@@ -92,7 +92,7 @@ public static class PlayerRig
         var bodyGlass = Obj("Body_Glass", player.transform);
         var eyeGlass = Obj("Eye_Glass", player.transform);
         var broke = Obj("Broke_Glass", player.transform, default, false);
-        var brokeBody = Obj("Broke_Glass_body", broke.transform, new Vector3(0, -0.3f, 0));
+        var brokeBody = Obj("MochiBreak", broke.transform, new Vector3(0, -0.3f, 0));
         var brokeEye = Obj("Broke_Glass_eye", broke.transform, new Vector3(0, 0.3f, 0.2f));
         foreach (var piece in new[] { brokeBody, brokeEye })
         {
