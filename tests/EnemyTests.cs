@@ -235,8 +235,10 @@ public class TrapEnemyTests
     {
         Play.Load(EnemiesScene.Name);
         var tora = Find("Trabasami");
+        var gear = Find("TrabasamiGear").localRotation;
         Player.position = new Vector3(234, 1.3f, 0);
         Engine.Step(40);
+        Assert.NotEqual(gear, Find("TrabasamiGear").localRotation);
         Assert.True(tora.position.x < 238f);
         for (int i = 0; i < 200 && Player.GetComponent<CriAtomSource>().LastPlayed != "MATEL_SFX/5"; i++) Engine.Step();
         Assert.Equal("MATEL_SFX/5", Player.GetComponent<CriAtomSource>().LastPlayed);
@@ -269,6 +271,7 @@ public class TrapEnemyTests
         Engine.Step(260);
         Assert.True(fire.GetComponent<TrabasamiNav>().bombed);
         Assert.Null(Find("ToraMouthWall"));
+        Assert.NotNull(Find("ToraMouthJaw").GetComponent<Rigidbody>());
         Assert.Equal("Enemy_SFX/15", Find("ToraMouth").GetComponent<CriAtomSource>().LastPlayed);
         Engine.Step(210);
         var clone = Find("ToraFireClone");
@@ -375,5 +378,66 @@ public class OtherEnemyTests
         Find("Player").position = Find("EnemyBlock").position + new Vector3(0, 2, 0);
         Engine.Step(30);
         Assert.Null(Find("EnemyBlock"));
+    }
+}
+
+/// <summary>The Brivaria creatures.</summary>
+public class BrivariaTests
+{
+    static Transform Find(string name) => GameObject.Find(name)?.transform;
+    static Transform Player => Find("Matel");
+
+    [Fact]
+    public void TheRollerTurnsThenRollsToThePlayerAndTheJawsAndGearMoveInCycles()
+    {
+        Play.Load(EnemiesScene.Name);
+        Player.position = new Vector3(390, 1.3f, 10);
+        var roller = Find("BrivariaRoller");
+        var mouth = Find("BrivariaMouthOn").localEulerAngles.y;
+        var gear = Find("BrivariaGear").localRotation;
+        Engine.Step(100);
+        Assert.Equal(400f, roller.position.x, 1);
+        Engine.Step(250);
+        Assert.True(roller.position.x < 395f, roller.position.ToString());
+        Assert.NotEqual(gear, Find("BrivariaGear").localRotation);
+        bool moved = false;
+        for (int i = 0; i < 20 && !moved; i++)
+        {
+            Engine.Step(50);
+            moved = System.Math.Abs(Find("BrivariaMouthOn").localEulerAngles.y - mouth) > 1f;
+        }
+        Assert.True(moved);
+    }
+
+    [Fact]
+    public void TheTigerRisesBitesAndSettlesWhenThePlayerEnters()
+    {
+        Play.Load(EnemiesScene.Name);
+        var tora = Find("BrivariaTora");
+        Player.position = new Vector3(420, 1.3f, 0);
+        Engine.Step(2);
+        Assert.False(tora.GetComponent<BoxCollider>().enabled);
+        Engine.Step(50);
+        Assert.Equal(3f, tora.position.y, 1);
+        Player.position = new Vector3(400, 1.3f, -20);
+        Engine.Step(80);
+        Assert.Equal(1f, tora.position.y, 2);
+        Assert.True(tora.GetComponent<BoxCollider>().enabled);
+    }
+
+    [Fact]
+    public void ThePolesAreBuiltAndAMetalLandingSwapsThemByOneStep()
+    {
+        Play.Load(EnemiesScene.Name);
+        var a = Find("BrivariaPoleA");
+        var b = Find("BrivariaPoleB");
+        Assert.Equal(2, a.childCount);
+        Assert.True(a.GetChild(0).Find("SideNeedle").gameObject.activeSelf && a.GetChild(0).Find("TopNeedle").gameObject.activeSelf);
+        Assert.False(a.GetChild(1).Find("SideNeedle").gameObject.activeSelf);
+        Assert.Equal(8f, a.position.y);
+        Player.position = new Vector3(440, 40, 0);
+        Engine.Step(120);
+        Assert.Equal((0f, 16f), (a.position.y, b.position.y));
+        Assert.Equal((0, 2), (a.GetComponent<BrivariaPoleMaster>().nowStep, b.GetComponent<BrivariaPoleMaster>().nowStep));
     }
 }

@@ -197,3 +197,42 @@ public class RigidbodyPlayerTests
         Assert.False(wall.activeSelf);
     }
 }
+
+/// <summary>The Dalmemex fan and radar, which act on the Rigidbody player.</summary>
+public class DalmemexTests
+{
+    [Fact]
+    public void EachHitTurnsTheFanAnotherSixtyDegreesAndItPushesThePlayerWhereItBlows()
+    {
+        Play.Load(RigidbodyStage.Name);
+        var fan = GameObject.Find("DalmemexFan").transform;
+        Play.Player.transform.position = new Vector3(0, 1.25f, -30);
+        Engine.Step(5);
+        Assert.True(Play.Player.transform.position.z > -28.5f);
+
+        Play.Player.transform.position = new Vector3(0, 1.25f, -60);
+        fan.GetComponent<LifeResource>().Attacked(false);
+        Engine.Step(50);
+        Assert.Equal(60f, fan.eulerAngles.y, 1);
+        fan.GetComponent<LifeResource>().Unlock();
+        fan.GetComponent<LifeResource>().Attacked(false);
+        Engine.Step(50);
+        Assert.Equal(120f, fan.eulerAngles.y, 1);
+        Play.Player.transform.position = new Vector3(0, 1.25f, -30);
+        Engine.Step(3);
+        Assert.True(Play.Player.transform.position.x > 0.5f && Play.Player.transform.position.z < -30f);
+    }
+
+    [Fact]
+    public void TheRadarLaunchesOnceOnTheFirstHit()
+    {
+        Play.Load(RigidbodyStage.Name);
+        var radar = GameObject.Find("DalmemexRadar");
+        var animator = radar.GetComponent<Animator>();
+        Engine.Step();
+        Assert.False(animator.GetBool("Launch"));
+        radar.GetComponent<LifeResource>().Attacked(false);
+        Engine.Step();
+        Assert.True(animator.GetBool("Launch"));
+    }
+}

@@ -40,6 +40,43 @@ public static class EnemiesScene
         var fire = Trabasami("ToraFire", 280, true, gate);
         StandIn.Engine.Set(fire.GetComponent<TrabasamiNav>(), "instObj", StandIn.Engine.Prefab(Trabasami("ToraFire", 280, true, gate)));
         Others(340);
+        Brivaria(400);
+    }
+
+    // The Brivaria creatures: the roller, the jaws, the biting tiger, the gear and the pair of poles.
+    static void Brivaria(float x)
+    {
+        PlayerRig.Add<PlayerChaseBrivaria>(PlayerRig.Obj("BrivariaRoller", null, new Vector3(x, 1, 10)), ("player", player), ("walkTime", 0.2f));
+        PlayerRig.Add<MouthMoveBrivaria>(PlayerRig.Obj("BrivariaMouthOn", null, new Vector3(x + 5, 2, 10)), ("myStatus", MouthMoveBrivaria.status.On), ("numa", 150f));
+        PlayerRig.Add<MouthMoveBrivaria>(PlayerRig.Obj("BrivariaMouthUnder", null, new Vector3(x + 5, 1, 10)), ("myStatus", MouthMoveBrivaria.status.Under));
+        PlayerRig.Obj("BrivariaGear", null, new Vector3(x + 10, 1, 10)).AddComponent<GearMoveBrivaria>();
+
+        var tora = PlayerRig.Obj("BrivariaTora", null, new Vector3(x + 20, 1, 0));
+        tora.transform.localScale = new Vector3(3, 2, 3);
+        tora.AddComponent<BoxCollider>().isTrigger = true;
+        PlayerRig.Add<BrivariaToraAttack>(tora, ("forFloorHeight", -0.5f), ("higher", 2f), ("Gear", PlayerRig.Obj("BrivariaToraGear", tora.transform)),
+            ("MouseOn", PlayerRig.Obj("BrivariaToraJawOn", tora.transform)), ("MouseUnder", PlayerRig.Obj("BrivariaToraJawUnder", tora.transform)),
+            ("beforeTime", 0.3f), ("beforeWaitTime", 0.2f), ("biteTime", 0.3f), ("afterWaitTime", 0.5f), ("backTime", 0.5f),
+            ("playerCol", player.GetComponent<CharacterController>()));
+
+        var segment = PlayerRig.Obj("PoleSegment");
+        var parts = new GameObject[5];
+        string[] names = { "Body", "TopNeedle", "SideNeedle", "Mark", "Eye" };
+        for (int i = 0; i < 5; i++) parts[i] = PlayerRig.Obj(names[i], segment.transform);
+        PlayerRig.Add<BrivariaPoleNeedleControl>(segment, ("body", parts[0]), ("topNeedle", parts[1]), ("sideNeedle", parts[2]), ("mark", parts[3]), ("eye", parts[4]));
+        StandIn.Engine.Prefab(segment);
+        var poles = new BrivariaPoleMaster[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var pole = PlayerRig.Obj("BrivariaPole" + (i == 0 ? "A" : "B"), null, new Vector3(x + 40 + 10 * i, 0, 0));
+            pole.layer = PlayerRig.GroundLayer;
+            pole.AddComponent<BoxCollider>();
+            pole.AddComponent<LifeResource>().HP = 99;
+            poles[i] = PlayerRig.Add<BrivariaPoleMaster>(pole, ("Mstatus", new[] { new BrivariaPoleMaster.BodyStatus { needle = true }, new BrivariaPoleMaster.BodyStatus() }),
+                ("mainBody", segment), ("nowStep", 1), ("maxStep", 2));
+        }
+        poles[0].pearPole = poles[1].gameObject;
+        poles[1].pearPole = poles[0].gameObject;
     }
 
     // The LifeResource targets of the METAL landing: the hip-drop ground and its walker, the damage dummy, the bin, the grass.

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The stage of the Rigidbody player (PlayerMove): ground, an enemy's attacking part with its
-/// DamageArea, an elevator, a glass press, a can battle zone, and a LifeResource block.
+/// DamageArea, an elevator, a glass press, a can battle zone, a LifeResource block, and the Dalmemex
+/// fan and radar (the fan pushes a player by its Rigidbody).
 /// </summary>
 public static class RigidbodyStage
 {
@@ -48,5 +49,18 @@ public static class RigidbodyStage
             ("rewards", PlayerRig.Obj("Rewards", null, new Vector3(-20, 1, 8), false)));
 
         PlayerRig.Ground("Target", new Vector3(30, 0.5f, 0), new Vector3(2, 1, 2)).AddComponent<LifeResource>().HP = 3;
+
+        // The Dalmemex fan, which pushes a player (with its Rigidbody) along where it blows, and the radar.
+        var fan = PlayerRig.Obj("DalmemexFan", null, new Vector3(0, 1, -30));
+        fan.layer = PlayerRig.GroundLayer;
+        var fanZone = fan.AddComponent<BoxCollider>();
+        fanZone.isTrigger = true;
+        fanZone.size = new Vector3(6, 2, 6);
+        PlayerRig.Add<Dalmemex_Fan>(fan, ("lifeS", fan.AddComponent<LifeResource>()), ("centerObj", fan.transform),
+            ("vecObj", PlayerRig.Obj("DalmemexFanFront", fan.transform, Vector3.forward).transform), ("player", GameObject.Find("Matel")));
+        var radar = PlayerRig.Obj("DalmemexRadar", null, new Vector3(10, 1, -30));
+        radar.AddComponent<Animator>();
+        radar.AddComponent<LifeResource>();
+        radar.AddComponent<Dalmemex_Radar>();
     }
 }
