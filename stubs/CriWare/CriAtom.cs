@@ -18,6 +18,7 @@ namespace CriWare
         public enum Status { Stop, Prep, Playing, PlayEnd, Error }
 
         readonly Dictionary<int, float> m_BusSendLevels = new Dictionary<int, float>();
+        readonly Dictionary<string, float> m_Aisac = new Dictionary<string, float>();
         internal bool m_Paused;
 
         public string cueSheet = "";
@@ -36,7 +37,12 @@ namespace CriWare
         // The send level last set for each bus.
         public IReadOnlyDictionary<int, float> BusSendLevels => m_BusSendLevels;
 
+        // The value last set for each AISAC control.
+        public IReadOnlyDictionary<string, float> AisacControls => m_Aisac;
+
         public void Pause(bool sw) => m_Paused = sw;
+        public void Stop() => status = Status.Stop;
+        public void SetAisacControl(string controlName, float value) => m_Aisac[controlName] = value;
         public void SetBusSendLevel(int busId, float level) => m_BusSendLevels[busId] = level;
     }
 }

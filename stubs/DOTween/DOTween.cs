@@ -6,6 +6,8 @@ using UnityEngine;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
+    public delegate T DOGetter<T>();
+    public delegate void DOSetter<T>(T value);
 
     public enum Ease { Linear, InSine, OutSine, OutQuad, InOutQuad, InQuart, OutQuart, InOutQuart, OutBack, OutBounce, OutElastic }
 
@@ -24,8 +26,9 @@ namespace DG.Tweening
         internal int m_Loops = 1;
         internal LoopType m_LoopType;
         internal Ease m_Ease = Ease.OutQuad;
-        internal bool m_Relative, m_Killed, m_Completed;
-        internal TweenCallback m_OnComplete;
+        internal bool m_Relative, m_Killed, m_Completed, m_Paused, m_Unscaled;
+        internal TweenCallback m_OnComplete, m_OnStepComplete;
+        internal int m_StepsDone;
         internal Sequence m_Parent;
 
         internal float FullDuration => m_Delay + m_Duration * Math.Max(1, m_Loops);
@@ -59,6 +62,13 @@ namespace DG.Tweening
 
         // Splits t into the loop it falls in and the eased position in that loop.
         internal bool Position(float t, out int loop, out float u)
+        {
+            bool done = Span(t, out loop, out u);
+            for (int steps = done ? Math.Max(1, m_Loops) : loop; m_StepsDone < steps; m_StepsDone++) m_OnStepComplete?.Invoke();
+            return done;
+        }
+
+        bool Span(float t, out int loop, out float u)
         {
             bool done = m_Loops >= 0 && t >= m_Duration * m_Loops;
             if (m_Duration <= 0f) { loop = Math.Max(0, m_Loops - 1); u = 1f; return true; }
@@ -182,7 +192,8 @@ namespace DG.Tweening
             {
                 if (!t.m_Killed && t.m_Target is UnityEngine.Object o && !o) t.m_Killed = true;
                 if (t.m_Killed) { s_Tweens.Remove(t); continue; }
-                t.m_Elapsed += deltaTime;
+                if (t.m_Paused) continue;
+                t.m_Elapsed += t.m_Unscaled ? unscaledDeltaTime : deltaTime;
                 if (t.m_Elapsed < t.m_Delay) continue;
                 if (!t.Goto(t.m_Elapsed - t.m_Delay)) continue;
                 s_Tweens.Remove(t);
@@ -199,6 +210,14 @@ namespace DG.Tweening
             return n;
         }
 
+        internal static int Pause(object target)
+        {
+            int n = 0;
+            foreach (var t in s_Tweens)
+                if (!t.m_Killed && ReferenceEquals(t.m_Target, target)) { t.m_Paused = true; n++; }
+            return n;
+        }
+
         internal static void Clear() => s_Tweens.Clear();
     }
 
@@ -206,8 +225,28 @@ namespace DG.Tweening
     {
         public static Sequence Sequence() => TweenManager.Add(new Sequence());
 
+        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
+            TweenManager.To(null, duration, relative =>
+            {
+                float start = getter(), end = relative ? start + endValue : endValue;
+                return u => setter(start + (end - start) * u);
+            });
+
         // The stand-in grows as needed.
         public static void SetTweensCapacity(int tweenersCapacity, int sequencesCapacity) { }
+    }
+
+    public static class DOVirtual
+    {
+        // Calls back after the delay, on unscaled time unless told otherwise.
+        public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
+        {
+            var t = TweenManager.To(null, 0f, relative => u => { });
+            t.m_Delay = delay;
+            t.m_Unscaled = ignoreTimeScale;
+            t.m_OnComplete = callback;
+            return t;
+        }
     }
 
     public static class ShortcutExtensions
@@ -225,6 +264,7 @@ namespace DG.Tweening
 
         // Kills the tweens of the target; the count killed.
         public static int DOKill(this Component target, bool complete = false) => TweenManager.Kill(target, complete);
+        public static int DOPause(this Component target) => TweenManager.Pause(target);
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
             Vector(target, () => target.localScale, v => target.localScale = v, endValue, duration);
@@ -262,6 +302,9 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) =>
             Axis(target, () => target.localPosition, v => target.localPosition = v, 1, endValue, duration);
+
+        public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration) =>
+            Axis(target, () => target.localPosition, v => target.localPosition = v, 2, endValue, duration);
 
         // One axis of a Vector3 to the end value.
         static Tweener Axis(Transform target, Func<Vector3> get, Action<Vector3> set, int axis, float endValue, float duration) =>
@@ -369,6 +412,12 @@ namespace DG.Tweening
         }
 
         public static T SetLoops<T>(this T t, int loops) where T : Tween => t.SetLoops(loops, LoopType.Restart);
+
+        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween
+        {
+            t.m_OnStepComplete = action;
+            return t;
+        }
 
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {

@@ -54,6 +54,13 @@ namespace UnityEngine
         public static Color color { get; set; }
         public static void DrawWireSphere(Vector3 center, float radius) { }
         public static void DrawWireCube(Vector3 center, Vector3 size) { }
+        public static Matrix4x4 matrix { get; set; }
+    }
+
+    // Gizmo drawing only: no matrix arithmetic is needed.
+    public struct Matrix4x4
+    {
+        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => default;
     }
 
     public enum CursorLockMode { None, Locked, Confined }

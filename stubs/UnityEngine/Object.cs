@@ -84,6 +84,7 @@ namespace UnityEngine
         public Transform transform => m_Transform;
         public string tag { get => m_Tag; set => m_Tag = value; }
         public int layer { get; set; }
+        public bool isStatic { get; set; }
         public bool activeSelf => m_ActiveSelf;
         public bool activeInHierarchy => m_ActiveSelf && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy);
 

@@ -85,6 +85,11 @@ namespace UnityEngine
         }
     }
 
+    // No mesh data is held: the collider is the unit cube of its transform.
+    public class MeshCollider : Collider
+    {
+    }
+
     public class CapsuleCollider : Collider
     {
         public Vector3 center { get; set; }

@@ -58,6 +58,12 @@ namespace UnityEngine.UIElements
     }
 }
 
+namespace UnityEngine.Rendering
+{
+    // The namespace is imported by a script that uses nothing from it.
+    public enum ShadowCastingMode { Off, On }
+}
+
 namespace UnityEngine.EventSystems
 {
     public class EventSystem : Behaviour
