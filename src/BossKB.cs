@@ -41,9 +41,9 @@ public class BossKB : MonoBehaviour
                 if(hits[i].transform.gameObject == matel || hits[i].transform.gameObject == heart)
                 {
                     
-                    // Direction points from the hit object toward this object, not away from it.
-                    Vector3 aho = (transform.position - hits[i].transform.position).normalized;
-                    ccm.KnockBack(aho,pow,2f,2f);
+                    // Direction points from this object toward the hit object, away from it.
+                    Vector3 aho = (hits[i].transform.position - transform.position).normalized;
+                    StartCoroutine(ccm.KnockBack(aho,pow,2f,2f));
                 }
             }
         }

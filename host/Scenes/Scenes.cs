@@ -18,5 +18,6 @@ public static class Scenes
         Engine.RegisterScene(PetStageScene.Name, PetStageScene.Build);
         Engine.RegisterScene(StagePartsScene.Name, StagePartsScene.Build);
         Engine.RegisterScene(EnemiesScene.Name, EnemiesScene.Build);
+        Engine.RegisterScene(BossScene.Name, BossScene.Build);
     }
 }

@@ -72,6 +72,7 @@ namespace DG.Tweening
         {
             bool done = m_Loops >= 0 && t >= m_Duration * m_Loops;
             if (m_Duration <= 0f) { loop = Math.Max(0, m_Loops - 1); u = 1f; return true; }
+            if (float.IsInfinity(m_Duration)) { loop = 0; u = Eval(m_Ease, 0f); return false; }
             if (done) t = m_Duration * m_Loops;
             loop = Math.Min((int)(t / m_Duration), done ? m_Loops - 1 : int.MaxValue);
             float local = done && t >= m_Duration * (loop + 1) ? 1f : (t - loop * m_Duration) / m_Duration;
