@@ -59,6 +59,48 @@ namespace Cinemachine
         }
     }
 
+    public class CinemachineSmoothPath : MonoBehaviour
+    {
+        [Serializable]
+        public struct Waypoint
+        {
+            public Vector3 position;
+        }
+
+        public Waypoint[] m_Waypoints = new Waypoint[0];
+
+        // The point at a distance along the straight segments between the waypoints, clamped to the ends.
+        internal Vector3 At(ref float distance)
+        {
+            if (m_Waypoints.Length == 0) return transform.position;
+            float left = distance = Math.Max(0f, distance);
+            for (int i = 1; i < m_Waypoints.Length; i++)
+            {
+                Vector3 a = m_Waypoints[i - 1].position, b = m_Waypoints[i].position;
+                float seg = Vector3.Distance(a, b);
+                if (left <= seg) return transform.TransformPoint(Vector3.Lerp(a, b, seg > 0 ? left / seg : 1f));
+                left -= seg;
+            }
+            distance -= left;
+            return transform.TransformPoint(m_Waypoints[m_Waypoints.Length - 1].position);
+        }
+    }
+
+    // Moves along its path by m_Speed units a second; m_Position is the distance along the path.
+    public class CinemachineDollyCart : MonoBehaviour
+    {
+        public CinemachineSmoothPath m_Path;
+        public float m_Speed;
+        public float m_Position;
+
+        void Update()
+        {
+            if (m_Path == null) return;
+            m_Position += m_Speed * Time.deltaTime;
+            transform.position = m_Path.At(ref m_Position);
+        }
+    }
+
     public class CinemachineBrain : MonoBehaviour
     {
         // The live camera: the active one of highest priority, the latest enabled on a tie.

@@ -285,6 +285,26 @@ namespace DG.Tweening
                 };
             });
 
+        // Shakes the position by random offsets up to strength, fading out to the start position.
+        public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1f) =>
+            TweenManager.To(target, duration, relative =>
+            {
+                var start = target.localPosition;
+                return u =>
+                {
+                    float amount = u >= 1f ? 0f : strength * (1f - u);
+                    target.localPosition = start + new Vector3(UnityEngine.Random.Range(-amount, amount), UnityEngine.Random.Range(-amount, amount), UnityEngine.Random.Range(-amount, amount));
+                };
+            });
+
+        // The material's texture offset.
+        public static Tweener DOOffset(this Material target, Vector2 endValue, float duration) =>
+            TweenManager.To(target, duration, relative =>
+            {
+                Vector3 start = target.mainTextureOffset, end = relative ? start + (Vector3)endValue : (Vector3)endValue;
+                return u => target.mainTextureOffset = Lerp(start, end, u);
+            });
+
         public static Tweener DOScaleY(this Transform target, float endValue, float duration) =>
             TweenManager.To(target, duration, relative =>
             {
@@ -346,12 +366,19 @@ namespace DG.Tweening
                 return u => set(Quaternion.Slerp(start, end, u));
             });
 
-        // Moves along the waypoints from the current local position, at an even speed along the path.
+        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
+            PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null) =>
+            Path(target, () => target.position, v => target.position = v, path, duration, pathType, resolution);
+
         public static Tweener DOLocalPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
             PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null) =>
+            Path(target, () => target.localPosition, v => target.localPosition = v, path, duration, pathType, resolution);
+
+        // Moves along the waypoints from the current position, at an even speed along the path.
+        static Tweener Path(Transform target, Func<Vector3> get, Action<Vector3> set, Vector3[] path, float duration, PathType pathType, int resolution) =>
             TweenManager.To(target, duration, relative =>
             {
-                var pts = new List<Vector3> { target.localPosition };
+                var pts = new List<Vector3> { get() };
                 pts.AddRange(path);
                 var samples = Sample(pts, pathType, Math.Max(1, resolution));
                 var lengths = new float[samples.Count];
@@ -363,8 +390,7 @@ namespace DG.Tweening
                     int i = 1;
                     while (i < samples.Count - 1 && lengths[i] < d) i++;
                     float seg = samples.Count > 1 ? lengths[i] - lengths[i - 1] : 0f;
-                    target.localPosition = samples.Count == 1 ? samples[0]
-                        : Lerp(samples[i - 1], samples[i], seg > 0 ? (d - lengths[i - 1]) / seg : 1f);
+                    set(samples.Count == 1 ? samples[0] : Lerp(samples[i - 1], samples[i], seg > 0 ? (d - lengths[i - 1]) / seg : 1f));
                 };
             });
 

@@ -76,6 +76,11 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button) => GetKey((KeyCode)(323 + button));
         public static bool GetMouseButtonUp(int button) => GetKeyUp((KeyCode)(323 + button));
+        public static bool GetMouseButtonDown(int button) => GetKeyDown((KeyCode)(323 + button));
+
+        // Unity's default buttons: Jump is space, Submit is return or pad button 0.
+        public static bool GetButtonDown(string buttonName) =>
+            buttonName == "Jump" ? GetKeyDown(KeyCode.Space) : buttonName == "Submit" && (GetKeyDown(KeyCode.Return) || GetKeyDown(KeyCode.JoystickButton0));
         public static Vector3 mousePosition => s_MousePosition;
         public static string[] GetJoystickNames() => (string[])s_Joysticks.Clone();
 

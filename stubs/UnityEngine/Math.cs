@@ -230,6 +230,7 @@ namespace UnityEngine
         public static float Clamp01(float v) => Clamp(v, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public const float Infinity = float.PositiveInfinity;
+        public const float NaN = float.NaN;
         public static float Max(float a, float b) => Math.Max(a, b);
         public static float Min(float a, float b) => Math.Min(a, b);
         public static float MoveTowards(float current, float target, float maxDelta) =>

@@ -104,6 +104,12 @@ namespace UnityEngine
     {
     }
 
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class ContextMenu : Attribute
+    {
+        public ContextMenu(string itemName) { }
+    }
+
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
@@ -114,6 +120,24 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color { get; set; } = Color.white;
+        public Vector2 mainTextureScale { get; set; } = new Vector2(1, 1);
+        public Vector2 mainTextureOffset { get; set; }
+    }
+
+    public class Mesh : Object
+    {
+        public int[] triangles { get; set; } = new int[0];
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh mesh { get; set; } = new Mesh();
+    }
+
+    public static class RenderSettings
+    {
+        public static bool fog { get; set; }
+        public static float fogDensity { get; set; }
     }
 
     public class Sprite : Object

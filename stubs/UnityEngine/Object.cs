@@ -208,4 +208,10 @@ namespace UnityEngine
     public class AudioClip : Object
     {
     }
+
+    public class TextAsset : Object
+    {
+        public TextAsset(string text) { this.text = text; }
+        public string text { get; }
+    }
 }

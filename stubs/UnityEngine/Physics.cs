@@ -152,6 +152,13 @@ namespace UnityEngine
         }
     }
 
+    // Holds its body in place until a break force of zero or less lets it go; the joint is then removed, as a broken joint is.
+    public class FixedJoint : Component
+    {
+        public float breakForce { get; set; } = float.PositiveInfinity;
+        public float breakTorque { get; set; } = float.PositiveInfinity;
+    }
+
     [Flags]
     public enum RigidbodyConstraints
     {
@@ -329,6 +336,8 @@ namespace UnityEngine
         public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance, int layerMask) =>
             Cast(ray.origin, ray.direction, maxDistance, radius, layerMask, true).ToArray();
 
+        public static bool BoxCast(Vector3 center, Vector3 halfExtents, Vector3 direction, out RaycastHit hitInfo, Quaternion orientation, float maxDistance, int layerMask) =>
+            First(Cast(center, direction, maxDistance, Collider.Abs(halfExtents), layerMask, false), out hitInfo);
         public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance) =>
             BoxCastAll(center, halfExtents, direction, orientation, maxDistance, DefaultRaycastLayers);
         // The box keeps its axes: the orientation is not turned.
@@ -368,6 +377,9 @@ namespace UnityEngine
                 var force = rb.m_PendingForce;
                 var impulse = rb.m_PendingImpulse;
                 rb.m_PendingForce = rb.m_PendingImpulse = Vector3.zero;
+                var joint = go.GetComponent<FixedJoint>();
+                if (joint != null && joint.breakForce <= 0f) World.DestroyNow(joint);
+                else if (joint != null) continue;
                 if (rb.isKinematic) continue;
                 var v = rb.velocity;
                 if (rb.useGravity) v += gravity * dt;

@@ -77,7 +77,7 @@ namespace UnityEngine
             if (relativeTo == Space.Self) Rotate(eulers);
             else rotation = Quaternion.Euler(eulers) * rotation;
         }
-        public void Rotate(float x, float y, float z, Space relativeTo) => Rotate(new Vector3(x, y, z), relativeTo);
+        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
 
         public void LookAt(Transform target) => rotation = Quaternion.LookRotation(target.position - position);
 
@@ -86,6 +86,11 @@ namespace UnityEngine
             var q = Quaternion.AngleAxis(angle, axis);
             position = point + q * (position - point);
             rotation = q * rotation;
+        }
+
+        public void DetachChildren()
+        {
+            foreach (var child in m_Children.ToArray()) child.SetParent(null, true);
         }
 
         public Transform Find(string name)
