@@ -50,7 +50,7 @@ public class BrokenPieces : MonoBehaviour
     //魔法や，ドラムロールで，使われる．
     public void DeleatPices()
     {
-        // Subtracting makes a smaller; a negative a makes the pieces grow instead of shrink.
-        a -= 0.1f;
+        // Adding makes a larger, so the pieces shrink faster and the holder goes sooner.
+        a += 0.1f;
     }
 }

@@ -23,11 +23,7 @@ public static class EnemiesScene
         var ui = GameObject.Find("PauseUI");
         damage = PlayerRig.Add<Damage_Manager>(ui, ("CoolTime", 1f), ("_pauseUI", ui.GetComponent<PauseUI>()));
 
-        orb = PlayerRig.Obj("LifeOrb");
-        orb.AddComponent<Rigidbody>();
-        orb.AddComponent<SphereCollider>().enabled = false;
-        PlayerRig.Add<LifeOrb>(orb, ("wait", 1f), ("addedSpeed", 0.5f), ("maxSpeed", 20f), ("dist", 1f));
-        StandIn.Engine.Prefab(orb);
+        orb = OrbPrefab();
 
         Roller<CanMove, CanHit>("Can", 40);
         Roller<DrumMove, DrumHit>("Drum", 80);
@@ -211,6 +207,16 @@ public static class EnemiesScene
         var muzzle = PlayerRig.Obj("BirdMuzzle", bird.transform, new Vector3(0, 0, 1));
         PlayerRig.Add<BirdEnemy>(bird, ("player", player), ("bullet", bullet), ("muzzle", muzzle.transform), ("Gun", muzzle),
             ("eyes", PlayerRig.Obj("BirdEyes", bird.transform, default, false)), ("enemyPatrol", patrol));
+    }
+
+    /// <summary>The life orb prefab that LifeOrbGenerator and Grass spawn.</summary>
+    public static GameObject OrbPrefab()
+    {
+        var orb = PlayerRig.Obj("LifeOrb");
+        orb.AddComponent<Rigidbody>();
+        orb.AddComponent<SphereCollider>().enabled = false;
+        PlayerRig.Add<LifeOrb>(orb, ("wait", 1f), ("addedSpeed", 0.5f), ("maxSpeed", 20f), ("dist", 1f));
+        return StandIn.Engine.Prefab(orb);
     }
 
     static LifeOrbGenerator Orbs(GameObject go, int count) =>

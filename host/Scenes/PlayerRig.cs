@@ -116,6 +116,7 @@ public static class PlayerRig
         heart.layer = HeartLayer;
         Physics.IgnoreLayerCollision(PlayerLayer, HeartLayer);
         heart.AddComponent<Rigidbody>().isKinematic = true;
+        heart.AddComponent<CriAtomSource>();
         var heartCollider = heart.AddComponent<SphereCollider>();
         heartCollider.isTrigger = true;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The stage of the Rigidbody player (PlayerMove): ground, an enemy's attacking part with its
 /// DamageArea, an elevator, a glass press, a can battle zone, a LifeResource block, and the Dalmemex
-/// fan and radar (the fan pushes a player by its Rigidbody).
+/// fan and radar (the fan pushes a player by its Rigidbody), a jointed wall and a washing machine.
 /// </summary>
 public static class RigidbodyStage
 {
@@ -62,5 +62,23 @@ public static class RigidbodyStage
         radar.AddComponent<Animator>();
         radar.AddComponent<LifeResource>();
         radar.AddComponent<Dalmemex_Radar>();
+
+        // A wall of jointed pieces that a fast METAL body breaks, and the washing machine that throws the player.
+        var player = GameObject.Find("Matel");
+        PlayerRig.Add<Wall_MetalJugement>(player, ("PlayerSpeed", 3f));
+        var jointWall = PlayerRig.Obj("JointWall", null, new Vector3(-10, 0, 15));
+        var joints = new FixedJoint[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var piece = PlayerRig.Obj("WallPiece" + i, jointWall.transform, new Vector3(i - 1, 1.5f, 0));
+            piece.transform.localScale = new Vector3(1, 3, 1);
+            piece.AddComponent<BoxCollider>();
+            piece.AddComponent<Rigidbody>();
+            joints[i] = piece.AddComponent<FixedJoint>();
+        }
+        PlayerRig.Add<DestoryWall>(jointWall, ("fixedjoint", joints));
+        var washer = PlayerRig.Obj("WashingMachine", null, new Vector3(10, 1, 15));
+        washer.AddComponent<BoxCollider>().isTrigger = true;
+        PlayerRig.Add<WashingShoot>(washer, ("body", washer), ("vecObj", PlayerRig.Obj("WashingMouth", washer.transform, new Vector3(0, 1, 1))), ("player", player));
     }
 }

@@ -19,5 +19,6 @@ public static class Scenes
         Engine.RegisterScene(StagePartsScene.Name, StagePartsScene.Build);
         Engine.RegisterScene(EnemiesScene.Name, EnemiesScene.Build);
         Engine.RegisterScene(BossScene.Name, BossScene.Build);
+        Engine.RegisterScene(GimmicksScene.Name, GimmicksScene.Build);
     }
 }
