@@ -236,3 +236,35 @@ public class DalmemexTests
         Assert.True(animator.GetBool("Launch"));
     }
 }
+
+/// <summary>The jointed wall that a fast METAL body breaks, and the washing machine.</summary>
+public class RigidbodyGimmickTests
+{
+    static Transform Find(string name) => GameObject.Find(name)?.transform;
+
+    [Fact]
+    public void AFastMetalBodyBreaksTheJointsAndTheWallFallsApartButASlowOneDoesNot()
+    {
+        Play.Load(RigidbodyStage.Name);
+        var piece = Find("WallPiece1");
+        Play.Player.transform.position = new Vector3(-10, 1.25f, 12.5f);
+        Play.Player.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 1);
+        Engine.Step(20);
+        Assert.NotNull(piece.GetComponent<FixedJoint>());
+
+        Play.Player.transform.position = new Vector3(-10, 1.25f, 10);
+        Play.Hold("w", 30);
+        Assert.Empty(Find("JointWall").GetComponentsInChildren<FixedJoint>());
+    }
+
+    [Fact]
+    public void TheWashingMachineSpinsThePlayerForTwoSecondsThenThrowsIt()
+    {
+        Play.Load(RigidbodyStage.Name);
+        Play.Player.transform.position = new Vector3(10, 1.25f, 15);
+        Engine.Step(10);
+        Assert.True(Vector3.Distance(new Vector3(10, 1, 15), Play.Player.transform.position) < 0.3f);
+        Engine.Step(100);
+        Assert.True(Play.Player.transform.position.y > 2f, Play.Player.transform.position.ToString());
+    }
+}

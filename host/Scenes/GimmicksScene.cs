@@ -135,8 +135,7 @@ public static class GimmicksScene
 
         // Incinerator and mine cart.
         player.AddComponent<CameraRay>().MainCamera = camera.GetComponent<Camera>();
-        var oven = Box("Incinerator", new Vector3(220, 4, 0), new Vector3(3, 4, 3));
-        Box("IncineratorStand", new Vector3(220, 1, 0), new Vector3(3, 2, 3));
+        var oven = Box("Incinerator", new Vector3(220, 3, 0), new Vector3(3, 6, 3));
         var ovenRay = oven.AddComponent<RayHitColider>();
         var track = PlayerRig.Obj("MineTrack", null, new Vector3(220, 1, 8));
         PlayerRig.Add<CinemachineSmoothPath>(track, ("m_Waypoints", new[] { new CinemachineSmoothPath.Waypoint(), new CinemachineSmoothPath.Waypoint { position = new Vector3(20, 0, 0) } }));

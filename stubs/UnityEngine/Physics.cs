@@ -422,8 +422,13 @@ namespace UnityEngine
                     push[axis] = best * sign;
                     rb.transform.position += push;
                     if (v[axis] * sign >= 0) continue;
-                    float stopped = Math.Abs(v[axis]);
-                    v[axis] = 0;
+                    // Against another dynamic body the two share their momentum along the contact; anything else stops it.
+                    var body = other.attachedRigidbody;
+                    float after = body != null && !body.isKinematic
+                        ? (rb.mass * v[axis] + body.mass * body.velocity[axis]) / (rb.mass + body.mass) : 0f;
+                    if (after * sign >= 0) after = 0f;
+                    float stopped = Math.Abs(v[axis] - after);
+                    v[axis] = after;
                     float slide = v.magnitude;
                     if (slide > 0) v *= Math.Max(0f, slide - 0.6f * stopped) / slide;
                 }
