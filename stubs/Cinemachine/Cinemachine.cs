@@ -34,6 +34,11 @@ namespace Cinemachine
     {
     }
 
+    public struct LensSettings
+    {
+        public float FieldOfView;
+    }
+
     public class CinemachineFreeLook : CinemachineVirtualCameraBase
     {
         // Height and radius of the bottom, middle and top orbits.
@@ -41,6 +46,7 @@ namespace Cinemachine
 
         public AxisState m_XAxis = new AxisState { m_MaxSpeed = 300f, m_InputAxisName = "Mouse X" };
         public AxisState m_YAxis = new AxisState { Value = 0.5f, m_MaxSpeed = 2f, m_InputAxisName = "Mouse Y" };
+        public LensSettings m_Lens = new LensSettings { FieldOfView = 40f };
 
         internal override void UpdatePose(float deltaTime, bool live)
         {

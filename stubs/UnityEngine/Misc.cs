@@ -94,6 +94,12 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)]
+    public sealed class TooltipAttribute : PropertyAttribute
+    {
+        public TooltipAttribute(string tooltip) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : PropertyAttribute
     {
         public RangeAttribute(float min, float max) { }
@@ -203,10 +209,41 @@ namespace UnityEngine
         public bool GetBool(string name) => m_Parameters.TryGetValue(name, out var v) && v is bool b && b;
     }
 
+    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
+
     public static class Screen
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
+        public static FullScreenMode fullScreenMode { get; private set; } = FullScreenMode.FullScreenWindow;
+
+        public static void SetResolution(int width, int height, FullScreenMode fullscreenMode)
+        {
+            Screen.width = width;
+            Screen.height = height;
+            fullScreenMode = fullscreenMode;
+        }
+
+        internal static void Reset() => SetResolution(1920, 1080, FullScreenMode.FullScreenWindow);
+    }
+
+    public static class Application
+    {
+        public static void Quit() => World.QuitRequested = true;
+    }
+
+    // An in-memory store.
+    public static class PlayerPrefs
+    {
+        internal static readonly Dictionary<string, float> s_Floats = new Dictionary<string, float>();
+
+        public static float GetFloat(string key, float defaultValue) => s_Floats.TryGetValue(key, out var v) ? v : defaultValue;
+        public static void SetFloat(string key, float value) => s_Floats[key] = value;
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public float volume { get; set; } = 1f;
     }
 
     public struct AnimatorStateInfo

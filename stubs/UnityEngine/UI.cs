@@ -44,6 +44,19 @@ namespace UnityEngine.UI
         public void Select() => s_Selected = this;
     }
 
+    public class Slider : Selectable
+    {
+        public float minValue { get; set; }
+        public float maxValue { get; set; } = 1f;
+        float m_Value;
+        public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, minValue, maxValue); }
+    }
+
+    public class Dropdown : Selectable
+    {
+        public int value { get; set; }
+    }
+
     public class Button : Selectable
     {
         public Events.UnityEvent onClick { get; set; } = new Events.UnityEvent();
