@@ -24,15 +24,16 @@ public static class Program
         "wait N                run N frames\n" +
         "click NAME            click the button on the active object NAME\n" +
         "scene NAME            load a scene through SceneManager.LoadScene\n" +
+        "set NAME VALUE        move the slider or choose the dropdown entry on the active object NAME\n" +
         "status                print the status line\n" +
         "quit                  leave";
 
-    static readonly string[] FixedWalk = { "hold W 50", "hold space 1", "wait 60", "hold D 25" };
+    static readonly string[] FixedWalk = { "click StartButton", "hold W 50", "hold space 1", "wait 60", "hold D 25" };
 
     public static int Main(string[] args)
     {
         Scenes.RegisterAll();
-        SceneManager.LoadScene(StageScene.Name);
+        SceneManager.LoadScene(TitleScene.Name);
         Engine.Step();
         var line = Console.In.ReadLine();
         IEnumerable<string> commands = line == null ? FixedWalk : Lines(line);
@@ -95,6 +96,14 @@ public static class Program
             case "click":
                 var target = GameObject.Find(w[1]) ?? throw new ArgumentException("no active object " + w[1]);
                 target.GetComponent<Button>().onClick.Invoke();
+                Engine.Step();
+                break;
+            case "set":
+                var control = GameObject.Find(w[1]) ?? throw new ArgumentException("no active object " + w[1]);
+                var slider = control.GetComponent<Slider>();
+                if (slider != null) slider.value = float.Parse(w[2], CultureInfo.InvariantCulture);
+                else if (control.GetComponent<Dropdown>() is Dropdown dropdown) dropdown.value = int.Parse(w[2]);
+                else control.GetComponent<TMPro.TMP_Dropdown>().value = int.Parse(w[2]);
                 Engine.Step();
                 break;
             case "scene":

@@ -22,6 +22,7 @@ public class CueUnion : MonoBehaviour
         }
 
         atomExPlayer = new CriAtomExPlayer();
+        atomExAcb = CriAtom.GetAcb(FindObjectOfType<CriAtom>().cueSheets[0].name);
 
         // キューの情報を取得
         cueInfoList = atomExAcb.GetCueInfoList();

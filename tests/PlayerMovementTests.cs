@@ -28,10 +28,10 @@ public class PlayerMovementTests
     [Fact]
     public void TheStartMovesThePlayerAlongTheCameraForwardOnTypedCommands()
     {
-        var lines = RunHost("hold W 50\nstatus\n");
-        Assert.Equal(2, lines.Length);
-        Assert.True(Z(lines[1]) > StageScene.Start.z + 3f, lines[1]);
-        Assert.Contains("tag=METAL", lines[1]);
+        var lines = RunHost("click StartButton\nhold W 50\nstatus\n");
+        Assert.Equal(3, lines.Length);
+        Assert.True(Z(lines[2]) > StageScene.Start.z + 3f, lines[2]);
+        Assert.Contains("tag=METAL", lines[2]);
 
         var walk = RunHost("");
         Assert.NotEmpty(walk);

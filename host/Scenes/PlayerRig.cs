@@ -47,7 +47,7 @@ public static class PlayerRig
         return go;
     }
 
-    static Text Label(string name, Transform parent) => Obj(name, parent).AddComponent<Text>();
+    public static Text Label(string name, Transform parent) => Obj(name, parent).AddComponent<Text>();
 
     static RectTransform Rect(string name, Transform parent, bool active = true)
     {
@@ -61,6 +61,23 @@ public static class PlayerRig
         var button = Obj(name, parent).AddComponent<Button>();
         if (call != null) button.onClick.AddListener(call);
         return button;
+    }
+
+    /// <summary>KeyController with its labels and the rebinding buttons on the key config panel.</summary>
+    public static KeyController Keys(GameObject keyPanel)
+    {
+        var keyController = Add<KeyController>(Obj("KeyController"),
+            ("KeyConfigText", Label("KeyConfigText", keyPanel.transform)),
+            ("JumpKeyText", Label("JumpKeyText", keyPanel.transform)),
+            ("MoveFowordKeyText", Label("MoveFowordKeyText", keyPanel.transform)),
+            ("MoveBackKeyText", Label("MoveBackKeyText", keyPanel.transform)),
+            ("MoveRightKeyText", Label("MoveRightKeyText", keyPanel.transform)),
+            ("MoveLeftKeyText", Label("MoveLeftKeyText", keyPanel.transform)));
+        var keyButtons = new[] { ("JumpKeyButton", "ジャンプ"), ("HipDropKeyButton", "ヒップドロップ"), ("ForwardKeyButton", "前に移動"),
+            ("BackKeyButton", "後ろに移動"), ("RightKeyButton", "右に移動"), ("LeftKeyButton", "左に移動") };
+        foreach (var (name, binding) in keyButtons) Button(name, keyPanel.transform, () => keyController.KeyChange(binding));
+        Button("ResetKeyButton", keyPanel.transform, keyController.ResetKey);
+        return keyController;
     }
 
     /// <summary>What both player controllers are wired to.</summary>
@@ -110,8 +127,11 @@ public static class PlayerRig
         stars.AddComponent<CriAtomSource>();
         var sand = Obj("SandParticle", player.transform, new Vector3(0, -1.3f, 0), false);
 
-        // The collider by which the player is found by name.
-        Obj("Collider", player.transform).AddComponent<CapsuleCollider>().isTrigger = true;
+        // The collider by which the player is found by name, tagged as the goal and the text boxes look for it.
+        var collider = Obj("Collider", player.transform);
+        collider.tag = "Player";
+        collider.AddComponent<Rigidbody>().isKinematic = true;
+        collider.AddComponent<CapsuleCollider>().isTrigger = true;
         var heart = Obj("MochiHeart", player.transform);
         heart.layer = HeartLayer;
         Physics.IgnoreLayerCollision(PlayerLayer, HeartLayer);
@@ -134,18 +154,7 @@ public static class PlayerRig
         var keyPanel = Panel("KeyConfigPanel");
         var padPanel = Panel("PadKeyConfigPanel");
 
-        var keys = Obj("KeyController");
-        var keyController = Add<KeyController>(keys,
-            ("KeyConfigText", Label("KeyConfigText", keyPanel.transform)),
-            ("JumpKeyText", Label("JumpKeyText", keyPanel.transform)),
-            ("MoveFowordKeyText", Label("MoveFowordKeyText", keyPanel.transform)),
-            ("MoveBackKeyText", Label("MoveBackKeyText", keyPanel.transform)),
-            ("MoveRightKeyText", Label("MoveRightKeyText", keyPanel.transform)),
-            ("MoveLeftKeyText", Label("MoveLeftKeyText", keyPanel.transform)));
-        var keyButtons = new[] { ("JumpKeyButton", "ジャンプ"), ("HipDropKeyButton", "ヒップドロップ"), ("ForwardKeyButton", "前に移動"),
-            ("BackKeyButton", "後ろに移動"), ("RightKeyButton", "右に移動"), ("LeftKeyButton", "左に移動") };
-        foreach (var (name, binding) in keyButtons) Button(name, keyPanel.transform, () => keyController.KeyChange(binding));
-        Button("ResetKeyButton", keyPanel.transform, keyController.ResetKey);
+        var keyController = Keys(keyPanel);
 
         var padKeys = Add<PadKeyConfig>(Obj("PadKeyConfig"),
             ("KeyConfigText", Label("PadKeyConfigText", padPanel.transform)),

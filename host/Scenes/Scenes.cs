@@ -7,7 +7,10 @@ public static class Scenes
 {
     public static void RegisterAll()
     {
+        Engine.RegisterScene(TitleScene.Name, TitleScene.Build);
         Engine.RegisterScene(StageScene.Name, StageScene.Build);
+        Engine.RegisterScene(TitleStageScene.Name, TitleStageScene.Build);
+        Engine.RegisterScene(CamerasScene.Name, CamerasScene.Build);
         Engine.RegisterScene(RigidbodyStage.Name, RigidbodyStage.Build);
         Engine.RegisterScene(RingPlayerScene.Name, RingPlayerScene.Build);
         Engine.RegisterScene(RingPlayer1Scene.Name, RingPlayer1Scene.Build);

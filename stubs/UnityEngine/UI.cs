@@ -54,7 +54,11 @@ namespace UnityEngine.UI
 
     public class Dropdown : Selectable
     {
-        public int value { get; set; }
+        int m_Value;
+        public int value { get => m_Value; set { if (m_Value == value) return; m_Value = value; onValueChanged.Invoke(); } }
+
+        // What the scene wires to a change of the selection.
+        public Events.UnityEvent onValueChanged { get; } = new Events.UnityEvent();
     }
 
     public class Button : Selectable
