@@ -1,5 +1,4 @@
 using UnityEngine;
-using FixWord;
 using TMPro;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -107,8 +107,15 @@ namespace Cinemachine
         }
     }
 
+    // The blend settings asset a brain uses; blends are cut in the stand-in.
+    public class CinemachineBlenderSettings : ScriptableObject
+    {
+    }
+
     public class CinemachineBrain : MonoBehaviour
     {
+        public CinemachineBlenderSettings m_CustomBlends;
+
         // The live camera: the active one of highest priority, the latest enabled on a tie.
         public CinemachineVirtualCameraBase ActiveVirtualCamera
         {

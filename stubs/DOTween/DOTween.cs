@@ -312,6 +312,22 @@ namespace DG.Tweening
                 return u => { var s = target.localScale; s.y = start + (end - start) * u; target.localScale = s; };
             });
 
+        public static Tweener DOFade(this CanvasGroup target, float endValue, float duration) =>
+            TweenManager.To(target, duration, relative =>
+            {
+                float start = target.alpha, end = relative ? start + endValue : endValue;
+                return u => target.alpha = start + (end - start) * u;
+            });
+
+        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration) =>
+            Axis(target, () => target.anchoredPosition, v => target.anchoredPosition = v, 1, endValue, duration);
+
+        public static Tweener DOAnchorMin(this RectTransform target, Vector2 endValue, float duration) =>
+            Vector(target, () => target.anchorMin, v => target.anchorMin = v, endValue, duration);
+
+        public static Tweener DOAnchorMax(this RectTransform target, Vector2 endValue, float duration) =>
+            Vector(target, () => target.anchorMax, v => target.anchorMax = v, endValue, duration);
+
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) =>
             Vector(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
 

@@ -241,6 +241,12 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => s_Floats[key] = value;
     }
 
+    // Fades a UI group as a whole.
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+    }
+
     public class AudioSource : Behaviour
     {
         public float volume { get; set; } = 1f;
