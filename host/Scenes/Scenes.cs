@@ -11,6 +11,7 @@ public static class Scenes
         Engine.RegisterScene(StageScene.Name, StageScene.Build);
         Engine.RegisterScene(TitleStageScene.Name, TitleStageScene.Build);
         Engine.RegisterScene(CamerasScene.Name, CamerasScene.Build);
+        Engine.RegisterScene(TutorialScene.Name, TutorialScene.Build);
         Engine.RegisterScene(RigidbodyStage.Name, RigidbodyStage.Build);
         Engine.RegisterScene(RingPlayerScene.Name, RingPlayerScene.Build);
         Engine.RegisterScene(RingPlayer1Scene.Name, RingPlayer1Scene.Build);
