@@ -33,10 +33,7 @@ public static class CamerasScene
         freeLook.m_Lens.FieldOfView = 60f;
         Add<Cinemachine_Manager>(Obj("CameraProbe", null, new Vector3(9, 2, 0)), ("PlayerCamera", Obj("PlayerCamera")), ("PlayerPosition", target.transform),
             ("ObstacleLlayermask", (LayerMask)(1 << GroundLayer)), ("Cameraradius", 1f), ("OverLook", OverLook), ("_cinemachineFreeLook", freeLook));
-        var floor = Obj("Floor", null, new Vector3(0, -0.5f, 0));
-        floor.tag = "Ground";
-        floor.transform.localScale = new Vector3(40, 1, 40);
-        floor.AddComponent<BoxCollider>();
+        Box("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40)).tag = "Ground";
         var sub = Obj("SubCamera", null, new Vector3(12, 2, 0));
         sub.AddComponent<Rigidbody>().isKinematic = true;
         sub.AddComponent<SphereCollider>().isTrigger = true;

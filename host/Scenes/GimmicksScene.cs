@@ -13,13 +13,7 @@ public static class GimmicksScene
 
     static GameObject player, heart;
 
-    static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger = false)
-    {
-        var go = PlayerRig.Obj(name, null, at);
-        go.transform.localScale = size;
-        go.AddComponent<BoxCollider>().isTrigger = trigger;
-        return go;
-    }
+    static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger = false) => PlayerRig.Box(name, at, size, trigger);
 
     static GameObject Ball(string name, string tag, Vector3 at)
     {

@@ -27,9 +27,11 @@ public static class PlayerRig
         return go;
     }
 
-    public static T Add<T>(GameObject go, params (string field, object value)[] fields) where T : Component
+    public static T Add<T>(GameObject go, params (string field, object value)[] fields) where T : Component => Set(go.AddComponent<T>(), fields);
+
+    /// <summary>Sets serialized fields of a component, as the inspector would.</summary>
+    public static T Set<T>(T c, params (string field, object value)[] fields) where T : Component
     {
-        var c = go.AddComponent<T>();
         foreach (var (field, value) in fields) Engine.Set(c, field, value);
         return c;
     }
@@ -37,23 +39,26 @@ public static class PlayerRig
     /// <summary>A prefab asset: not in the scene, copied by Instantiate.</summary>
     public static GameObject Prefab(string name) => Engine.Prefab(new GameObject(name));
 
+    /// <summary>A box collider of the given size, solid or a trigger.</summary>
+    public static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger = false)
+    {
+        var go = Obj(name, null, at);
+        go.transform.localScale = size;
+        go.AddComponent<BoxCollider>().isTrigger = trigger;
+        return go;
+    }
+
     /// <summary>A solid box on the ground layer, top face at the given height.</summary>
     public static GameObject Ground(string name, Vector3 center, Vector3 size)
     {
-        var go = Obj(name, null, center);
+        var go = Box(name, center, size);
         go.layer = GroundLayer;
-        go.transform.localScale = size;
-        go.AddComponent<BoxCollider>();
         return go;
     }
 
     public static Text Label(string name, Transform parent) => Obj(name, parent).AddComponent<Text>();
 
-    static RectTransform Rect(string name, Transform parent, bool active = true)
-    {
-        var rt = Obj(name, parent, default, active).AddComponent<RectTransform>();
-        return rt;
-    }
+    public static RectTransform Rect(string name, Transform parent, bool active = true) => Obj(name, parent, default, active).AddComponent<RectTransform>();
 
     /// <summary>A button whose onClick runs the call, as the scene's inspector wires it.</summary>
     public static Button Button(string name, Transform parent, UnityAction call)

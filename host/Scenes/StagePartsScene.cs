@@ -13,9 +13,7 @@ public static class StagePartsScene
 
     static GameObject Box(string name, Vector3 position, Vector3 size)
     {
-        var go = PlayerRig.Obj(name, null, position);
-        go.transform.localScale = size;
-        go.AddComponent<BoxCollider>();
+        var go = PlayerRig.Box(name, position, size);
         go.AddComponent<MeshRenderer>();
         return go;
     }

@@ -1,5 +1,4 @@
 using Cinemachine;
-using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
 using static PlayerRig;
@@ -32,8 +31,7 @@ public static class TitleStageScene
         var cvc = Obj("CM TitleCamera", null, new Vector3(0, 6, -12)).AddComponent<CinemachineVirtualCamera>();
         cvc.LookAt = player.transform;
         cvc.Priority = 20;
-        Engine.Set(pause, "OnTitle", true);
-        Engine.Set(pause, "Titles", new[] { titles });
+        Set(pause, ("OnTitle", true), ("Titles", new[] { titles }));
         var title = Add<BrivariaOcTitle>(titles, ("cvc", cvc), ("s_hideObjects", new[] { titles }), ("s_appearObjects", new[] { playPanel }),
             ("mmm", mmm), ("_charaCont", chara), ("_PauseUI", new[] { ui, playPanel }), ("_pauseUI", pause));
         Button("TitleStartButton", titles.transform, title.StartButton);
@@ -45,7 +43,7 @@ public static class TitleStageScene
         var help = new[] { Obj("HelpPanel_JP", ui.transform, default, false), Obj("HelpPanel_EN", ui.transform, default, false) };
         foreach (var panel in help)
             for (int page = 1; page <= 3; page++) Obj("Page" + page, panel.transform);
-        var controlPanel = Add<ControlPanel>(help[0].transform.parent.gameObject, ("SkillPanels", help),
+        var controlPanel = Add<ControlPanel>(ui, ("SkillPanels", help),
             ("kc", Object.FindObjectOfType<KeyController>()), ("dropdown", languages));
         Button("HelpButton", ui.transform.Find("PausePanel"), controlPanel.PanelDisplay);
 
@@ -58,9 +56,6 @@ public static class TitleStageScene
         Add<MiniMap_Manager>(pin, ("point", new Vector3(0, 50, 0)), ("MATEL", player), ("PlayerObj", player.transform.Find("Body").gameObject),
             ("PlayerHeart", player.transform.Find("MochiHeart").gameObject), ("ImagePoint", pin));
 
-        var goal = Obj("Goal", null, new Vector3(0, 1, 8));
-        goal.transform.localScale = new Vector3(4, 2, 2);
-        goal.AddComponent<BoxCollider>().isTrigger = true;
-        Add<Clear_Manager>(goal, ("ClearPanel", Obj("ClearPanel", ui.transform, default, false)));
+        Add<Clear_Manager>(Box("Goal", new Vector3(0, 1, 8), new Vector3(4, 2, 2), true), ("ClearPanel", Obj("ClearPanel", ui.transform, default, false)));
     }
 }

@@ -1,7 +1,6 @@
 using System.Linq;
 using Cinemachine;
 using CriWare;
-using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
 using static PlayerRig;
@@ -21,16 +20,6 @@ public static class TutorialScene
     public static readonly Vector3 BossPos = new Vector3(0, 1.3f, 300);
     public static readonly string[] Floors = { "METAL", "RUBBER", "GLASS", "ENEMY" };
     public static readonly int[] NutCounts = { 2, 4, 6, 0 };
-
-    static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger)
-    {
-        var go = Obj(name, null, at);
-        go.transform.localScale = size;
-        go.AddComponent<BoxCollider>().isTrigger = trigger;
-        return go;
-    }
-
-    static RectTransform Rect(string name, Transform parent, bool active = true) => Obj(name, parent, default, active).AddComponent<RectTransform>();
 
     public static void Build()
     {
@@ -75,12 +64,11 @@ public static class TutorialScene
         }
         var perform = Obj("CameraPerform").AddComponent<CameraPaform_Manager>();
         var nuts = new GameObject[4][];
-        var chips = new GameObject[4];
         var cameras = new CinemachineVirtualCamera[4];
         var floors = new FloorUI[5];
         var banners = new CanvasGroup[5];
         for (int f = 0; f < 5; f++) banners[f] = Rect("Banner_" + (f < 4 ? Floors[f] : "Last"), playPanel, false).gameObject.AddComponent<CanvasGroup>();
-        var traps = new[] { Box("Trap0", new Vector3(78, 0.5f, 5), Vector3.one, false), Box("Trap1", new Vector3(82, 0.5f, 5), Vector3.one, false) };
+        var traps = new[] { Box("Trap0", new Vector3(78, 0.5f, 5), Vector3.one), Box("Trap1", new Vector3(82, 0.5f, 5), Vector3.one) };
         var breakFloor = Ground("BreakFloor", new Vector3(20, 0.25f, 10), new Vector3(4, 0.5f, 4));
         breakFloor.AddComponent<LifeResource>().HP = 99;
         Add<BreakFloor>(breakFloor, ("appearObj", Obj("BreakFloorReward", null, new Vector3(20, 1, 14), false)), ("player", player));
@@ -91,7 +79,7 @@ public static class TutorialScene
             cameras[f] = Cam("CM " + Floors[f] + "_Perform", 1);
             nuts[f] = new GameObject[NutCounts[f]];
             if (NutCounts[f] == 0) continue;
-            chips[f] = Chip("THChip_" + Floors[f], new Vector3(x, 1, -5), sound, playPanel, f == 0 ? breakFloor.GetComponent<BreakFloor>() : null);
+            var chip = Chip("THChip_" + Floors[f], new Vector3(x, 1, -5), sound, playPanel, f == 0 ? breakFloor.GetComponent<BreakFloor>() : null);
             var nutUI = Obj("NutUI_" + Floors[f], hud.transform);
             var slots = new RectTransform[NutCounts[f]];
             for (int i = 0; i < slots.Length; i++)
@@ -99,7 +87,7 @@ public static class TutorialScene
                 slots[i] = Rect("NutSlot_" + Floors[f] + i, nutUI.transform);
                 slots[i].localScale = Vector3.zero;
             }
-            Add<NutUIAnimation>(nutUI, ("nutRects", slots), ("thchip", chips[f]), ("_cameraperform_mag", perform));
+            Add<NutUIAnimation>(nutUI, ("nutRects", slots), ("thchip", chip), ("_cameraperform_mag", perform));
             for (int i = 0; i < slots.Length; i++)
             {
                 var nut = nuts[f][i] = Obj("Nut_" + Floors[f] + i, null, new Vector3(x - 4, 1, 5 * i + 5));
@@ -176,11 +164,6 @@ public static class TutorialScene
         for (int i = 0; i < 5; i++) routes[i] = Obj("Route" + i, null, new Vector3(i % 2 == 0 ? 0 : 3, 3, 8 * (i + 1))).transform;
         var tutrialBreak = Add<TutrialBreak>(wall, ("player", player), ("wallParent", pieces), ("routes", routes), ("breakCam", Cam("CM BreakCam", 0)));
         Button("BreakStartButton", ui.transform, tutrialBreak.StartButton);
-    }
-
-    static void Set(Component c, params (string field, object value)[] fields)
-    {
-        foreach (var (field, value) in fields) Engine.Set(c, field, value);
     }
 
     // A TH chip with its wire, glow and particles, its pick-up UI with locks, and its sound.
