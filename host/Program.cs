@@ -16,7 +16,8 @@ using Object = UnityEngine.Object;
 public static class Program
 {
     public const string Help =
-        "hold KEY [KEY...] N   hold keys or buttons (W, space, LeftShift, \"joystick button 1\" as joystick_button_1) for N frames\n" +
+        "hold KEY [KEY...] N   hold keys or buttons (W, space, LeftShift, \"joystick button 1\" as joystick_button_1) for N frames;\n" +
+        "                      an item NAME=VALUE holds an axis at VALUE meanwhile (Mouse_X=0.5)\n" +
         "axis NAME VALUE N     hold an input axis (Mouse X, RStickLR, ...; spaces as _) at VALUE for N frames\n" +
         "mouse X Y             put the mouse at screen point X Y (the screen is 1920x1080)\n" +
         "joystick [NAME]       list a pad as connected, or none\n" +
@@ -67,10 +68,14 @@ public static class Program
         switch (w[0])
         {
             case "hold":
-                var keys = w.Skip(1).Take(w.Length - 2).Select(k => k.Replace('_', ' ')).ToArray();
+                var items = w.Skip(1).Take(w.Length - 2).Select(k => k.Replace('_', ' ').Split('=')).ToArray();
+                var keys = items.Where(i => i.Length == 1).Select(i => i[0]).ToArray();
+                var axes = items.Where(i => i.Length == 2).ToArray();
                 foreach (var k in keys) Engine.Hold(k);
+                foreach (var a in axes) Engine.SetAxis(a[0], float.Parse(a[1], CultureInfo.InvariantCulture));
                 Engine.Step(int.Parse(w[w.Length - 1]));
                 foreach (var k in keys) Engine.Release(k);
+                foreach (var a in axes) Engine.SetAxis(a[0], 0f);
                 break;
             case "axis":
                 var axis = w[1].Replace('_', ' ');

@@ -25,20 +25,24 @@ public class KeyConfigTests
     {
         Play.Load(StageScene.Name);
         Play.Axis("Mouse X", 0.5f, 1);
-        Object.FindObjectOfType<PauseUI>().OnKeyConfigPanel();
+        Play.Hold("escape", 1);
+        Click("KeyConfigTabButton");
         Click("JumpKeyButton");
-        Play.Hold("e", 1);
-        Assert.Equal(KeyCode.E, KeyController.JumpKey);
-        Assert.Equal("E", Label("JumpKeyText"));
-        Assert.Equal("ジャンプのKeyをEに変更しました", Label("KeyConfigText"));
+        Play.Hold("j", 1);
+        Assert.Equal(KeyCode.J, KeyController.JumpKey);
+        Assert.Equal("J", Label("JumpKeyText"));
+        Assert.Equal("ジャンプのKeyをJに変更しました", Label("KeyConfigText"));
+        Click("FirstButton");
         Engine.Step(101);
-        Assert.Equal("", Label("KeyConfigText"));
 
         Play.Hold("space", 1);
         Assert.Equal(0f, JumpTop(), 3);
-        Play.Hold("e", 1);
+        Play.Hold("j", 1);
         Assert.True(JumpTop() > 1f);
 
+        Play.Hold("escape", 1);
+        Click("KeyConfigTabButton");
+        Assert.Equal("", Label("KeyConfigText"));
         Click("ResetKeyButton");
         Assert.Equal(KeyCode.Space, KeyController.JumpKey);
         Assert.Equal("Space", Label("JumpKeyText"));

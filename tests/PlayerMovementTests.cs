@@ -59,6 +59,11 @@ public class PlayerMovementTests
         Assert.True(Vector3.Dot(moved.normalized, camera.right) > 0.99f, moved.ToString());
         Assert.True(Vector3.Dot(player.forward, camera.right) > 0.99f, player.forward.ToString());
         Assert.Equal(StageScene.Start.y, player.position.y, 2);
+        var ahead = new Vector3(camera.forward.x, 0, camera.forward.z).normalized;
+        Play.Hold("s", 25);
+        Assert.True(Vector3.Dot(player.forward, -ahead) > 0.99f, player.forward.ToString());
+        Play.Hold("w", 25);
+        Assert.True(Vector3.Dot(player.forward, ahead) > 0.99f, player.forward.ToString());
 
         float metal = Walk("METAL", "w"), rubber = Walk("RUBBER", "w"), glass = Walk("GLASS", "w");
         Assert.Equal(1.2f / 0.8f, rubber / metal, 1);

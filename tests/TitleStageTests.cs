@@ -122,9 +122,7 @@ public class TitleStageTests
             Assert.Equal(offset, camera.position - target.position);
             Play.Axis("Mouse X", 1f, 10);
             Assert.Equal(offset, camera.position - target.position);
-            Engine.Hold("mouse 2");
-            Play.Axis("Mouse X", 1f, 10);
-            Engine.Release("mouse 2");
+            Program.Run("hold mouse_2 Mouse_X=1 10");
             Assert.NotEqual(offset.normalized, (camera.position - target.position).normalized);
             Assert.Equal(offset.magnitude, (camera.position - target.position).magnitude, 3);
             camera.GetComponent<Camera>().fieldOfView = 60f;

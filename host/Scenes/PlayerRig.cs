@@ -226,7 +226,7 @@ public static class PlayerRig
         for (int i = 0; i < 3; i++) attacks[i] = new CharaCont_Manager.MatHipAtk { matTag = Forms[i], action = new UnityEvent() };
 
         var chara = Add<CharaCont_Manager>(player,
-            ("rubberJumpPoewr", 2f), ("Gravity", 20f), ("slipAngle", 50f), ("Speed", 8f),
+            ("rubberJumpPoewr", 2f), ("Gravity", 20f), ("slipAngle", 50f), ("Speed", 10f),
             ("spchen", new[] { 0.8f, 1.2f, 1f }), ("jumpSpeed", 10f), ("jpchen", new[] { 0.8f, 1.3f, 1f }),
             ("MainCamera", mainCamera), ("cam", mouseCam), ("cam2", padCam),
             ("GroundLM", (LayerMask)(1 << GroundLayer)), ("Exclusion_BreakGrass_mask", (LayerMask)(1 << GroundLayer)),
