@@ -43,8 +43,8 @@ public class ControlPanel : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-            // The page count is read from the dropdown's panel, but Update indexes PanelNum, which
-            // stays 0.
+            // The page count is read from the dropdown's panel; PanelDisplay reads it again for the
+            // panel it opens.
             page = SkillPanels[dropdown.value].transform.childCount;
     }
 
@@ -119,7 +119,8 @@ public class ControlPanel : MonoBehaviour
     public void PanelDisplay()
     {
         //操作説明画像を開く
-
+        PanelNum = dropdown.value;
+        page = SkillPanels[PanelNum].transform.childCount;
         SkillPanels[dropdown.value].SetActive(true);
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Cinemachine;
 using StandIn;
 using UnityEngine;
@@ -51,29 +52,31 @@ public class TitleStageTests
     }
 
     [Fact]
-    public void TheHelpPagesOfTheChosenLanguageTurnWithTheModeKeysAndJumpReloadsAfterTheLast()
+    public void TheEnglishHelpPagesTurnWithTheModeKeysAndJumpReloadsAfterTheLast()
     {
         Play.Load(TitleStageScene.Name);
         Click("TitleStartButton");
         Play.Hold("escape", 1);
+        Click("OtherSettingTabButton");
+        Program.Run("set HelpLanguageDropdown 1");
         Click("HelpButton");
-        Assert.Equal((true, false), (Find("HelpPanel_JP") != null, Find("HelpPanel_EN") != null));
-        Assert.NotNull(Find("Page1"));
+        string Page() => Find("HelpPanel_EN").transform.Cast<Transform>().Single(p => p.gameObject.activeSelf).name;
+        Assert.Equal((false, "Page1"), (Find("HelpPanel_JP") != null, Page()));
         Play.Hold("space", 1);
-        Assert.NotNull(Find("HelpPanel_JP"));
+        Assert.NotNull(Find("HelpPanel_EN"));
         foreach (var key in new[] { "joystick button 5", "joystick button 5", "joystick button 4" })
         {
             Play.Hold(key, 1);
             Engine.Step();
         }
-        Assert.NotNull(Find("Page2"));
+        Assert.Equal("Page2", Page());
         Play.Hold("mouse 0", 1);
-        Assert.NotNull(Find("Page3"));
+        Assert.Equal("Page3", Page());
         Assert.Equal(0f, Time.timeScale);
         Play.Hold("space", 1);
         Engine.Step();
         Assert.Equal(1f, Time.timeScale);
-        Assert.Null(Find("HelpPanel_JP"));
+        Assert.Null(Find("HelpPanel_EN"));
         Assert.NotNull(Find("TitleStartButton"));
     }
 

@@ -44,20 +44,25 @@ public class TitleTests
     }
 
     [Fact]
-    public void VolumeSlidersLoadSaveShowAndDriveTheSoundCategories()
+    public void TheSavedVolumeDrivesTheSoundCategoriesFromTheStartAndInThePauseMenu()
     {
         Play.Load(TitleScene.Name);
-        PlayerPrefs.SetFloat("BGM", 0.5f);
+        Assert.Equal((0.3f, 0.3f), (CriAtom.GetCategoryVolume(0), CriAtom.GetCategoryVolume(1)));
         Click("OptionButton");
-        Assert.Equal(0.5f, Find("BGMSlider").GetComponent<Slider>().value);
-        Assert.Equal(0.3f, Find("SESlider").GetComponent<Slider>().value);
-        Find("BGMSlider").GetComponent<Slider>().value = 0.456f;
-        Find("SESlider").GetComponent<Slider>().value = 0.8f;
-        Engine.Step();
+        Program.Run("set BGMSlider 0.456");
+        Program.Run("set SESlider 0.8");
         Assert.Equal((0.456f, 0.8f), (Find("BGM").GetComponent<AudioSource>().volume, Find("SE").GetComponent<AudioSource>().volume));
         Assert.Equal(("46%", "80%"), (Text("BGMVolumeText"), Text("SEVolumeText")));
-        Assert.Equal((0.456f, 0.8f), (PlayerPrefs.GetFloat("BGM", 0f), PlayerPrefs.GetFloat("SE", 0f)));
+        Program.Run("scene Title");
+        Engine.Step();
         Assert.Equal((0.456f, 0.8f), (CriAtom.GetCategoryVolume(0), CriAtom.GetCategoryVolume(1)));
+        Click("StartButton");
+        Engine.Step();
+        Assert.Equal((0.456f, 0.8f), (CriAtom.GetCategoryVolume(0), CriAtom.GetCategoryVolume(1)));
+        Play.Hold("escape", 1);
+        Assert.Equal((0.456f, "80%"), (Find("BGMSlider").GetComponent<Slider>().value, Text("SEVolumeText")));
+        Program.Run("set SESlider 0.25");
+        Assert.Equal(0.25f, CriAtom.GetCategoryVolume(1));
     }
 
     [Fact]
@@ -79,13 +84,23 @@ public class TitleTests
     public void TheLanguageDropdownSwitchesTextsAndTheControlGuide()
     {
         Play.Load(TitleScene.Name);
+        string[] Open() => TitleScene.Skills.SelectMany(s => new[] { s + "Panel_JP", s + "Panel_EN" }).Where(Shown).ToArray();
         Assert.Equal((true, false, true, false), (Shown("TitleText_JP"), Shown("TitleText_EN"), Shown("GameText_JP"), Shown("GameText_EN")));
         Assert.Equal((true, false, true, false), (Shown("ControlsImage_JP"), Shown("ControlsImage_EN"), Shown("ControlText_JP"), Shown("ControlText_EN")));
+        Assert.Empty(Open());
+        Click("IronSkillButton");
         Click("OptionButton");
-        Find("LanguageDropdown").GetComponent<Dropdown>().value = 1;
+        Program.Run("set LanguageDropdown 1");
         Click("BackTitleButton");
         Assert.Equal((false, true, false, true), (Shown("TitleText_JP"), Shown("TitleText_EN"), Shown("GameText_JP"), Shown("GameText_EN")));
-        Assert.Equal((false, true, false), (Shown("ControlsImage_JP"), Shown("ControlsImage_EN"), Shown("ControlText_JP")));
+        Assert.Equal((false, true, false, true), (Shown("ControlsImage_JP"), Shown("ControlsImage_EN"), Shown("ControlText_JP"), Shown("ControlText_EN")));
+        Assert.Empty(Open());
+        Click("GlassSkillButton");
+        Assert.Equal(new[] { "GlassPanel_EN" }, Open());
+        Click("OptionButton");
+        Program.Run("set LanguageDropdown 0");
+        Assert.Equal((true, false, true, false), (Shown("ControlsImage_JP"), Shown("ControlsImage_EN"), Shown("ControlText_JP"), Shown("ControlText_EN")));
+        Assert.Empty(Open());
     }
 
     static string OpenPage(string panel) =>

@@ -85,6 +85,17 @@ public static class PlayerRig
         return keyController;
     }
 
+    /// <summary>The sound tab: the BGM and SE sliders with their labels on the panel, BGM_Manager and SE_Manager on
+    /// "BGM" and "SE" under the sound supervisor, active at the start so they load the saved volume, and SliderVolume.</summary>
+    public static void Volume(Transform panel, GameObject sound)
+    {
+        Slider Slider(string name) => Obj(name + "Slider", panel).AddComponent<Slider>();
+        var (bgm, se) = (Slider("BGM"), Slider("SE"));
+        Add<BGM_Manager>(Obj("BGM", sound.transform), ("BGMSlider", bgm), ("BGMVolumeText", Label("BGMVolumeText", panel)));
+        Add<SE_Manager>(Obj("SE", sound.transform), ("SESlider", se), ("SEVolumeText", Label("SEVolumeText", panel)));
+        Add<SliderVolume>(sound, ("BGMSlider", bgm), ("SESlider", se), ("criOperater", sound.GetComponent<CriOperater>()));
+    }
+
     /// <summary>What both player controllers are wired to.</summary>
     public sealed class Parts
     {
@@ -158,6 +169,7 @@ public static class PlayerRig
         var pausePanel = Panel("PausePanel");
         var keyPanel = Panel("KeyConfigPanel");
         var padPanel = Panel("PadKeyConfigPanel");
+        var soundPanel = Panel("SoundPanel");
 
         var keyController = Keys(keyPanel);
 
@@ -174,6 +186,7 @@ public static class PlayerRig
         var sound = Obj("CRIWARE");
         sound.AddComponent<CriAtom>();
         sound.AddComponent<CriOperater>();
+        Volume(soundPanel.transform, sound);
 
         var hp = Add<PlayerHP_Manager>(ui,
             ("HP_ProgressBar", Obj("HP_ProgressBar", playPanel.transform).AddComponent<Image>()),
@@ -187,7 +200,7 @@ public static class PlayerRig
         var first = Button("FirstButton", pausePanel.transform, null);
         var second = Button("SecondButton", pausePanel.transform, null);
         var pause = Add<PauseUI>(ui,
-            ("PausePanel", pausePanel), ("SoundPanel", Panel("SoundPanel")), ("KeyConfigPanel", keyPanel),
+            ("PausePanel", pausePanel), ("SoundPanel", soundPanel), ("KeyConfigPanel", keyPanel),
             ("PadKeyConfigPanel", padPanel), ("OtherSettingPanel", Panel("OtherSettingPanel")),
             ("PlayPanel", playPanel), ("MedalPanel", Panel("MedalPanel")), ("DeadPanel", deadPanel),
             ("OnTitle", false), ("FirstButton", first.gameObject), ("SecondButton", second.gameObject), ("Player", player),

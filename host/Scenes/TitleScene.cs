@@ -35,35 +35,28 @@ public static class TitleScene
         Button("BackTitleButton", option.transform, select.T_BackTitleButton);
         var kc = Keys(keyPanel);
 
-        Slider Volume(string name)
-        {
-            var slider = Obj(name + "Slider", sound.transform).AddComponent<Slider>();
-            var holder = Obj(name, sound.transform);
-            holder.AddComponent<AudioSource>();
-            if (name == "BGM") Add<BGM_Manager>(holder, ("BGMSlider", slider), ("BGMVolumeText", Label("BGMVolumeText", sound.transform)));
-            else Add<SE_Manager>(holder, ("SESlider", slider), ("SEVolumeText", Label("SEVolumeText", sound.transform)));
-            return slider;
-        }
-        var (bgm, se) = (Volume("BGM"), Volume("SE"));
         var cri = Obj("CRIWARE");
         Add<CriAtom>(cri, ("cueSheets", new[] { new CriAtomCueSheet { name = "CueSheet_0", cueNames = new[] { "Title", "Stage", "Clear" } } }));
-        Add<SliderVolume>(cri, ("BGMSlider", bgm), ("SESlider", se), ("criOperater", cri.AddComponent<CriOperater>()));
+        cri.AddComponent<CriOperater>();
+        Volume(sound.transform, cri);
         cri.AddComponent<CueUnion>();
 
         var screen = Obj("ScreenSizeDropdown", option.transform).AddComponent<TMP_Dropdown>();
         screen.onValueChanged.AddListener(Add<ScreenSizeOption>(screen.gameObject, ("dropdown", screen)).ChangeScreenSize);
 
-        // The control guide: one image per language, and per language the iron, rubber, glass and other pages.
+        // The control guide: one image per language with its text, and per language the iron, rubber, glass and other pages, closed.
         var languages = Obj("LanguageDropdown", option.transform).AddComponent<Dropdown>();
         var guide = Obj("ControlsPanel", canvas.transform);
         var panels = new GameObject[8];
         for (int i = 0; i < 8; i++)
         {
-            panels[i] = Obj(Skills[i % 4] + "Panel_" + (i < 4 ? "JP" : "EN"), guide.transform);
+            panels[i] = Obj(Skills[i % 4] + "Panel_" + (i < 4 ? "JP" : "EN"), guide.transform, default, false);
             for (int page = 1; page <= 3; page++) Obj("Page" + page, panels[i].transform);
         }
-        var controls = Add<Controls>(manager, ("Controls_Image", new[] { Obj("ControlsImage_JP", guide.transform), Obj("ControlsImage_EN", guide.transform) }),
-            ("SkillPanels", panels), ("kc", kc), ("dropdown", languages));
+        var images = new[] { Obj("ControlsImage_JP", guide.transform), Obj("ControlsImage_EN", guide.transform) };
+        Obj("ControlText_JP", images[0].transform);
+        Obj("ControlText_EN", images[1].transform);
+        var controls = Add<Controls>(manager, ("Controls_Image", images), ("SkillPanels", panels), ("kc", kc), ("dropdown", languages));
         Button("IronSkillButton", guide.transform, controls.IronSkillDisplay);
         Button("RubberSkillButton", guide.transform, controls.RubberSkillDisplay);
         Button("GlassSkillButton", guide.transform, controls.GlassSkillDisplay);
@@ -72,7 +65,7 @@ public static class TitleScene
         GameObject[] Texts(string name, Transform parent, string language) => new[] { Obj(name + "_" + language, parent) };
         var language = Add<Language>(manager, ("JapaneseUI", Texts("TitleText", title.transform, "JP")), ("EnglishUI", Texts("TitleText", title.transform, "EN")),
             ("GameJapaneseUI", Texts("GameText", canvas.transform, "JP")), ("GameEnglishUI", Texts("GameText", canvas.transform, "EN")),
-            ("ControlJapaneseUI", Texts("ControlText", guide.transform, "JP")), ("ControlEnglishUI", Texts("ControlText", guide.transform, "EN")),
+            ("ControlJapaneseUI", panels[..4]), ("ControlEnglishUI", panels[4..]),
             ("controls", controls), ("dropdown", languages));
         languages.onValueChanged.AddListener(language.LanguageChange);
     }
