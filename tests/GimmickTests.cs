@@ -240,12 +240,11 @@ public class GimmickTests
         Engine.Step(2);
         Assert.Equal(20f, Player.position.z, 1);
 
-        Player.position = new Vector3(250, 2.1f, 0);
-        Engine.Step(10);
+        At(246);
+        Play.Hold("d", 30);
         Assert.True(Player.localScale.x < 1f);
-        Engine.Step(60);
-        Assert.Equal(20f, Player.position.z, 1);
-        Engine.Step(60);
+        Engine.Step(150);
+        Assert.True(Vector3.Distance(new Vector3(250, 1.3f, 20), Player.position) < 0.01f, Player.position.ToString());
         Assert.Equal(1f, Player.localScale.x, 2);
     }
 

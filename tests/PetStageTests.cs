@@ -70,30 +70,16 @@ public class PetStageTests
     }
 
     [Fact]
-    public void AMetalCubeNearTheMagnetBallTurnsGravityUp()
-    {
-        Play.Load(PetStageScene.Name);
-        Engine.Step(5);
-        Assert.True(Physics.gravity.y < 0);
-        GameObject.Find("MetalCube").transform.position = new Vector3(40, 0.5f, 3);
-        Engine.Step();
-        Assert.Equal(new Vector3(0, 9.8f, 0), Physics.gravity);
-    }
-
-    [Fact]
-    public void TheGroundSwitchLightsWhileAFormBodyRestsOnIt()
+    public void ThePetPushesTheMetalCubeOverTheGroundSwitchAndNearTheMagnetBallWhichTurnsGravityUp()
     {
         Play.Load(PetStageScene.Name);
         var lamp = GameObject.Find("SwitchLamp").GetComponent<MeshRenderer>();
-        Engine.Step();
-        Assert.Equal("off", lamp.material.name);
-        var cube = GameObject.Find("MetalCube").transform;
-        cube.position = new Vector3(50, 2, 0);
-        Engine.Step(40);
+        Play.Hold("up", 160);
         Assert.Equal("on", lamp.material.name);
-        cube.position = new Vector3(55, 2, 0);
-        Engine.Step(5);
+        Assert.True(Physics.gravity.y < 0);
+        Play.Hold("up", 60);
         Assert.Equal("off", lamp.material.name);
+        Assert.Equal(new Vector3(0, 9.8f, 0), Physics.gravity);
     }
 
     [Fact]

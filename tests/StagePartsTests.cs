@@ -60,15 +60,16 @@ public class StagePartsTests
     }
 
     [Fact]
-    public void TheKeyGateOpensOnceBothKeysArePushedIn()
+    public void TheKeyGateOpensToX120OnceThePlayerHasPushedBothKeysPastZ130()
     {
         Play.Load(StagePartsScene.Name);
-        Find("Key1").position = new Vector3(105, 95.5f, 131);
-        Engine.Step(20);
-        Assert.Equal(110f, Find("KeyGate").position.x, 2);
-        Find("Key2").position = new Vector3(115, 95.5f, 131);
-        Engine.Step(50);
-        Assert.Equal(113f, Find("KeyGate").position.x, 1);
+        Play.Hold("w", 120);
+        Assert.True(Find("Key2").position.z >= 130f && Find("Key1").position.z < 130f);
+        Assert.Equal(90f, Find("KeyGate").position.x, 2);
+        Play.Hold("w", 80);
+        Assert.True(Find("Key1").position.z >= 130f);
+        Engine.Step(520);
+        Assert.InRange(Find("KeyGate").position.x, 120f, 120.1f);
     }
 
     [Fact]

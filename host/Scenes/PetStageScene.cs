@@ -3,8 +3,9 @@ using UnityEngine;
 /// <summary>
 /// The PET prototype stage: the pet body (petCtrl, metalCtrl, iceCtrl, ChangeMat, tagged "metal"
 /// as BoltOutCtrl looks for) at its respawn point, lanes with water, water1, ice and a bolt, the
-/// bolt socket and door, a magnet ball with a METAL cube, a ground switch (CheckGS) and a bolt
-/// sphere spawner.
+/// bolt socket and door, a METAL cube ahead of the pet, a ground switch (CheckGS) flush with the
+/// ground and a magnet ball beyond it, so the pet can push the cube over both, and a bolt sphere
+/// spawner.
 /// </summary>
 public static class PetStageScene
 {
@@ -46,11 +47,11 @@ public static class PetStageScene
         socket.AddComponent<MeshRenderer>();
         PlayerRig.Add<BoltOutCtrl>(socket, ("metal", pet), ("target", PlayerRig.Obj("BoltDoor", null, new Vector3(8, 1, -5))), ("bolt", Colour("bolt", Color.yellow)));
 
-        var ball = Prototype.Body("MagnetBall", new Vector3(40, 0.5f, 0), "Untagged", Vector3.one);
-        var cube = Prototype.Body("MetalCube", new Vector3(40, 0.5f, 8), "METAL", Vector3.one);
+        var ball = Prototype.Body("MagnetBall", new Vector3(32, 0.5f, 0), "Untagged", Vector3.one);
+        var cube = Prototype.Body("MetalCube", new Vector3(20, 0.5f, 0), "METAL", Vector3.one);
         PlayerRig.Add<magnetCtrl>(ball, ("cube", cube));
 
-        var pad = PlayerRig.Obj("GroundSwitch", null, new Vector3(50, -0.5f, 0));
+        var pad = PlayerRig.Obj("GroundSwitch", null, new Vector3(25, -1.5f, 0));
         var lamp = PlayerRig.Obj("SwitchLamp", pad.transform, Vector3.up);
         lamp.AddComponent<BoxCollider>();
         lamp.AddComponent<MeshRenderer>();

@@ -42,8 +42,8 @@ public static class StagePartsScene
         foreach (var (orb, other) in new[] { (orbA, orbB), (orbB, orbA) })
             PlayerRig.Add<orbmove>(orb, ("mat1", Mat("mat1")), ("mat2", Mat("mat2")), ("mat3", Mat("mat3")), ("anotherorb", other), ("target", lift));
 
-        var keys = new[] { Prototype.Body("Key1", new Vector3(105, 95.5f, 126), "Untagged", Vector3.one), Prototype.Body("Key2", new Vector3(115, 95.5f, 126), "Untagged", Vector3.one) };
-        PlayerRig.Add<gatemove>(Box("KeyGate", new Vector3(110, 97, 135), new Vector3(4, 4, 1)), ("key1", keys[0]), ("key2", keys[1]));
+        var keys = new[] { Prototype.Body("Key1", new Vector3(90, 95.5f, 126), "Untagged", Vector3.one), Prototype.Body("Key2", new Vector3(90, 95.5f, 128), "Untagged", Vector3.one) };
+        PlayerRig.Add<gatemove>(Box("KeyGate", new Vector3(90, 97, 135), new Vector3(4, 4, 1)), ("key1", keys[0]), ("key2", keys[1]));
 
         var step = Box("Step", new Vector3(90, 97.5f, 90), new Vector3(2, 1, 2));
         PlayerRig.Add<stepmove>(step, ("step", step));

@@ -17,6 +17,20 @@ namespace UnityEngine
             min.y < o.max.y + eps && max.y > o.min.y - eps &&
             min.z < o.max.z + eps && max.z > o.min.z - eps;
         public Vector3 Closest(Vector3 p) => new Vector3(Mathf.Clamp(p.x, min.x, max.x), Mathf.Clamp(p.y, min.y, max.y), Mathf.Clamp(p.z, min.z, max.z));
+
+        // The shortest way out of an overlapped box: its axis and the signed distance along it.
+        public (int axis, float depth) Out(Box o)
+        {
+            int axis = 0;
+            float best = float.MaxValue, sign = 1;
+            for (int i = 0; i < 3; i++)
+            {
+                float up = o.max[i] - min[i], down = max[i] - o.min[i];
+                if (up < best) { best = up; axis = i; sign = 1; }
+                if (down < best) { best = down; axis = i; sign = -1; }
+            }
+            return (axis, best * sign);
+        }
     }
 
     public class Collider : Component
@@ -115,7 +129,8 @@ namespace UnityEngine
                 new Vector3(radius * s.x, Math.Max(height * 0.5f, radius) * s.y, radius * s.z));
         }
 
-        // Moves along y, then x, then z, stopping each at the first solid collider in the way.
+        // Steps out of the solid colliders it overlaps, the shortest way, as Unity's controller does;
+        // then moves along y, then x, then z, stopping each at the first solid collider in the way.
         public void Move(Vector3 motion)
         {
             var box = WorldBox();
@@ -124,6 +139,14 @@ namespace UnityEngine
                 if (!c.isTrigger && !c.IsPartOf(transform) && Physics.Collide(this, c)) solids.Add(c.WorldBox());
             bool below = false;
             var moved = Vector3.zero;
+            foreach (var o in solids)
+            {
+                if (!box.Overlaps(o, 0f)) continue;
+                var (axis, depth) = box.Out(o);
+                box.min[axis] += depth;
+                box.max[axis] += depth;
+                moved[axis] += depth;
+            }
             foreach (int a in new[] { 1, 0, 2 })
             {
                 float d = motion[a], allowed = d;
@@ -138,7 +161,7 @@ namespace UnityEngine
                 if (a == 1 && d < 0 && allowed > d) below = true;
                 box.min[a] += allowed;
                 box.max[a] += allowed;
-                moved[a] = allowed;
+                moved[a] += allowed;
             }
             transform.position += moved;
             isGrounded = below;
@@ -410,22 +433,21 @@ namespace UnityEngine
                     var a = own.WorldBox();
                     var b = other.WorldBox();
                     if (!a.Overlaps(b, 0f)) continue;
-                    int axis = 0;
-                    float best = float.MaxValue, sign = 1;
-                    for (int i = 0; i < 3; i++)
-                    {
-                        float up = b.max[i] - a.min[i], down = a.max[i] - b.min[i];
-                        if (up < best) { best = up; axis = i; sign = 1; }
-                        if (down < best) { best = down; axis = i; sign = -1; }
-                    }
+                    var (axis, depth) = a.Out(b);
+                    float sign = Math.Sign(depth);
                     var push = Vector3.zero;
-                    push[axis] = best * sign;
-                    rb.transform.position += push;
+                    push[axis] = depth;
+                    // Two dynamic bodies share the way out by their masses, so a body moved by its transform pushes the other;
+                    // a body its joint holds stays.
+                    var body = other.attachedRigidbody;
+                    bool dynamic = body != null && !body.isKinematic;
+                    float share = dynamic && body.GetComponent<FixedJoint>() == null ? body.mass / (rb.mass + body.mass) : 1f;
+                    rb.transform.position += push * share;
+                    if (dynamic) body.transform.position -= push * (1f - share);
                     if (v[axis] * sign >= 0) continue;
                     // Against another dynamic body the two share their momentum along the contact; anything else stops it.
-                    var body = other.attachedRigidbody;
-                    float after = body != null && !body.isKinematic
-                        ? (rb.mass * v[axis] + body.mass * body.velocity[axis]) / (rb.mass + body.mass) : 0f;
+                    float after = dynamic ? (rb.mass * v[axis] + body.mass * body.velocity[axis]) / (rb.mass + body.mass) : 0f;
+                    if (dynamic) { var bv = body.velocity; bv[axis] = after; body.velocity = bv; }
                     if (after * sign >= 0) after = 0f;
                     float stopped = Math.Abs(v[axis] - after);
                     v[axis] = after;
