@@ -32,9 +32,9 @@ using UnityEngine.AI;
 
             // 最初の目的地に設定する
             GotoNextPoint();
-            // Looks up the object named exactly "Player"; if none exists, Update fails when it
+            // Looks up the object named exactly "Matel"; if none exists, Update fails when it
             // reads player.transform.
-            player = GameObject.Find("Player");
+            player = GameObject.Find("Matel");
         }
 
         private void Update()

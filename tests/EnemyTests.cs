@@ -113,23 +113,16 @@ public class AnimatedEnemyTests
     static Transform Find(string name) => GameObject.Find(name)?.transform;
     static Transform Player => Find("Matel");
 
-    static void Slam(Transform target)
-    {
-        Player.position = new Vector3(target.position.x, 20, target.position.z);
-        Engine.Step();
-        for (int i = 0; i < 100 && !Player.GetComponent<CharaCont_Manager>().exGround; i++) Engine.Step();
-        Engine.Step(2);
-    }
-
+    // Steps until the chase ends in the confusion, then plays its animation events.
     static void Confuse(Transform enemy, string state)
     {
-        enemy.GetComponent<Animator>().Play(state);
-        enemy.gameObject.SendMessage("OnConfuse");
-        Engine.Step(130);
+        for (int i = 0; i < 300 && !enemy.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state); i++) Engine.Step();
+        Program.Run("event " + enemy.name + " EndChase");
+        Program.Run("event " + enemy.name + " OnConfuse");
     }
 
     [Fact]
-    public void TheAnimatorCanWakesChasesHurtsThePlayerAndDiesWhenHitWhileConfused()
+    public void TheAnimatorCanWakesChasesHurtsThePlayerAndDiesWhenLandedOnWhileConfused()
     {
         Play.Load(EnemiesScene.Name);
         var can = Find("AnimCan");
@@ -138,21 +131,16 @@ public class AnimatedEnemyTests
         Player.position = new Vector3(114, 1.3f, 0);
         Engine.Step();
         Assert.True(animator.GetBool("Awake"));
-        can.gameObject.SendMessage("StartChase");
-        for (int i = 0; i < 200 && !animator.GetBool("Hit"); i++) Engine.Step();
-        Assert.True(animator.GetBool("Hit"));
-        Engine.Step();
+        Program.Run("event AnimCan StartChase");
+        Confuse(can, "CanArmature_ConfuseStart");
         Assert.Equal(2, Object.FindObjectOfType<PlayerHP_Manager>().HPCount);
-
-        can.gameObject.SendMessage("EndChase");
-        Confuse(can, "CanArmature_Confuse");
         Assert.NotNull(Find("AnimCanConfuse"));
-        Slam(can);
-        Assert.True(animator.GetBool("Death"));
+
+        OtherEnemyTests.Land(can.position);
         Assert.Equal("Enemy_SFX/7", can.GetComponent<CriAtomSource>().LastPlayed);
         Assert.Equal(3, Object.FindObjectsOfType<LifeOrb>().Length);
-        can.gameObject.SendMessage("Death");
-        Engine.Step();
+        Program.Run("event AnimCan Death");
+        Assert.Null(Find("AnimCan"));
         Assert.NotNull(Find("AnimCanRemains(Clone)"));
         Engine.Step(70);
         Assert.Null(Find("AnimCanRemains(Clone)"));
@@ -163,18 +151,20 @@ public class AnimatedEnemyTests
     {
         Play.Load(EnemiesScene.Name);
         var drum = Find("AnimDrum");
-        var animator = drum.GetComponent<Animator>();
+        Player.position = new Vector3(129, 1.3f, 0);
+        Engine.Step(2);
         var cues = new System.Collections.Generic.List<string>();
-        foreach (var trigger in new[] { "Damage_1", "Damage_2", "Death" })
+        for (int i = 0; i < 3; i++)
         {
-            Confuse(drum, "DrumArmature_Confuse");
-            Slam(drum);
-            Assert.True(animator.GetBool(trigger));
+            Program.Run("event AnimDrum StartChase");
+            Confuse(drum, "DrumArmature_ConfuseStart");
+            OtherEnemyTests.Land(drum.position);
             cues.Add(drum.GetComponent<CriAtomSource>().LastPlayed);
-            Player.position = new Vector3(0, 1.3f, 0);
-            Engine.Step(5);
         }
         Assert.Equal(new[] { "Enemy_SFX/9", "Enemy_SFX/9", "Enemy_SFX/10" }, cues);
+        Program.Run("event AnimDrum Death");
+        Assert.Null(Find("AnimDrum"));
+        Assert.NotNull(Find("AnimDrumRemains(Clone)"));
     }
 
     [Fact]
@@ -200,10 +190,17 @@ public class AnimatedEnemyTests
         Assert.NotNull(shot);
         Engine.Step(150);
         Assert.True(shot == null);
+    }
 
-        bird.GetComponent<LifeResource>().Attacked(true);
-        Engine.Step();
-        Assert.True(bird.GetComponent<Animator>().GetBool("Death"));
+    [Fact]
+    public void ALandingOnTheBirdBeforeItTakesOffKillsIt()
+    {
+        Play.Load(EnemiesScene.Name);
+        Engine.Step(30);
+        OtherEnemyTests.Land(Find("Bird").position);
+        Assert.True(Find("Bird").GetComponent<Animator>().GetBool("Death"));
+        Program.Run("event Bird DeathEnemy");
+        Assert.Null(Find("Bird"));
     }
 }
 
@@ -220,7 +217,7 @@ public class TrapEnemyTests
         Player.position = new Vector3(195, 1.3f, 3);
         Engine.Step(2);
         Assert.True(Find("BombeiEye").localPosition.x < 0f);
-        Find("Bombei").GetComponent<LifeResource>().Attacked(true);
+        OtherEnemyTests.Land(Find("Bombei").position);
         Engine.Step(3);
         var neighbour = Find("BombeiNeighbour").GetComponent<LifeResource>();
         Assert.True(neighbour.responce);
@@ -245,14 +242,11 @@ public class TrapEnemyTests
 
         Player.position = new Vector3(200, 1.3f, -20);
         Engine.Step(100);
-        var life = tora.GetComponent<LifeResource>();
-        life.Attacked(false);
-        life.Unlock();
+        OtherEnemyTests.Land(tora.position + new Vector3(-2.5f, 0, 0));
         Engine.Step(30);
         Assert.NotNull(Find("TrabasamiStar"));
         Assert.True(Vector3.Dot(tora.up, Vector3.down) > 0.9f);
-        life.Attacked(true);
-        Engine.Step(2);
+        OtherEnemyTests.Land(tora.position);
         Assert.Null(Find("Trabasami"));
         Assert.Null(Find("TrabasamiTop").parent);
         Assert.Equal(2 + 1, Object.FindObjectsOfType<LifeOrb>().Length);
@@ -262,12 +256,11 @@ public class TrapEnemyTests
     public void TheBombTrabasamiExplodesAfterItsStunBreaksTheGateAndComesBack()
     {
         Play.Load(EnemiesScene.Name);
-        Player.position = new Vector3(200, 1.3f, -20);
         var fire = Find("ToraFire");
-        fire.GetComponent<LifeResource>().Attacked(false);
-        Engine.Step(2);
+        OtherEnemyTests.Land(fire.position + new Vector3(-2.5f, 0, 0));
         Assert.NotNull(Find("ToraFireStar"));
         Assert.True(fire.GetComponent<TrabasamiNav>().bombed == false);
+        Player.position = new Vector3(200, 1.3f, -20);
         Engine.Step(260);
         Assert.True(fire.GetComponent<TrabasamiNav>().bombed);
         Assert.Null(Find("ToraMouthWall"));
@@ -287,10 +280,12 @@ public class OtherEnemyTests
     static Transform Find(string name) => GameObject.Find(name)?.transform;
     static Transform Player => Find("Matel");
 
-    static void Land(Vector3 at)
+    // A METAL hip drop onto the point: the player falls from above it and presses the hip-drop key.
+    internal static void Land(Vector3 at)
     {
-        Player.position = at + new Vector3(0, 20, 0);
-        Engine.Step();
+        Player.position = at + new Vector3(0, 14, 0);
+        Engine.Step(16);
+        Play.Hold("LeftShift", 1);
         for (int i = 0; i < 100 && !Player.GetComponent<CharaCont_Manager>().exGround; i++) Engine.Step();
         Engine.Step(2);
     }
@@ -318,10 +313,7 @@ public class OtherEnemyTests
     {
         Play.Load(EnemiesScene.Name);
         var dummy = Find("DamageDummy");
-        var life = dummy.GetComponent<LifeResource>();
-        life.Attacked(false);
-        life.Unlock();
-        Engine.Step(3);
+        Land(new Vector3(349.5f, 0, 0));
         Assert.True(dummy.GetComponent<Rigidbody>().velocity.y > 1f);
         Assert.Equal(2f, dummy.localScale.y);
         Assert.NotNull(Find("DamageEffect(Clone)"));
@@ -334,11 +326,8 @@ public class OtherEnemyTests
     public void TheBinIsFlungAwayFromThePlayerAndBrokenGlassScattersOrbsFromTheGrass()
     {
         Play.Load(EnemiesScene.Name);
-        Player.position = new Vector3(355, 1.3f, 0);
-        Engine.Step(2);
         var bin = Find("Gomibako");
-        bin.GetComponent<LifeResource>().Attacked(false);
-        Engine.Step(5);
+        Land(new Vector3(355.5f, 0, 0));
         Assert.True(bin.GetComponent<Rigidbody>().velocity.x > 1f);
         Assert.True(bin.position.y > 0.6f);
 
@@ -351,23 +340,19 @@ public class OtherEnemyTests
     }
 
     [Fact]
-    public void TheSlimePatrolsChasesNearbyGivesUpFarAwayAndDiesWhenHit()
+    public void TheSlimePatrolsChasesNearbyGivesUpFarAwayAndDiesWhenLandedOn()
     {
-        Play.Load(StagePartsScene.Name);
+        Play.Load(EnemiesScene.Name);
         var slime = Find("Slime");
-        var player = Find("Player");
         Engine.Step(100);
-        Assert.NotEqual(100f, slime.position.z, 1);
-        player.position = slime.position + new Vector3(2, 0, 0);
+        Assert.NotEqual(0f, slime.position.z, 1);
+        Player.position = slime.position + new Vector3(2, 0.8f, 0);
         Engine.Step(20);
-        Assert.True(Vector3.Distance(slime.position, player.position) < 1.5f);
-        player.position = slime.position + new Vector3(20, 0, 0);
-        Engine.Step(3);
-        var at = slime.position;
-        Engine.Step(20);
-        Assert.True(Vector3.Distance(slime.position, player.position) > 18f);
-        slime.GetComponent<LifeResource>().Attacked(true);
-        Engine.Step();
+        Assert.True(Vector3.Distance(slime.position, Player.position) < 1.5f);
+        Player.position = slime.position + new Vector3(20, 0.8f, 0);
+        Engine.Step(23);
+        Assert.True(Vector3.Distance(slime.position, Player.position) > 18f);
+        Land(slime.position);
         Assert.Null(Find("Slime"));
     }
 

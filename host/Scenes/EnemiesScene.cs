@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using CriWare;
 using UnityEngine;
 using UnityEngine.AI;
@@ -37,6 +38,18 @@ public static class EnemiesScene
         StandIn.Engine.Set(fire.GetComponent<TrabasamiNav>(), "instObj", StandIn.Engine.Prefab(Trabasami("ToraFire", 280, true, gate)));
         Others(340);
         Brivaria(400);
+        Slime(-40);
+    }
+
+    // The slime patrols its two points and chases the player near it; a landing on it beats it.
+    static void Slime(float x)
+    {
+        var slime = PlayerRig.Obj("Slime", null, new Vector3(x, 0.5f, 0));
+        slime.layer = PlayerRig.GroundLayer;
+        slime.AddComponent<BoxCollider>().isTrigger = true;
+        slime.AddComponent<LifeResource>();
+        PlayerRig.Add<SlimeController>(slime, ("points", new[] { PlayerRig.Obj("SlimePointA", null, new Vector3(x, 0.5f, 10)).transform,
+            PlayerRig.Obj("SlimePointB", null, new Vector3(x, 0.5f, -10)).transform }));
     }
 
     // The Brivaria creatures: the roller, the jaws, the biting tiger, the gear and the pair of poles.
@@ -157,12 +170,15 @@ public static class EnemiesScene
         return root;
     }
 
-    // The Animator can and drum: the animation events (StartChase, OnConfuse, Death, ...) are the scene's to call.
+    // The Animator can and drum: the animation events (StartChase, OnConfuse, Death, ...) are the scene's to call;
+    // the controller leads each trigger to its state: Hit into the confusion, EndConfuse to its end.
     static GameObject Animated<T>(string name, float x, string[] eyes, string[] angry, string armature, string remainsField) where T : Component
     {
         var root = PlayerRig.Obj(name, null, new Vector3(x, 0.5f, 0));
         root.layer = PlayerRig.GroundLayer;
-        root.AddComponent<Animator>();
+        var controller = new Dictionary<string, string> { ["Hit"] = armature + "_ConfuseStart", ["EndConfuse"] = armature + "_ConfuseEnd" };
+        foreach (var trigger in new[] { "Awake", "Exit", "Death", "Damage_1", "Damage_2" }) controller[trigger] = armature + "_" + trigger;
+        StandIn.Engine.Set(root.AddComponent<Animator>(), "m_Controller", controller);
         var rb = root.AddComponent<Rigidbody>();
         rb.constraints = RigidbodyConstraints.FreezeRotation;
         rb.mass = 50f;

@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The prototype stage parts on a floor at height 95, as the scripts' numbers place them: moving
 /// platforms, the button and its gate, the two orbs and their lift, the key gate, the sinking
-/// step, the boss that shoves toward the player, foot smoke, speed particles, the key table, a slime
-/// and a block enemy (EnemyManager).
+/// step, the boss that shoves toward the player, foot smoke, speed particles, the key table and a
+/// block enemy (EnemyManager).
 /// The player is the prototype body tagged "Player" with playermove.
 /// </summary>
 public static class StagePartsScene
@@ -53,10 +53,6 @@ public static class StagePartsScene
         var runner = Prototype.Body("SmokeRunner", new Vector3(130, 95.5f, 90), "Untagged", Vector3.one);
         PlayerRig.Add<foot_Smoke>(runner, ("footSmoke", PlayerRig.Obj("FootSmoke", runner.transform).AddComponent<ParticleSystem>()));
 
-        var slime = PlayerRig.Obj("Slime", null, new Vector3(70, 95.5f, 100));
-        slime.AddComponent<LifeResource>();
-        PlayerRig.Add<SlimeController>(slime, ("points", new[] { PlayerRig.Obj("SlimePointA", null, new Vector3(70, 95.5f, 110)).transform,
-            PlayerRig.Obj("SlimePointB", null, new Vector3(70, 95.5f, 90)).transform }));
         var block = Prototype.Body("EnemyBlock", new Vector3(110, 95.5f, 100), "Untagged", Vector3.one);
         block.AddComponent<EnemyManager>();
 

@@ -200,11 +200,19 @@ namespace UnityEngine
     {
         internal readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
 
+        // The controller asset in its plainest form: the state each trigger leads to, set by the scene.
+        internal Dictionary<string, string> m_Controller = new Dictionary<string, string>();
+
         internal string m_State = "";
 
         public void SetBool(string name, bool value) => m_Parameters[name] = value;
-        public void SetTrigger(string name) => m_Parameters[name] = true;
-        public void Play(string stateName) => m_State = stateName;
+
+        public void SetTrigger(string name)
+        {
+            m_Parameters[name] = true;
+            if (m_Controller.TryGetValue(name, out var state)) m_State = state;
+        }
+
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { m_Name = m_State };
         public bool GetBool(string name) => m_Parameters.TryGetValue(name, out var v) && v is bool b && b;
     }
