@@ -29,20 +29,21 @@ public class CameraRay : MonoBehaviour
 
         RaycastHit hit;
 
+        // The last marked collider is cleared first and marked again below while the ray still
+        // rests on it, so it reads false once the ray leaves it, to nothing or to another collider.
+        if(rayColider != null)
+        {
+            rayColider.GetComponent<RayHitColider>().hit = false;
+        }
+
         //レイが何らかのコライダーに接触した場合
         if (Physics.Raycast(ray2.origin, ray2.direction, out hit, 10))
         {
             if(hit.collider.gameObject.GetComponent<RayHitColider>())
             {
-                // Only the last tagged collider is kept, so an earlier one keeps hit set to true
-                // when the ray moves straight to another.
                 rayColider = hit.collider.gameObject;
                 rayColider.GetComponent<RayHitColider>().hit = true;
             }
-        }
-        else if(rayColider != null)
-        {
-            rayColider.GetComponent<RayHitColider>().hit = false;
         }
     }
 }

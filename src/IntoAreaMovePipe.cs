@@ -56,9 +56,10 @@ public class IntoAreaMovePipe : MonoBehaviour
                 15,PathType.Linear,PathMode.Full3D) //移動
                 .OnComplete(() => //移動終了
                 {
-                    // Moves the parent to where the heart ended so they stay together once control
-                    // returns.
+                    // Moves the parent to where the heart ended and the heart, its child, back onto
+                    // it, so body and heart are together at the exit once control returns.
                     mochiHeart.transform.parent.gameObject.transform.position = mochiHeart.transform.position;
+                    mochiHeart.transform.position = mochiHeart.transform.parent.position;
                     mochiHeart.GetComponent<Rigidbody>().isKinematic = false;
                     // Pushes up on leaving the pipe.
                     mochiHeart.GetComponent<Rigidbody>().AddForce(Vector3.up * 500);

@@ -2,8 +2,8 @@ using UnityEngine;
 
 
 /// <summary>
-/// Once hit is set, it stays set for one frame, then unlock clears it the following frame. A hit
-/// set on every frame therefore reads true only every other frame.
+/// hit is set by CameraRay while its ray rests on this collider and cleared once the ray leaves;
+/// unlock only mirrors it.
 /// </summary>
 public class RayHitColider : MonoBehaviour
 {
@@ -18,11 +18,6 @@ public class RayHitColider : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(unlock)
-        {
-            hit = false;
-        }
-
         if(hit)
         {
             unlock = true;

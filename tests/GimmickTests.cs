@@ -11,14 +11,35 @@ public class GimmickTests
     static Transform Player => Find("Matel");
     static void At(float x, float z = 0) => Player.position = new Vector3(x, 1.3f, z);
 
-    // The camera ray marks what it looks at on every other frame, so a click may need a second try.
-    static void Click(System.Func<bool> done)
+    // Holds a key until the player is there.
+    static void Walk(string key, System.Func<bool> there)
     {
-        for (int i = 0; i < 3 && !done(); i++)
-        {
-            Play.Hold("mouse 0", 1);
-            if (!done()) Engine.Step(2);
-        }
+        Engine.Hold(key);
+        for (int i = 0; i < 2000 && !there(); i++) Engine.Step();
+        Engine.Release(key);
+        Engine.Step();
+    }
+
+    // Along the free lane at z = -5 to x, then across to z.
+    static void WalkTo(float x, float z)
+    {
+        Walk("s", () => Player.position.z < -4.9f);
+        Walk("d", () => Player.position.x > x);
+        Walk("w", () => Player.position.z > z - 0.1f);
+    }
+
+    static void HipDrop()
+    {
+        Play.Hold("space", 1);
+        Engine.Step(25);
+        Play.Hold("LeftShift", 1);
+        Engine.Step(30);
+    }
+
+    static void Glass()
+    {
+        Engine.Step(8);
+        Play.Axis("Mouse ScrollWheel", -0.2f, 1);
     }
 
     [Fact]
@@ -38,14 +59,21 @@ public class GimmickTests
         Engine.Step(110);
         Assert.Null(Find("FloorPiece0"));
 
-        Find("Breakable").GetComponent<Breakable>().HipAttackBreak();
-        Engine.Step();
-        Assert.Null(Find("Breakable"));
         var pieces = Find("BrokenPieces").GetComponent<BrokenPieces>();
         Assert.True(Find("Piece0").localScale.x < 1f);
         pieces.DeleatPices();
         Engine.Step(10);
         Assert.Null(Find("BrokenPieces"));
+    }
+
+    [Fact]
+    public void AMetalHipDropBreaksTheBreakable()
+    {
+        Play.Load(GimmicksScene.Name);
+        WalkTo(27, -2);
+        Assert.NotNull(Find("Breakable"));
+        HipDrop();
+        Assert.Null(Find("Breakable"));
     }
 
     [Fact]
@@ -161,67 +189,70 @@ public class GimmickTests
     }
 
     [Fact]
-    public void TheHeartInAPipeIsHeldMovesBetweenPipesAndIsShotOut()
+    public void TheBrokenHeartFallsIntoARingSwitchesPipesAndIsThrownOut()
     {
         Play.Load(GimmicksScene.Name);
-        Player.tag = "GLASS";
-        At(170);
-        Engine.Step(2);
+        Glass();
+        WalkTo(180, -5);
+        var camera = Find("PipeCamera").GetComponent<Cinemachine.CinemachineVirtualCamera>();
+        Assert.Equal(0, camera.Priority);
+        HipDrop();
+        Assert.Equal(500, camera.Priority);
         var heart = Find("MochiHeart");
-        heart.position = Find("PipeRing0").position;
-        Engine.Step(2);
-        var pipes = Find("PipeMaster").GetComponent<PipeMaster>();
-        Assert.Equal(500, Find("PipeCamera").GetComponent<Cinemachine.CinemachineVirtualCamera>().Priority);
-        Assert.False(Player.GetComponent<CharaCont_Manager>().enabled);
+        Assert.Equal(-5f, heart.position.z, 2);
         Play.Hold("d", 1);
-        Assert.Equal(3, pipes.nowNum);
-        Assert.Equal(Find("PipeRing3").position.x, heart.position.x, 2);
+        Assert.Equal(185f, heart.position.x, 2);
         Engine.Step(60);
         Play.Hold("space", 1);
-        Assert.True(Player.GetComponent<CharaCont_Manager>().enabled);
+        Engine.Step(10);
+        Assert.True(heart.position.y > 5f);
+        Assert.Equal(0, camera.Priority);
         Assert.Equal("MATEL_SFX/20", heart.GetComponent<CriAtomSource>().LastPlayed);
     }
 
     [Fact]
-    public void TheBrokenHeartRidesTheAreaPipeAndComesOutWhereTheRespawnMoves()
+    public void TheBrokenHeartRidesTheAreaPipeAndEndsWithTheBodyAtTheExit()
     {
         Play.Load(GimmicksScene.Name);
-        Player.tag = "GLASS";
-        Engine.Step();
-        Player.GetComponent<CharaCont_Manager>().GlassSkill();
-        Engine.Step();
+        Glass();
+        WalkTo(200, 30);
+        HipDrop();
+        var camera = Find("AreaPipeCamera").GetComponent<Cinemachine.CinemachineVirtualCamera>();
+        Assert.Equal(700, camera.Priority);
         var heart = Find("MochiHeart");
-        heart.position = Find("AreaPipe").position;
-        Engine.Step(2);
-        Assert.Equal(700, Find("AreaPipeCamera").GetComponent<Cinemachine.CinemachineVirtualCamera>().Priority);
         Assert.Equal("MATEL_SFX/24", heart.GetComponent<CriAtomSource>().LastPlayed);
-        Engine.Step(760);
-        Assert.Equal(-100, Find("AreaPipeCamera").GetComponent<Cinemachine.CinemachineVirtualCamera>().Priority);
+        for (int i = 0; i < 800 && camera.Priority == 700; i++) Engine.Step();
+        var exit = new Vector3(220, 2.5f, 30);
+        Assert.True(Vector3.Distance(exit, Player.position) < 0.01f);
+        Assert.True(Vector3.Distance(exit, Find("FallBackNet").GetComponent<FallBack>().target) < 0.01f);
+        Assert.True(Vector3.Distance(exit, heart.position) < 0.5f);
         Assert.NotNull(Find("AreaReverb"));
         Assert.Equal(180f, Find("FallBackNet").position.y);
-        Assert.True(Find("FallBackNet").GetComponent<FallBack>().target.x > 200f);
         Engine.Step(60);
         Assert.Equal("MATEL_MUSIC/5", Find("UISE").GetComponent<CriAtomSource>().LastPlayed);
     }
 
     [Fact]
-    public void BagsFeedTheIncineratorWhichThenGivesTheMineCartToRideAlongTheTrack()
+    public void BagsHitIntoTheIncineratorGiveTheMineCartToRideAlongTheTrack()
     {
         Play.Load(GimmicksScene.Name);
-        Player.position = new Vector3(220, 1.3f, -2.45f);
-        Engine.Step(3);
-        Assert.Equal("ゴミ袋があと2個必要だ", Find("GimmickText").GetComponent<Text>().text);
-        foreach (var bag in Object.FindObjectsOfType<Rigidbody>())
-            if (bag.name == "GarbageBag") bag.transform.position = new Vector3(220, 8, 0);
-        Engine.Step(40);
-        Assert.Equal(0, Find("Incinerator").GetComponent<Incinerator>().collectItem);
-        Click(() => Find("torokko(Clone)") != null);
+        WalkTo(210, 0);
+        HipDrop();
+        Engine.Step(30);
+        Assert.Null(Find("GarbageBag"));
+        Walk("s", () => Player.position.z < -3f);
+        Walk("d", () => Player.position.x > 220f);
+        Walk("w", () => Player.position.z > -2.5f);
+        Assert.Equal("トロッコが使えるようになった", Find("GimmickText").GetComponent<Text>().text);
+        Play.Hold("mouse 0", 1);
         var cart = Find("torokko(Clone)");
         Assert.NotNull(cart);
 
-        Player.position = new Vector3(220, 1.3f, 2.5f);
-        Engine.Step(3);
-        Click(() => cart.GetComponent<Minecart>().isRide);
+        Walk("d", () => Player.position.x > 223f);
+        Walk("w", () => Player.position.z > 2.5f);
+        Walk("a", () => Player.position.x < 220.5f);
+        Assert.Equal("左クリックでトロッコに乗る", Find("GimmickText").GetComponent<Text>().text);
+        Play.Hold("mouse 0", 1);
         Assert.True(cart.GetComponent<Minecart>().isRide);
         float x = Player.position.x;
         Engine.Step(100);

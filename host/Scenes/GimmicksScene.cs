@@ -46,7 +46,9 @@ public static class GimmicksScene
         PlayerRig.Add<BreakFloor>(floor, ("appearObj", PlayerRig.Obj("BreakFloorReward", null, new Vector3(20, 1, 5), false)), ("player", player));
         var breakable = PlayerRig.Obj("Breakable", null, new Vector3(30, 0.5f, 0));
         breakable.AddComponent<MeshCollider>();
-        PlayerRig.Add<Breakable>(breakable, ("parts", PlayerRig.Obj("BreakableParts", breakable.transform)));
+        var breaks = PlayerRig.Add<Breakable>(breakable, ("parts", PlayerRig.Obj("BreakableParts", breakable.transform)));
+        // The METAL hip-drop event breaks it, as the scene's inspector wires it.
+        player.GetComponent<CharaCont_Manager>().attacks[0].action.AddListener(breaks.HipAttackBreak);
         var pieces = PlayerRig.Obj("BrokenPieces", null, new Vector3(35, 0.5f, 0));
         PlayerRig.Add<BrokenPieces>(pieces, ("Piceses", new[] { PlayerRig.Obj("Piece0", pieces.transform), PlayerRig.Obj("Piece1", pieces.transform) }), ("a", 0.001f));
 
@@ -100,7 +102,8 @@ public static class GimmicksScene
         PlayerRig.Add<GimmickItem_Manager2>(Box("HandItem", new Vector3(160, 1, 0), Vector3.one, true), ("Player", player),
             ("PlayerHand", PlayerRig.Obj("Hand", player.transform, new Vector3(0.8f, 0, 0.5f))), ("OnHandPoint", Vector3.zero), ("SmallScale", new Vector3(0.3f, 0.3f, 0.3f)));
 
-        // Pipes: four rings around the pipe master; the area pipe further on.
+        // Pipes: four rings around the pipe master and the area pipe further on, openings low on the
+        // ground that only the broken GLASS heart falls into.
         var pipeCamera = PlayerRig.Obj("PipeCamera").AddComponent<CinemachineVirtualCamera>();
         pipeCamera.Priority = 0;
         var cameraParent = PlayerRig.Obj("PipeCameraParent", null, new Vector3(180, 0, 0));
@@ -111,8 +114,8 @@ public static class GimmicksScene
             ("mochiHeart", heart), ("fallEf", player.transform.Find("DropEffect").gameObject));
         for (int i = 0; i < 4; i++)
         {
-            var at = new Vector3(180 + 5 * Mathf.Sin(i * Mathf.PI / 2), 1, 5 * Mathf.Cos(i * Mathf.PI / 2));
-            points[i] = Box("PipeRing" + i, at, new Vector3(1.5f, 2, 1.5f), true);
+            var at = new Vector3(180 + 5 * Mathf.Sin(i * Mathf.PI / 2), 0.3f, 5 * Mathf.Cos(i * Mathf.PI / 2));
+            points[i] = Box("PipeRing" + i, at, new Vector3(1.5f, 0.6f, 1.5f), true);
             PlayerRig.Add<IntoPipe>(points[i], ("mochiHeart", heart), ("pipeNum", i), ("pm", pipes));
         }
         StandIn.Engine.Set(pipes, "pipePoint", points);
@@ -123,7 +126,7 @@ public static class GimmicksScene
         areaCam.gameObject.AddComponent<AreaMovePipeCameraCOntrol>();
         areaCam.transform.SetParent(heart.transform, false);
         var fallBack = PlayerRig.Add<FallBack>(PlayerRig.Obj("FallBackNet", null, new Vector3(0, -30, 0)), ("player", player), ("target", new Vector3(0, 1.3f, 0)));
-        PlayerRig.Add<IntoAreaMovePipe>(Box("AreaPipe", new Vector3(200, 1, 30), new Vector3(2, 2, 2), true), ("mochiHeart", heart),
+        PlayerRig.Add<IntoAreaMovePipe>(Box("AreaPipe", new Vector3(200, 0.3f, 30), new Vector3(2, 0.6f, 2), true), ("mochiHeart", heart),
             ("ccm", player.GetComponent<CharaCont_Manager>()), ("targets", targets), ("cvc", areaCam), ("revb", PlayerRig.Obj("AreaReverb", null, default, false)),
             ("fb", fallBack), ("player", uise));
 
@@ -140,8 +143,15 @@ public static class GimmicksScene
         PlayerRig.Add<Minecart>(cart, ("speed", 5f), ("displayUI", label));
         PlayerRig.Add<Incinerator>(oven, ("collectItem", 2), ("DisplayUI", label), ("rayHitColider", ovenRay), ("collectItemName", "GarbageBag"),
             ("MineCartObj", StandIn.Engine.Prefab(cart)), ("MineCartManager", dolly), ("Player", player));
-        PlayerRig.Add<IncineratorInObj>(Box("IncineratorMouth", new Vector3(220, 6.5f, 0), new Vector3(2, 1, 2)), ("incinerator", oven.GetComponent<Incinerator>()));
-        for (int i = 0; i < 2; i++) Ball("GarbageBag", "Untagged", new Vector3(215 + i, 0.5f, -5));
+        // The mouth on its west face, where a bag hit from the west lands.
+        PlayerRig.Add<IncineratorInObj>(Box("IncineratorMouth", new Vector3(218, 2, 0), new Vector3(1, 4, 2.5f)), ("incinerator", oven.GetComponent<Incinerator>()));
+        for (int i = 0; i < 2; i++)
+        {
+            var bag = Ball("GarbageBag", "Untagged", new Vector3(212.5f + 1.5f * i, 0.5f, 0));
+            bag.layer = PlayerRig.GroundLayer;
+            bag.AddComponent<LifeResource>().HP = 99;
+            PlayerRig.Add<Gomibako>(bag, ("Player", player));
+        }
 
         // Warps.
         PlayerRig.Add<WarpPoint>(Box("WarpPoint", new Vector3(240, 1, 0), new Vector3(2, 2, 2), true), ("WarpTarget", PlayerRig.Obj("WarpTarget", null, new Vector3(240, 1.3f, 20))));
