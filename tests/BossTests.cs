@@ -2,6 +2,7 @@ using Cinemachine;
 using CriWare;
 using StandIn;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The final boss, its screws and walls, the screw gadgets, the heart phase and UISE.</summary>
@@ -9,34 +10,63 @@ public class BossTests
 {
     static Transform Find(string name) => GameObject.Find(name)?.transform;
     static Transform Player => Find("Matel");
-    static BossStan Boss => Find("FinalBoss").GetComponent<BossStan>();
-    static float Life => (float)typeof(BossStan).GetField("life", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Boss);
     static string Cue(string name) => Find(name).GetComponent<CriAtomSource>().LastPlayed;
     static void Hit(string name, bool direct = true) => Find(name).GetComponent<LifeResource>().Attacked(direct);
 
+    // Walks the player to (x, z) with the direction keys, both axes at once.
+    static void WalkTo(float x, float z)
+    {
+        for (int i = 0; i < 500; i++)
+        {
+            var d = new Vector3(x, 0, z) - Player.position;
+            var keys = new[] { d.x > 0.2f ? "d" : d.x < -0.2f ? "a" : null, d.z > 0.2f ? "w" : d.z < -0.2f ? "s" : null };
+            if (keys[0] == null && keys[1] == null) return;
+            foreach (var k in keys) if (k != null) Engine.Hold(k);
+            Engine.Step();
+            foreach (var k in keys) if (k != null) Engine.Release(k);
+        }
+    }
+
+    // Walks into a screw with key till it stops the player, jumps onto it as RUBBER, turns back to
+    // METAL in the air and hip-drops on its head.
+    static void Strike(string key)
+    {
+        Play.Hold(key, 20);
+        Play.Axis("Mouse ScrollWheel", 0.2f, 1);
+        Engine.Step(5);
+        Engine.Hold(key);
+        Play.Hold("space", 5);
+        Engine.Step(13);
+        Engine.Release(key);
+        Play.Axis("Mouse ScrollWheel", -0.2f, 1);
+        Engine.Step(15);
+        Play.Hold("LeftShift", 1);
+        Engine.Step(30);
+    }
+
     [Fact]
-    public void ARaisedWallAtTheCheckerStunsTheBossUntilItsLastLifeBringsTheDefeat()
+    public void ThreeStrikesOnScrewsAheadOfTheBossStunItThriceAndTheThirdBringsTheDefeat()
     {
         Play.Load(BossScene.Name);
         var uise = Find("UISE").GetComponent<UISE>();
-        Player.position = Find("Neji0").position + new Vector3(0, 20, 0);
-        Engine.Step(80);
-        Assert.Equal(3f, Life);
+        WalkTo(0, -17);
+        Strike("w");
+        Assert.Equal("MATEL_SFX/17", Find("Razor4").Find("Main").GetComponent<CriAtomSource>().LastPlayed);
+        WalkTo(-8, -18);
+        Engine.Step(170);
         Assert.Equal("Enemy_SFX/29", Cue("FinalBoss"));
-        Assert.True(Find("Razor0").GetComponent<Razor>().used && Find("Razor7").GetComponent<Razor>().used && Find("Razor1").GetComponent<Razor>().used);
-        Assert.False(Find("Razor2").GetComponent<Razor>().used);
-        Engine.Step(70);
-        Assert.NotNull(Find("BossConfuse"));
-        Engine.Step(80);
-        Assert.Equal("Enemy_SFX/26", Cue("FinalBoss"));
+        Assert.Equal(1, uise.bossAisacInt);
+        Assert.True(Find("Razor3").GetComponent<Razor>().used && Find("Razor5").GetComponent<Razor>().used);
+        WalkTo(-17, 0);
+        Strike("d");
         Assert.Equal(2, uise.bossAisacInt);
-
-        Engine.Set(Boss, "life", 1f);
-        Player.position = new Vector3(-60, 1.3f, -60);
-        Find("Razor2").GetComponent<Razor>().nowTime = 5f;
-        Find("Razor2").position = Find("CheckerPos").position;
-        Engine.Step(160);
-        Assert.Equal(0f, Life);
+        WalkTo(-19, 0);
+        Engine.Step(70);
+        WalkTo(-3, 14);
+        Strike("d");
+        Assert.Equal(3, uise.bossAisacInt);
+        WalkTo(0, 18);
+        Engine.Step(250);
         Assert.Equal(5000, Find("NejiCamera").GetComponent<CinemachineVirtualCamera>().Priority);
         Assert.True(Find("FinalBoss").GetComponent<Outline>().enabled);
         Assert.True(Find("BossExplode0").GetComponent<BossExplode>().explosion);
@@ -107,14 +137,18 @@ public class BossTests
     }
 
     [Fact]
-    public void StrikingTheWallScrewHidesTheWallWhileItsMarksRunOut()
+    public void StrikingTheWallScrewHidesTheWallWhileItsMarksRunOutThenPutsTheScrewBackWhereItStood()
     {
         Play.Load(BossScene.Name);
-        Hit("WallNeji");
-        Engine.Step(2);
+        Assert.Equal(-6f, Find("WallNeji").localPosition.z);
+        WalkTo(-25, -20);
+        WalkTo(-38, 40);
+        WalkTo(-40, 41);
+        Strike("w");
         Assert.Null(Find("InvisibleWall"));
+        Assert.Equal(-11f, Find("WallNeji").localPosition.z, 1);
         Assert.Equal("markOn", Find("WallMark2").GetComponent<MeshRenderer>().material.name);
-        Engine.Step(105);
+        Engine.Step(90);
         Assert.Equal("markOff", Find("WallMark2").GetComponent<MeshRenderer>().material.name);
         Engine.Step(215);
         Assert.NotNull(Find("InvisibleWall"));
@@ -174,8 +208,6 @@ public class BossTests
         var uise = Find("UISE").GetComponent<UISE>();
         uise.BackGroundMusic(5);
         Assert.Equal("MATEL_MUSIC/5", uise.cas.LastPlayed);
-        uise.UserInterfaceSE(2);
-        Assert.Equal("MATEL_SFX/2", uise.cas.LastPlayed);
         GameObject.Find("CRIWARE").GetComponent<CriOperater>().mainVolume = 0.3f;
         Engine.Step();
         Assert.Equal(0.3f, uise.cas.BusSendLevels[0]);
@@ -184,7 +216,8 @@ public class BossTests
         Assert.Equal(0.22f, uise.cas.AisacControls["AisacControl_00"]);
         float pipe = uise.cas.AisacControls["AisacControl_02"];
         uise.pipeAisac = false;
-        Object.FindObjectOfType<PauseUI>().Resume();
+        GameObject.Find("FirstButton").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal("MATEL_SFX/0", uise.cas.LastPlayed);
         Engine.Step(10);
         Assert.True(uise.cas.AisacControls["AisacControl_05"] > pipe);
         Assert.True(uise.cas.AisacControls["AisacControl_04"] > 0f);

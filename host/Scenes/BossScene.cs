@@ -28,6 +28,7 @@ public static class BossScene
 
         var uiseObj = PlayerRig.Obj("UISE");
         var uise = PlayerRig.Add<UISE>(uiseObj, ("soundManager", sound), ("cas", Source(uiseObj)), ("pui", pause), ("bgmAisacFloat", 0.5f));
+        PlayerRig.ButtonSounds(uise, pause, 0, 1, 2, 2, 2);
 
         var boss = PlayerRig.Obj("FinalBoss");
         var bossSource = Source(boss);
@@ -59,7 +60,7 @@ public static class BossScene
         var nejiCamera = Vcam("NejiCamera", -100);
         var fbm = boss.AddComponent<FinalBossMove>();
         PlayerRig.Add<BossStan>(boss, ("mouthObj", mouth), ("mouthMoveAngle", 30f), ("CheckerPos", checker.transform), ("wallsPos", walls),
-            ("stanTime", 3f), ("fbm", fbm), ("moveSpeed", 20f), ("life", 4f), ("confuse", confuse), ("StanCamera", stanCamera),
+            ("stanTime", 3f), ("fbm", fbm), ("moveSpeed", 20f), ("life", 3f), ("confuse", confuse), ("StanCamera", stanCamera),
             ("NejiCamera", nejiCamera), ("ol", boss.AddComponent<Outline>()), ("bex", explodes), ("cas", bossSource), ("uise", uise));
 
         var kb = PlayerRig.Obj("BossKBZone", null, new Vector3(40, 1, 0));
@@ -89,7 +90,9 @@ public static class BossScene
         var invisible = PlayerRig.Obj("BossWallInvisible", null, new Vector3(-40, 0, 50));
         var marks = new GameObject[3];
         for (int i = 0; i < 3; i++) (marks[i] = PlayerRig.Obj("WallMark" + i, invisible.transform, new Vector3(i - 1, 3, 0))).AddComponent<MeshRenderer>();
-        var wallNeji = Screw("WallNeji", new Vector3(-40, 0, 44), ("sub", true));
+        var wallNeji = Screw("WallNeji", new Vector3(-40, 0, 50), ("sub", true));
+        // At rest where BossWallInvisible returns it after its count.
+        wallNeji.transform.localPosition = new Vector3(0, 1.8f, -6);
         PlayerRig.Add<BossWallInvisible>(invisible, ("wallObj", PlayerRig.Obj("InvisibleWall", invisible.transform, new Vector3(0, 1.5f, 2))),
             ("nejiObj", wallNeji.gameObject), ("neji", wallNeji), ("mats", new[] { Mat("markOff"), Mat("markOn") }), ("marks", marks));
 

@@ -35,6 +35,7 @@ public static class GimmicksScene
         camera.AddComponent<Rigidbody>().isKinematic = true;
         var uiseObj = PlayerRig.Obj("UISE");
         var uise = PlayerRig.Add<UISE>(uiseObj, ("soundManager", sound), ("cas", uiseObj.AddComponent<CriAtomSource>()), ("pui", pause));
+        PlayerRig.ButtonSounds(uise, pause, 0, 1, 2, 2, 2);
         var label = PlayerRig.Obj("GimmickText").AddComponent<Text>();
 
         // Breakables.

@@ -68,6 +68,17 @@ public static class PlayerRig
         return button;
     }
 
+    /// <summary>The pause panel's buttons, in this order, also play a UI cue each through the scene's UISE.</summary>
+    public static void ButtonSounds(UISE uise, PauseUI pause, params int[] cues)
+    {
+        string[] buttons = { "FirstButton", "SecondButton", "SoundTabButton", "KeyConfigTabButton", "OtherSettingTabButton" };
+        for (int i = 0; i < cues.Length; i++)
+        {
+            int cue = cues[i];
+            pause.transform.Find("PausePanel").Find(buttons[i]).GetComponent<Button>().onClick.AddListener(() => uise.UserInterfaceSE(cue));
+        }
+    }
+
     /// <summary>KeyController with its labels and the rebinding buttons on the key config panel.</summary>
     public static KeyController Keys(GameObject keyPanel)
     {

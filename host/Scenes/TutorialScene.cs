@@ -34,6 +34,7 @@ public static class TutorialScene
         var kc = Object.FindObjectOfType<KeyController>();
         var uiseObj = Obj("UISE");
         var uise = Add<UISE>(uiseObj, ("soundManager", sound), ("cas", uiseObj.AddComponent<CriAtomSource>()), ("pui", pause));
+        ButtonSounds(uise, pause, 0, 1, 2, 2, 2);
         var fallBack = Add<FallBack>(Obj("FallBackNet", null, new Vector3(0, -30, 0)), ("on", true), ("player", player), ("target", Start));
 
         Add<ChipNum>(player, ("chipText", Label("ChipCountText", playPanel)), ("FeedScore", Label("FeedScoreText", ui.transform)));
