@@ -34,6 +34,26 @@ public class TutorialTests
         Engine.Step(15);
     }
 
+    // Walks by the keys, first along z and then along x, until the player stands at (x, z).
+    static void WalkTo(float x, float z)
+    {
+        for (int i = 0; i < 600; i++)
+        {
+            float dx = x - Player.position.x, dz = z - Player.position.z;
+            if (Mathf.Abs(dx) < 0.2f && Mathf.Abs(dz) < 0.2f) return;
+            Play.Hold(Mathf.Abs(dz) >= 0.2f ? (dz > 0 ? "w" : "s") : (dx > 0 ? "d" : "a"), 1);
+        }
+    }
+
+    // A jump and, near its top, a hip drop: a METAL landing strikes what is under and around the player.
+    static void Pound()
+    {
+        Press("space");
+        Engine.Step(23);
+        Press("LeftShift");
+        Engine.Step(40);
+    }
+
     static void Collect(int floor)
     {
         for (int i = 0; i < TutorialScene.NutCounts[floor]; i++)
@@ -88,16 +108,15 @@ public class TutorialTests
     {
         Play.Load(TutorialScene.Name);
         var panel = Find("TextPanel").GetComponent<RectTransform>();
-        Go(new Vector3(0, 1.3f, 8), 100);
+        WalkTo(0, 8);
+        Engine.Step(30);
         Assert.True(Find("HintObject") != null);
         Assert.Equal(-330f, panel.anchoredPosition.y, 0);
-        Find("floor_2_area").GetComponent<FloorUI>().now = true;
-        Engine.Step(100);
-        Assert.Equal(-700f, panel.anchoredPosition.y, 0);
-        Find("floor_2_area").GetComponent<FloorUI>().now = false;
-        Engine.Step(100);
-        Go(new Vector3(0, 1.3f, 20), 100);
+        WalkTo(11, 8);
         Assert.False(Find("HintObject") != null);
+        WalkTo(0, 8);
+        Engine.Step(30);
+        Assert.True(Find("Banner_METAL") != null && Find("HintObject") != null);
         Assert.Equal(-700f, panel.anchoredPosition.y, 0);
     }
 
@@ -165,23 +184,45 @@ public class TutorialTests
     }
 
     [Fact]
-    public void WithTheEnemiesGoneTheScrewRisesAndPushingItLiftsTheLastChip()
+    public void BeatingBothTrapsRaisesTheScrewAndAMetalPoundOnItLiftsTheLastChip()
     {
         Play.Load(TutorialScene.Name);
-        for (int f = 0; f < 3; f++)
-            for (int i = 0; i < TutorialScene.NutCounts[f]; i++) Object.Destroy(Find("Nut_" + TutorialScene.Floors[f] + i));
-        Object.Destroy(Find("Trap0"));
-        Object.Destroy(Find("Trap1"));
-        Engine.Step(150);
-        Assert.True(Perform.ON_Screw);
-        Engine.Step(20);
+        for (int f = 0; f < 4; f++)
+        {
+            WalkTo(20f * f + 11, 0);
+            Engine.Step(170);
+            ReadAndClose(3);
+            for (int i = 0; i < TutorialScene.NutCounts[f]; i++) WalkTo(20f * f + 16, 5 * i + 3);
+        }
+        WalkTo(73.5f, 0);
+        Engine.Step(30);
+        Pound();
+        Assert.NotNull(Find("Trap0Star"));
+        WalkTo(Find("Trap0").transform.position.x, Find("Trap0").transform.position.z);
+        Pound();
+        Assert.Null(Find("Trap0"));
+        Pound();
+        Assert.NotNull(Find("Trap1Star"));
+        WalkTo(Find("Trap1").transform.position.x, Find("Trap1").transform.position.z);
+        Pound();
+        Assert.Null(Find("Trap1"));
+        Engine.Step(170);
         Assert.Equal(1.8f, Find("TutrialScrew").transform.position.y, 2);
-        Engine.Step(90);
+        Engine.Step(60);
         Assert.NotNull(Find("Explanation_ScrewPanel"));
         ReadAndClose(2);
 
-        Find("TutrialScrew").GetComponent<LifeResource>().Attacked(true);
+        // The raised screw is out of METAL's jump: a RUBBER jump over it, METAL again at the top, and a hip drop.
+        WalkTo(85, 4);
+        Play.Axis("Mouse ScrollWheel", 0.2f, 1);
+        Engine.Step(5);
+        Press("space");
+        Play.Hold("s", 20);
+        Engine.Step(15);
+        Play.Axis("Mouse ScrollWheel", -0.2f, 1);
+        Press("LeftShift");
         Engine.Step(60);
+        Assert.Equal(0.4f, Find("TutrialScrew").transform.position.y, 2);
         Assert.Equal(3f, Find("ScrewPlatform").transform.position.y, 2);
         Assert.Equal((1, "MATEL_SFX/14"), (Find("THChip_Last").GetComponent<ChipGet>().phase, Cue("THChip_Last")));
     }
@@ -206,6 +247,9 @@ public class TutorialTests
         Assert.Equal(TutorialScene.BossPos, Player.position);
         Assert.Null(Find("ClearExplanationPanel"));
         Assert.False(Object.FindObjectOfType<PauseUI>().OnPause);
+        Play.Hold("w", 60);
+        Assert.True(Player.position.z > TutorialScene.BossPos.z + 5);
+        Assert.Equal(TutorialScene.BossPos.y, Player.position.y, 2);
     }
 
     [Fact]
@@ -220,6 +264,10 @@ public class TutorialTests
         Assert.True(Vector3.Distance(Player.position, Find("TutrialBreakWall").transform.position) < 5);
         Engine.Step(100);
         Assert.Null(Find("WallPiece0"));
+        var at = Player.position;
+        Find("BreakStartButton").GetComponent<Button>().onClick.Invoke();
+        Engine.Step(50);
+        Assert.Equal((0, at), (Priority("CM BreakCam"), Player.position));
     }
 
     [Fact]

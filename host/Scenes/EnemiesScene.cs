@@ -17,13 +17,7 @@ public static class EnemiesScene
     public static void Build()
     {
         PlayerRig.Ground("Ground", new Vector3(200, -0.5f, 0), new Vector3(600, 1, 200));
-        player = PlayerRig.Build(new Vector3(0, 1.3f, 0));
-        heart = player.transform.Find("MochiHeart").gameObject;
-        sound = GameObject.Find("CRIWARE");
-        var ui = GameObject.Find("PauseUI");
-        damage = PlayerRig.Add<Damage_Manager>(ui, ("CoolTime", 1f), ("_pauseUI", ui.GetComponent<PauseUI>()));
-
-        orb = OrbPrefab();
+        Join(PlayerRig.Build(new Vector3(0, 1.3f, 0)));
 
         Roller<CanMove, CanHit>("Can", 40);
         Roller<DrumMove, DrumHit>("Drum", 80);
@@ -32,11 +26,22 @@ public static class EnemiesScene
         Bird(160);
         Bombei(200);
         var gate = MouthGate(300);
-        Trabasami("Trabasami", 240, false, gate);
-        var fire = Trabasami("ToraFire", 280, true, gate);
-        StandIn.Engine.Set(fire.GetComponent<TrabasamiNav>(), "instObj", StandIn.Engine.Prefab(Trabasami("ToraFire", 280, true, gate)));
+        Trabasami("Trabasami", new Vector3(240, 1, 0), false, gate);
+        var fire = Trabasami("ToraFire", new Vector3(280, 1, 0), true, gate);
+        StandIn.Engine.Set(fire.GetComponent<TrabasamiNav>(), "instObj", StandIn.Engine.Prefab(Trabasami("ToraFire", new Vector3(280, 1, 0), true, gate)));
         Others(340);
         Brivaria(400);
+    }
+
+    /// <summary>Takes the player rig the enemies are wired to, with the Damage_Manager and the life orb they share.</summary>
+    public static void Join(GameObject rig)
+    {
+        player = rig;
+        heart = player.transform.Find("MochiHeart").gameObject;
+        sound = GameObject.Find("CRIWARE");
+        var ui = GameObject.Find("PauseUI");
+        damage = PlayerRig.Add<Damage_Manager>(ui, ("CoolTime", 1f), ("_pauseUI", ui.GetComponent<PauseUI>()));
+        orb = OrbPrefab();
     }
 
     // The Brivaria creatures: the roller, the jaws, the biting tiger, the gear and the pair of poles.
@@ -131,9 +136,9 @@ public static class EnemiesScene
     }
 
     // The biting trap: model (TrabasamiAnime with gear and mouth) first, then star, parts and sources.
-    static GameObject Trabasami(string name, float x, bool bomb, GameObject gate)
+    public static GameObject Trabasami(string name, Vector3 at, bool bomb, GameObject gate)
     {
-        var root = PlayerRig.Obj(name, null, new Vector3(x, 1, 0));
+        var root = PlayerRig.Obj(name, null, at);
         root.layer = PlayerRig.GroundLayer;
         root.AddComponent<NavMeshAgent>().speed = 3f;
         root.AddComponent<BoxCollider>().isTrigger = true;
@@ -148,8 +153,8 @@ public static class EnemiesScene
         var sources = new CriAtomSource[3];
         for (int i = 0; i < 3; i++) sources[i] = PlayerRig.Obj(name + "Source" + i, root.transform).AddComponent<CriAtomSource>();
         var effects = new[] { PlayerRig.Prefab(name + "SpawnEffect"), PlayerRig.Prefab(name + "BlastEffect") };
-        PlayerRig.Add<TrabasamiNav>(root, ("target", player), ("searchTimeTarget", PlayerRig.Obj(name + "Home", null, new Vector3(x, 1, 0))),
-            ("star", PlayerRig.Obj(name + "Star", null, new Vector3(x, 3, 0), false)), ("MochiHeart", heart), ("distance", 8f), ("parts", parts),
+        PlayerRig.Add<TrabasamiNav>(root, ("target", player), ("searchTimeTarget", PlayerRig.Obj(name + "Home", null, at)),
+            ("star", PlayerRig.Obj(name + "Star", null, at + new Vector3(0, 2, 0), false)), ("MochiHeart", heart), ("distance", 8f), ("parts", parts),
             ("_damage_mag", damage), ("_characont_mag", player.GetComponent<CharaCont_Manager>()), ("soundManager", sound),
             ("casObj", sources[0].gameObject), ("cas", sources[0]), ("gearS", sources[1]), ("staS", sources[2]), ("bomb", bomb),
             ("mats", new[] { new Material { name = "fire" }, new Material { name = "fire" } }), ("bombParts", bomb ? parts : new GameObject[0]),

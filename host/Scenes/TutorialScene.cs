@@ -7,23 +7,25 @@ using static PlayerRig;
 
 /// <summary>
 /// The tutorial: the player rig, then along x the floors METAL (x=20, 2 nuts), RUBBER (x=40,
-/// 4 nuts), GLASS (x=60, 6 nuts) and enemy (x=80, two traps, the screw and its platform with the
+/// 4 nuts), GLASS (x=60, 6 nuts) and enemy (x=80, two Trabasami traps, the screw and its platform with the
 /// last chip), each with its banner, explanation panel, HUD nut slots, TH chip and cutscene camera,
 /// entered through an area 9 units before it; the last floor's area at x=91 with the clear
-/// explanation and its select page; a hint area at the
+/// explanation and its select page, which sends the player to the boss start on its own ground at
+/// y=200 above the fall-back net; a hint area at the
 /// start; a coin and a collectable at x=-10; the set-piece wall of TutrialBreak at z=40.
 /// </summary>
 public static class TutorialScene
 {
     public const string Name = "Tutorial";
     public static readonly Vector3 Start = new Vector3(0, 1.3f, 0);
-    public static readonly Vector3 BossPos = new Vector3(0, 1.3f, 300);
+    public static readonly Vector3 BossPos = new Vector3(0, 201.3f, 300);
     public static readonly string[] Floors = { "METAL", "RUBBER", "GLASS", "ENEMY" };
     public static readonly int[] NutCounts = { 2, 4, 6, 0 };
 
     public static void Build()
     {
         Ground("Ground", new Vector3(50, -0.5f, 0), new Vector3(300, 1, 100));
+        Ground("BossGround", new Vector3(0, 199.5f, 300), new Vector3(60, 1, 60));
         var player = PlayerRig.Build(Start);
         var chara = player.GetComponent<CharaCont_Manager>();
         var heart = player.transform.Find("MochiHeart").gameObject;
@@ -68,7 +70,8 @@ public static class TutorialScene
         var floors = new FloorUI[5];
         var banners = new CanvasGroup[5];
         for (int f = 0; f < 5; f++) banners[f] = Rect("Banner_" + (f < 4 ? Floors[f] : "Last"), playPanel, false).gameObject.AddComponent<CanvasGroup>();
-        var traps = new[] { Box("Trap0", new Vector3(78, 0.5f, 5), Vector3.one), Box("Trap1", new Vector3(82, 0.5f, 5), Vector3.one) };
+        EnemiesScene.Join(player);
+        var traps = new[] { EnemiesScene.Trabasami("Trap0", new Vector3(78, 1, 5), false, null), EnemiesScene.Trabasami("Trap1", new Vector3(82, 1, 5), false, null) };
         var breakFloor = Ground("BreakFloor", new Vector3(20, 0.25f, 10), new Vector3(4, 0.5f, 4));
         breakFloor.AddComponent<LifeResource>().HP = 99;
         Add<BreakFloor>(breakFloor, ("appearObj", Obj("BreakFloorReward", null, new Vector3(20, 1, 14), false)), ("player", player));

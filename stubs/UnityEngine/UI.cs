@@ -14,7 +14,9 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) => m_Listeners.Add(call);
         public void Invoke()
         {
-            foreach (var l in m_Listeners.ToArray()) l();
+            // A listener whose target Unity object was destroyed is skipped, as Unity does.
+            foreach (var l in m_Listeners.ToArray())
+                if (!(l.Target is Object target) || target != null) l();
         }
     }
 }
