@@ -33,7 +33,7 @@ public class GimmickTests
         Play.Hold("space", 1);
         Engine.Step(25);
         Play.Hold("LeftShift", 1);
-        Engine.Step(30);
+        Engine.Step(40);
     }
 
     static void Glass()
