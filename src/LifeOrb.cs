@@ -72,6 +72,7 @@ public class LifeOrb : MonoBehaviour
         audio.cueSheet = "MATEL_SFX";
         audio = target.GetComponent<CriWare.CriAtomSource>();
         audio.Play(3);
+        FindObjectOfType<PlayerHP_Manager>().Item_HealHP(getPoint);
         Destroy(this.gameObject);
     }
 }

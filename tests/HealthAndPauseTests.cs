@@ -21,7 +21,7 @@ public class HealthAndPauseTests
     }
 
     [Fact]
-    public void TheHudShowsHpColoursTheBarAndCountsHealItems()
+    public void TheHudShowsHpAndColoursTheBar()
     {
         Play.Load(StageScene.Name);
         Assert.Equal((3, 1f, Color.green), (Hp.HPCount, Bar.fillAmount, Bar.color));
@@ -36,15 +36,6 @@ public class HealthAndPauseTests
         Play.Hold("h", 1);
         Engine.Step();
         Assert.Equal(2, Hp.HPCount);
-
-        Play.Hold("t", 1);
-        Hp.Item_HealHP(6);
-        Engine.Step();
-        Assert.Equal(0.6f, Find("Heal_Item_HPBar").GetComponent<Image>().fillAmount, 3);
-        Hp.Item_HealHP(6);
-        Engine.Step();
-        Assert.Equal(2, Hp.HPCount);
-        Assert.Equal(0.2f, Find("Heal_Item_HPBar").GetComponent<Image>().fillAmount, 3);
 
         PlayerHP_Manager.HealEnergy = 42;
         Engine.Step();

@@ -14,9 +14,32 @@ public class RigidbodyPlayerTests
     static void Load(string form = "METAL", Vector3? at = null)
     {
         Play.Load(RigidbodyStage.Name);
-        Play.Player.tag = form;
-        Engine.Step();
+        if (form != "METAL") Ring(form);
+        Engine.Step(2);
         if (at != null) Play.Player.transform.position = at.Value;
+    }
+
+    // The ring: the right button held with the mouse on the form's slice, released the frame after.
+    static void Ring(string form)
+    {
+        Engine.SetMousePosition(form == "GLASS" ? new Vector3(500, 450, 0) : new Vector3(800, 100, 0));
+        Play.Hold("mouse 1", 2);
+    }
+
+    // Walks by the keys until the target is within the distance across the ground.
+    internal static void WalkTo(Transform target, float distance)
+    {
+        for (var (d, i) = (target.position - Pos, 0); new Vector2(d.x, d.z).magnitude >= distance && i < 500; d = target.position - Pos, i++)
+            Play.Hold(Math.Abs(d.x) > Math.Abs(d.z) ? (d.x > 0 ? "d" : "a") : (d.z > 0 ? "w" : "s"), 1);
+    }
+
+    // A jump and, once in the air, the hip drop, until well after the landing.
+    internal static void HipDrop()
+    {
+        Play.Hold("space", 1);
+        Engine.Step(30);
+        Play.Hold("space", 1);
+        Engine.Step(40);
     }
 
     static float Walk(string form)
@@ -99,26 +122,6 @@ public class RigidbodyPlayerTests
     }
 
     [Fact]
-    public void AnEnemyHitCostsOneHpPerCoolTimeAndKnocksThePlayerBack()
-    {
-        Load();
-        var damage = Play.Player.GetComponent<Damage_Manager>();
-        var hp = UnityEngine.Object.FindObjectOfType<PlayerHP_Manager>();
-        Engine.Step(50);
-        damage.OnDamage = true;
-        Engine.Step(3);
-        Assert.Equal(2, hp.HPCount);
-        Assert.True(Pos.y > RigidbodyStage.Start.y + 0.01f);
-        damage.OnDamage = true;
-        Engine.Step();
-        Assert.Equal(2, hp.HPCount);
-        Engine.Step(60);
-        damage.OnDamage = true;
-        Engine.Step();
-        Assert.Equal(1, hp.HPCount);
-    }
-
-    [Fact]
     public void TouchingAnAttackingPartKnocksBackAndBlinksForTheInvulnerableTime()
     {
         Load("METAL", new Vector3(-8, 1.25f, 0));
@@ -169,31 +172,55 @@ public class RigidbodyPlayerTests
     }
 
     [Fact]
-    public void TheGlassPressBreaksAWholeGlassPlayerOnly()
+    public void TheRingChangesTheFormOnReleaseAndTheGlassPressBreaksAWholeGlassPlayerOnly()
     {
-        Load("METAL", new Vector3(20, 1.25f, 0));
+        Load();
+        Play.Hold("w", 30);
+        WalkTo(GameObject.Find("GlassPress").transform, 1f);
         Engine.Step(5);
         Assert.False(Move.flag_Glass);
-        Load("GLASS", new Vector3(20, 1.25f, 0));
-        Engine.Step(2);
+
+        Ring("GLASS");
+        Assert.Equal(0.2f, Time.timeScale);
+        Assert.True(GameObject.Find("SelectArea_GLASS") != null);
+        Assert.Equal("METAL", Play.Player.tag);
+        Engine.Step();
+        Assert.Equal("GLASS", Play.Player.tag);
+        Assert.True(GameObject.Find("Model_GLASS") != null && GameObject.Find("Model_METAL") == null);
+        Assert.Equal("GLASS", Play.Player.GetComponent<Collider>().material.name);
         Assert.True(Move.flag_Glass);
     }
 
     [Fact]
-    public void TheCanBattleZoneRaisesTheWallAndGivesTheRewardsOnceTheTargetsAreGone()
+    public void TheZonesCansCostHpWhenTheyBumpDieFromALandingWhileConfusedAndTheirOrbsFillTheHealBar()
     {
-        Load("METAL", new Vector3(-20, 1.25f, 0));
-        Engine.Step(20);
+        Load();
+        var hp = UnityEngine.Object.FindObjectOfType<PlayerHP_Manager>();
+        var bar = GameObject.Find("Heal_Item_HPBar").GetComponent<UnityEngine.UI.Image>();
+        Play.Hold("s", 8);
+        Play.Hold("a", 150);
         var wall = GameObject.Find("BattleWall");
         Assert.Equal(new Vector3(8, 4, 1), wall.transform.localScale);
-        var cans = GameObject.FindObjectsOfType<Transform>();
-        int destroyed = 0;
-        foreach (var t in cans)
-            if (t.name == "Can") { UnityEngine.Object.Destroy(t.gameObject); destroyed++; }
-        Assert.Equal(2, destroyed);
-        Engine.Step(2);
+        foreach (var (name, left) in new[] { ("CanRight", 2), ("CanLeft", 1) })
+        {
+            var can = GameObject.Find(name).transform;
+            WalkTo(can, 5f);
+            Assert.True(can.GetComponent<Animator>().GetBool("Awake"));
+            Program.Run("event " + name + " StartChase");
+            for (int i = 0; i < 100 && hp.HPCount > left; i++) Engine.Step();
+            Assert.Equal(left, hp.HPCount);
+            Program.Run("event " + name + " EndChase");
+            Program.Run("event " + name + " OnConfuse");
+            WalkTo(can, 2.5f);
+            HipDrop();
+            Assert.Equal("Enemy_SFX/7", can.GetComponent<CriAtomSource>().LastPlayed);
+            Program.Run("event " + name + " Death");
+            Engine.Step(150);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<LifeOrb>());
+            if (left == 2) Assert.Equal(0.5f, bar.fillAmount, 3);
+        }
+        Assert.Equal((2, 0f), (hp.HPCount, bar.fillAmount));
         Assert.True(GameObject.Find("Rewards") != null);
-        Engine.Step(15);
         Assert.False(wall.activeSelf);
     }
 }
@@ -224,16 +251,15 @@ public class DalmemexTests
     }
 
     [Fact]
-    public void TheRadarLaunchesOnceOnTheFirstHit()
+    public void AMetalLandingBesideTheRadarLaunchesIt()
     {
         Play.Load(RigidbodyStage.Name);
         var radar = GameObject.Find("DalmemexRadar");
-        var animator = radar.GetComponent<Animator>();
-        Engine.Step();
-        Assert.False(animator.GetBool("Launch"));
-        radar.GetComponent<LifeResource>().Attacked(false);
-        Engine.Step();
-        Assert.True(animator.GetBool("Launch"));
+        Play.Hold("s", 100);
+        RigidbodyPlayerTests.WalkTo(radar.transform, 3f);
+        Assert.False(radar.GetComponent<Animator>().GetBool("Launch"));
+        RigidbodyPlayerTests.HipDrop();
+        Assert.True(radar.GetComponent<Animator>().GetBool("Launch"));
     }
 }
 

@@ -27,8 +27,8 @@ public static class EnemiesScene
 
         Roller<CanMove, CanHit>("Can", 40);
         Roller<DrumMove, DrumHit>("Drum", 80);
-        Animated<EnemyCan_Dalmemex>("AnimCan", 120, new[] { "LeftEye", "RightEye" }, new[] { "LeftAngryEye", "RightAngryEye" }, "CanArmature", "pressCan");
-        Animated<EnemyDrum_Dalmemex>("AnimDrum", 135, new[] { "Eye" }, new[] { "AngryEye" }, "DrumArmature", "pressDrum");
+        AnimCan("AnimCan", new Vector3(120, 0.5f, 0), player, damage);
+        Animated<EnemyDrum_Dalmemex>("AnimDrum", new Vector3(135, 0.5f, 0), new[] { "Eye" }, new[] { "AngryEye" }, "DrumArmature", "pressDrum");
         Bird(160);
         Bombei(200);
         var gate = MouthGate(300);
@@ -157,10 +157,23 @@ public static class EnemiesScene
         return root;
     }
 
-    // The Animator can and drum: the animation events (StartChase, OnConfuse, Death, ...) are the scene's to call.
-    static GameObject Animated<T>(string name, float x, string[] eyes, string[] angry, string armature, string remainsField) where T : Component
+    /// <summary>
+    /// The Animator can, here and on other stages: it chases the target and reports its hits to the
+    /// Damage_Manager. Its controller leads each trigger to a state; a hit leaves it confused.
+    /// </summary>
+    public static GameObject AnimCan(string name, Vector3 at, GameObject target, Damage_Manager hits)
     {
-        var root = PlayerRig.Obj(name, null, new Vector3(x, 0.5f, 0));
+        (player, damage, orb) = (target, hits, OrbPrefab());
+        var can = Animated<EnemyCan_Dalmemex>(name, at, new[] { "LeftEye", "RightEye" }, new[] { "LeftAngryEye", "RightAngryEye" }, "CanArmature", "pressCan");
+        StandIn.Engine.Controller(can.GetComponent<Animator>(), ("Awake", "CanArmature_Awake"), ("Exit", "CanArmature_Idle"),
+            ("Hit", "CanArmature_ConfuseStart"), ("EndConfuse", "CanArmature_Idle"), ("Death", "CanArmature_Death"));
+        return can;
+    }
+
+    // The Animator can and drum: the animation events (StartChase, OnConfuse, Death, ...) are the scene's to call.
+    static GameObject Animated<T>(string name, Vector3 at, string[] eyes, string[] angry, string armature, string remainsField) where T : Component
+    {
+        var root = PlayerRig.Obj(name, null, at);
         root.layer = PlayerRig.GroundLayer;
         root.AddComponent<Animator>();
         var rb = root.AddComponent<Rigidbody>();

@@ -193,13 +193,14 @@ public static class PlayerRig
             ("OnTitle", false), ("FirstButton", first.gameObject), ("SecondButton", second.gameObject), ("Player", player),
             ("tc", checker), ("Titles", new GameObject[0]));
 
-        first.onClick.AddListener(pause.Resume);
-        second.onClick.AddListener(pause.RestartGame);
-        Button("SoundTabButton", pausePanel.transform, pause.OnSoundPanel);
-        Button("KeyConfigTabButton", pausePanel.transform, pause.OnKeyConfigPanel);
-        Button("OtherSettingTabButton", pausePanel.transform, pause.OnOtherSettingPanel);
-        Button("RespawnButton", deadPanel.transform, pause.Respawn);
-        Button("DeadRestartButton", deadPanel.transform, pause.RestartGame);
+        var select = ui.AddComponent<SelectButton_Manager>();
+        first.onClick.AddListener(select.P_ResumeButton);
+        second.onClick.AddListener(select.P_RestartButton);
+        Button("SoundTabButton", pausePanel.transform, select.P_SoundSettingButton);
+        Button("KeyConfigTabButton", pausePanel.transform, select.P_KeyConfigSettingButton);
+        Button("OtherSettingTabButton", pausePanel.transform, select.P_OtherSettingButton);
+        Button("RespawnButton", deadPanel.transform, select.RespawnButton);
+        Button("DeadRestartButton", deadPanel.transform, select.P_RestartButton);
         return new Parts
         {
             player = player, body = body, heart = heart, bodyGlass = bodyGlass, eyeGlass = eyeGlass, broke = broke, brokeBody = brokeBody,
@@ -274,7 +275,7 @@ public static class PlayerRig
         return player;
     }
 
-    /// <summary>The rig with the Rigidbody player, PlayerMove, and the Damage_Manager that enemies report hits to.</summary>
+    /// <summary>The rig with the Rigidbody player, PlayerMove, the Damage_Manager that enemies report hits to and the ring form changer MaterialChange.</summary>
     public static GameObject BuildRigidbody(Vector3 start)
     {
         var player = Player(start);
@@ -300,6 +301,12 @@ public static class PlayerRig
         attacks[1].action.AddListener(move.RubberSkill);
         attacks[2].action.AddListener(move.GlassSkill);
         Add<Damage_Manager>(player, ("CoolTime", 1f), ("_playerMove", move), ("_pauseUI", p.pause));
+
+        // The ring form changer: right button held, the mouse on a slice, released.
+        var (ringPrefab, rings, icons) = Prototype.RingUi();
+        var (models, particles) = Prototype.Forms(player);
+        Add<MaterialChange>(player, ("materialFolder", Prototype.Folder<MaterialChange.Materials>(models, particles)),
+            ("ringPartsPrefab", ringPrefab), ("ringpartsParent", rings), ("iconParent", icons));
         return player;
     }
 

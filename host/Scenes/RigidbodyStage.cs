@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The stage of the Rigidbody player (PlayerMove): ground, an enemy's attacking part with its
-/// DamageArea, an elevator, a glass press, a can battle zone, a LifeResource block, and the Dalmemex
-/// fan and radar (the fan pushes a player by its Rigidbody), a jointed wall and a washing machine.
+/// DamageArea, an elevator, a glass press, a can battle zone with its two Animator cans, a LifeResource
+/// block, and the Dalmemex fan and radar (the fan pushes a player by its Rigidbody), a jointed wall and
+/// a washing machine.
 /// </summary>
 public static class RigidbodyStage
 {
@@ -13,7 +14,7 @@ public static class RigidbodyStage
     public static void Build()
     {
         PlayerRig.Ground("Ground", new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200));
-        PlayerRig.BuildRigidbody(Start);
+        var player = PlayerRig.BuildRigidbody(Start);
         var playerMask = (LayerMask)(1 << PlayerRig.PlayerLayer);
 
         var claw = PlayerRig.Obj("EnemyClaw", null, new Vector3(-8, 1, 0));
@@ -44,7 +45,9 @@ public static class RigidbodyStage
         zone.AddComponent<BoxCollider>().isTrigger = true;
         var wall = PlayerRig.Obj("BattleWall", null, new Vector3(-20, 0, 6), false);
         wall.transform.localScale = new Vector3(0.9f, 0f, 0.9f);
-        var targets = new[] { PlayerRig.Obj("Can", null, new Vector3(-24, 1, 4), false), PlayerRig.Obj("Can", null, new Vector3(-16, 1, 4), false) };
+        var damage = player.GetComponent<Damage_Manager>();
+        var targets = new[] { EnemiesScene.AnimCan("CanLeft", new Vector3(-24, 0.5f, 4), player, damage), EnemiesScene.AnimCan("CanRight", new Vector3(-16, 0.5f, 4), player, damage) };
+        foreach (var can in targets) can.SetActive(false);
         PlayerRig.Add<CanBattleZone>(zone, ("wallObj", wall), ("targetScale", new Vector3(8, 4, 1)), ("targets", targets),
             ("rewards", PlayerRig.Obj("Rewards", null, new Vector3(-20, 1, 8), false)));
 
@@ -59,12 +62,13 @@ public static class RigidbodyStage
         PlayerRig.Add<Dalmemex_Fan>(fan, ("lifeS", fan.AddComponent<LifeResource>()), ("centerObj", fan.transform),
             ("vecObj", PlayerRig.Obj("DalmemexFanFront", fan.transform, Vector3.forward).transform), ("player", GameObject.Find("Matel")));
         var radar = PlayerRig.Obj("DalmemexRadar", null, new Vector3(10, 1, -30));
+        radar.layer = PlayerRig.GroundLayer;
+        radar.AddComponent<BoxCollider>();
         radar.AddComponent<Animator>();
         radar.AddComponent<LifeResource>();
         radar.AddComponent<Dalmemex_Radar>();
 
         // A wall of jointed pieces that a fast METAL body breaks, and the washing machine that throws the player.
-        var player = GameObject.Find("Matel");
         PlayerRig.Add<Wall_MetalJugement>(player, ("PlayerSpeed", 3f));
         var jointWall = PlayerRig.Obj("JointWall", null, new Vector3(-10, 0, 15));
         var joints = new FixedJoint[3];

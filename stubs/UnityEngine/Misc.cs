@@ -202,8 +202,17 @@ namespace UnityEngine
 
         internal string m_State = "";
 
+        // The controller in its plainest form: the state each trigger leads to.
+        internal readonly Dictionary<string, string> m_Transitions = new Dictionary<string, string>();
+
         public void SetBool(string name, bool value) => m_Parameters[name] = value;
-        public void SetTrigger(string name) => m_Parameters[name] = true;
+
+        public void SetTrigger(string name)
+        {
+            m_Parameters[name] = true;
+            if (m_Transitions.TryGetValue(name, out var state)) m_State = state;
+        }
+
         public void Play(string stateName) => m_State = stateName;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { m_Name = m_State };
         public bool GetBool(string name) => m_Parameters.TryGetValue(name, out var v) && v is bool b && b;
