@@ -22,8 +22,8 @@ public static class EnemiesScene
 
         Roller<CanMove, CanHit>("Can", 40);
         Roller<DrumMove, DrumHit>("Drum", 80);
-        Animated<EnemyCan_Dalmemex>("AnimCan", 120, new[] { "LeftEye", "RightEye" }, new[] { "LeftAngryEye", "RightAngryEye" }, "CanArmature", "pressCan");
-        Animated<EnemyDrum_Dalmemex>("AnimDrum", 135, new[] { "Eye" }, new[] { "AngryEye" }, "DrumArmature", "pressDrum");
+        AnimCan("AnimCan", new Vector3(120, 0.5f, 0), player, damage);
+        Animated<EnemyDrum_Dalmemex>("AnimDrum", new Vector3(135, 0.5f, 0), new[] { "Eye" }, new[] { "AngryEye" }, "DrumArmature", "pressDrum");
         Bird(160);
         Bombei(200);
         var gate = MouthGate(300);
@@ -175,11 +175,22 @@ public static class EnemiesScene
         return root;
     }
 
+    /// <summary>
+    /// The Animator can, here and on other stages: it chases the target and reports its hits to the
+    /// Damage_Manager. Its controller leads each trigger to a state; a hit leaves it confused.
+    /// </summary>
+    public static GameObject AnimCan(string name, Vector3 at, GameObject target, Damage_Manager hits)
+    {
+        (player, damage, orb) = (target, hits, OrbPrefab());
+        var can = Animated<EnemyCan_Dalmemex>(name, at, new[] { "LeftEye", "RightEye" }, new[] { "LeftAngryEye", "RightAngryEye" }, "CanArmature", "pressCan");
+        return can;
+    }
+
     // The Animator can and drum: the animation events (StartChase, OnConfuse, Death, ...) are the scene's to call;
     // the controller leads each trigger to its state: Hit into the confusion, EndConfuse to its end.
-    static GameObject Animated<T>(string name, float x, string[] eyes, string[] angry, string armature, string remainsField) where T : Component
+    static GameObject Animated<T>(string name, Vector3 at, string[] eyes, string[] angry, string armature, string remainsField) where T : Component
     {
-        var root = PlayerRig.Obj(name, null, new Vector3(x, 0.5f, 0));
+        var root = PlayerRig.Obj(name, null, at);
         root.layer = PlayerRig.GroundLayer;
         var controller = new Dictionary<string, string> { ["Hit"] = armature + "_ConfuseStart", ["EndConfuse"] = armature + "_ConfuseEnd" };
         foreach (var trigger in new[] { "Awake", "Exit", "Death", "Damage_1", "Damage_2" }) controller[trigger] = armature + "_" + trigger;
