@@ -119,20 +119,11 @@ public class GimmickTests
     }
 
     [Fact]
-    public void WaterAndBuoyancyLiftTheirFormsWindBlowsCottonAndTheOverlayShowsUnderwater()
+    public void WindBlowsCotton()
     {
         Play.Load(GimmicksScene.Name);
         Engine.Step(30);
-        Assert.True(Find("RubberFloat").position.y > 1.5f);
-        Assert.True(Find("IceFloat").GetComponent<Rigidbody>().velocity.y > 0f || Find("IceFloat").position.y > 1f);
         Assert.True(Find("CottonBall").position.z > 20.5f);
-        Find("Main Camera").GetComponent<Cinemachine.CinemachineBrain>().enabled = false;
-        Find("Main Camera").position = new Vector3(90, 1, 20);
-        Engine.Step(2);
-        Assert.NotNull(Find("WaterOverlay"));
-        Find("Main Camera").position = new Vector3(0, 10, 0);
-        Engine.Step(2);
-        Assert.Null(Find("WaterOverlay"));
     }
 
     [Fact]

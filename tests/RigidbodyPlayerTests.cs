@@ -11,7 +11,7 @@ public class RigidbodyPlayerTests
     static Rigidbody Body => Play.Player.GetComponent<Rigidbody>();
     static Vector3 Pos => Play.Player.transform.position;
 
-    static void Load(string form = "METAL", Vector3? at = null)
+    internal static void Load(string form = "METAL", Vector3? at = null)
     {
         Play.Load(RigidbodyStage.Name);
         if (form != "METAL") Ring(form);
@@ -19,10 +19,10 @@ public class RigidbodyPlayerTests
         if (at != null) Play.Player.transform.position = at.Value;
     }
 
-    // The ring: the right button held with the mouse on the form's slice, released the frame after.
-    static void Ring(string form)
+    // The ring: the right button held with the mouse on the form's slice (METAL right, RUBBER below, GLASS left), released the frame after.
+    internal static void Ring(string form)
     {
-        Engine.SetMousePosition(form == "GLASS" ? new Vector3(500, 450, 0) : new Vector3(800, 100, 0));
+        Engine.SetMousePosition(form == "GLASS" ? new Vector3(500, 450, 0) : form == "RUBBER" ? new Vector3(800, 100, 0) : new Vector3(1100, 450, 0));
         Play.Hold("mouse 1", 2);
     }
 
@@ -277,24 +277,35 @@ public class DalmemexTests
     }
 }
 
-/// <summary>The jointed wall that a fast METAL body breaks, and the washing machine.</summary>
+/// <summary>The jointed wall that a fast METAL body breaks, the washing machine and the pools.</summary>
 public class RigidbodyGimmickTests
 {
     static Transform Find(string name) => GameObject.Find(name)?.transform;
+    static Vector3 Pos => Play.Player.transform.position;
+    static int Joints => Find("JointWall").GetComponentsInChildren<FixedJoint>().Length;
 
     [Fact]
-    public void AFastMetalBodyBreaksTheJointsAndTheWallFallsApartButASlowOneDoesNot()
+    public void AMetalBodyFallingOntoTheJointedWallBreaksItButOneWalkingIntoItDoesNot()
     {
-        Play.Load(RigidbodyStage.Name);
-        var piece = Find("WallPiece1");
-        Play.Player.transform.position = new Vector3(-10, 1.25f, 12.5f);
-        Play.Player.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 1);
-        Engine.Step(20);
-        Assert.NotNull(piece.GetComponent<FixedJoint>());
+        RigidbodyPlayerTests.Load();
+        Play.Hold("w", 60);
+        Play.Hold("a", 78);
+        Play.Hold("w", 60);
+        Assert.InRange(Pos.z, 13.2f, 13.4f);
+        Assert.Equal(3, Joints);
 
-        Play.Player.transform.position = new Vector3(-10, 1.25f, 10);
-        Play.Hold("w", 30);
-        Assert.Empty(Find("JointWall").GetComponentsInChildren<FixedJoint>());
+        // A RUBBER jump beside it, over it in the air, and METAL for the fall.
+        RigidbodyPlayerTests.Load("RUBBER");
+        Play.Hold("w", 40);
+        Play.Hold("a", 52);
+        Play.Hold("w", 17);
+        Play.Hold("space", 1);
+        Engine.Step(14);
+        Play.Hold("w", 20);
+        RigidbodyPlayerTests.Ring("METAL");
+        Engine.Step(100);
+        Assert.Equal("METAL", Play.Player.tag);
+        Assert.Equal(0, Joints);
     }
 
     [Fact]
@@ -306,5 +317,33 @@ public class RigidbodyGimmickTests
         Assert.True(Vector3.Distance(new Vector3(10, 1, 15), Play.Player.transform.position) < 0.3f);
         Engine.Step(100);
         Assert.True(Play.Player.transform.position.y > 2f, Play.Player.transform.position.ToString());
+    }
+
+    [Fact]
+    public void ThePoolsLiftTheirRubberAndIceCargoAndTheOverlayShowsUnderwater()
+    {
+        Play.Load(RigidbodyStage.Name);
+        Engine.Step(30);
+        Assert.True(Find("RubberFloat").position.y > 1.5f);
+        Assert.True(Find("IceFloat").GetComponent<Rigidbody>().velocity.y > 0f || Find("IceFloat").position.y > 1f);
+        Find("Main Camera").GetComponent<Cinemachine.CinemachineBrain>().enabled = false;
+        Find("Main Camera").position = new Vector3(10, 1, 40);
+        Engine.Step(2);
+        Assert.NotNull(Find("WaterOverlay"));
+        Find("Main Camera").position = new Vector3(0, 10, 0);
+        Engine.Step(2);
+        Assert.Null(Find("WaterOverlay"));
+    }
+
+    [Fact]
+    public void AMetalPlayerWhoWalksIntoTheWaterStaysDownAndFloatsUpAsRubber()
+    {
+        RigidbodyPlayerTests.Load();
+        RigidbodyPlayerTests.WalkTo(Find("WaterPool"), 2.5f);
+        Engine.Step(30);
+        Assert.Equal(RigidbodyStage.Start.y, Pos.y, 2);
+        RigidbodyPlayerTests.Ring("RUBBER");
+        Engine.Step(100);
+        Assert.True(Pos.y > 4f, Pos.ToString());
     }
 }

@@ -31,8 +31,6 @@ public static class GimmicksScene
         var sound = GameObject.Find("CRIWARE");
         var pause = Object.FindObjectOfType<PauseUI>();
         var camera = GameObject.Find("Main Camera");
-        camera.AddComponent<SphereCollider>().isTrigger = true;
-        camera.AddComponent<Rigidbody>().isKinematic = true;
         var uiseObj = PlayerRig.Obj("UISE");
         var uise = PlayerRig.Add<UISE>(uiseObj, ("soundManager", sound), ("cas", uiseObj.AddComponent<CriAtomSource>()), ("pui", pause));
         PlayerRig.ButtonSounds(uise, pause, 0, 1, 2, 2, 2);
@@ -76,12 +74,7 @@ public static class GimmicksScene
         PlayerRig.Add<IcePlateMake>(PlayerRig.Obj("IcePlateMaker"), ("plate", StandIn.Engine.Prefab(plate)), ("player", player));
         PlayerRig.Add<BeltA>(Box("Belt", new Vector3(70, 0.5f, 0), new Vector3(4, 1, 4), true), ("addForce", new Vector3(3, 0, 0)));
 
-        // Water and wind.
-        Box("WaterPool", new Vector3(80, 2, 20), new Vector3(4, 4, 4), true).AddComponent<Water>().upSpeed = 2f;
-        Ball("RubberFloat", "RUBBER", new Vector3(80, 1, 20));
-        var pool = Box("BuoyancyPool", new Vector3(90, 1, 20), new Vector3(4, 2, 4), true);
-        PlayerRig.Add<Buoyancy>(pool, ("waterImage", PlayerRig.Obj("WaterOverlay", null, default, false)), ("playerCamera", camera));
-        Ball("IceFloat", "ICE", new Vector3(90, 0.5f, 20));
+        // Water and wind; the pools, which lift bodies by their Rigidbody, stand in RigidbodyStage.
         PlayerRig.Add<WindZone>(Box("Wind", new Vector3(100, 1, 20), new Vector3(4, 2, 4), true), ("Force_Wind", new Vector3(0, 0, 40)));
         Ball("CottonBall", "Cotton", new Vector3(100, 0.5f, 20));
         var sprinkler = PlayerRig.Ground("Sprinkler", new Vector3(110, 0.5f, 0), Vector3.one);

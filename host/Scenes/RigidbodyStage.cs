@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The stage of the Rigidbody player (PlayerMove): ground, an enemy's attacking part with its
 /// DamageArea, an elevator, a glass press, a can battle zone with its two Animator cans, a LifeResource
-/// block, and the Dalmemex fan and radar (the fan pushes a player by its Rigidbody), a jointed wall and
-/// a washing machine.
+/// block, and the Dalmemex fan and radar (the fan pushes a player by its Rigidbody), a jointed wall,
+/// a washing machine and two pools that float RUBBER and ICE bodies by their Rigidbody.
 /// </summary>
 public static class RigidbodyStage
 {
@@ -68,8 +68,9 @@ public static class RigidbodyStage
         radar.AddComponent<LifeResource>();
         radar.AddComponent<Dalmemex_Radar>();
 
-        // A wall of jointed pieces that a fast METAL body breaks, and the washing machine that throws the player.
-        PlayerRig.Add<Wall_MetalJugement>(player, ("PlayerSpeed", 3f));
+        // A wall of jointed pieces that a METAL body breaks when it meets it faster than a walk, as in a fall
+        // onto it, and the washing machine that throws the player.
+        PlayerRig.Add<Wall_MetalJugement>(player, ("PlayerSpeed", 5f));
         var jointWall = PlayerRig.Obj("JointWall", null, new Vector3(-10, 0, 15));
         var joints = new FixedJoint[3];
         for (int i = 0; i < 3; i++)
@@ -84,5 +85,15 @@ public static class RigidbodyStage
         var washer = PlayerRig.Obj("WashingMachine", null, new Vector3(10, 1, 15));
         washer.AddComponent<BoxCollider>().isTrigger = true;
         PlayerRig.Add<WashingShoot>(washer, ("body", washer), ("vecObj", PlayerRig.Obj("WashingMouth", washer.transform, new Vector3(0, 1, 1))), ("player", player));
+
+        // The pools with their floating cargo; the player floats in them as RUBBER. The camera's trigger shows the overlay underwater.
+        var camera = GameObject.Find("Main Camera");
+        camera.AddComponent<SphereCollider>().isTrigger = true;
+        camera.AddComponent<Rigidbody>().isKinematic = true;
+        PlayerRig.Box("WaterPool", new Vector3(0, 2, 40), new Vector3(4, 4, 4), true).AddComponent<Water>().upSpeed = 2f;
+        Prototype.Body("RubberFloat", new Vector3(0, 1, 40), "RUBBER", Vector3.one);
+        var pool = PlayerRig.Box("BuoyancyPool", new Vector3(10, 1, 40), new Vector3(4, 2, 4), true);
+        PlayerRig.Add<Buoyancy>(pool, ("waterImage", PlayerRig.Obj("WaterOverlay", null, default, false)), ("playerCamera", camera));
+        Prototype.Body("IceFloat", new Vector3(10, 0.5f, 40), "ICE", Vector3.one);
     }
 }
