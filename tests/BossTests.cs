@@ -13,20 +13,6 @@ public class BossTests
     static string Cue(string name) => Find(name).GetComponent<CriAtomSource>().LastPlayed;
     static void Hit(string name, bool direct = true) => Find(name).GetComponent<LifeResource>().Attacked(direct);
 
-    // Walks the player to (x, z) with the direction keys, both axes at once.
-    static void WalkTo(float x, float z)
-    {
-        for (int i = 0; i < 500; i++)
-        {
-            var d = new Vector3(x, 0, z) - Player.position;
-            var keys = new[] { d.x > 0.2f ? "d" : d.x < -0.2f ? "a" : null, d.z > 0.2f ? "w" : d.z < -0.2f ? "s" : null };
-            if (keys[0] == null && keys[1] == null) return;
-            foreach (var k in keys) if (k != null) Engine.Hold(k);
-            Engine.Step();
-            foreach (var k in keys) if (k != null) Engine.Release(k);
-        }
-    }
-
     // Walks into a screw with key till it stops the player, jumps onto it as RUBBER, turns back to
     // METAL in the air and hip-drops on its head.
     static void Strike(string key)
@@ -49,23 +35,23 @@ public class BossTests
     {
         Play.Load(BossScene.Name);
         var uise = Find("UISE").GetComponent<UISE>();
-        WalkTo(0, -17);
+        Play.WalkTo(0, -17);
         Strike("w");
         Assert.Equal("MATEL_SFX/17", Find("Razor4").Find("Main").GetComponent<CriAtomSource>().LastPlayed);
-        WalkTo(-8, -18);
+        Play.WalkTo(-8, -18);
         Engine.Step(170);
         Assert.Equal("Enemy_SFX/29", Cue("FinalBoss"));
         Assert.Equal(1, uise.bossAisacInt);
         Assert.True(Find("Razor3").GetComponent<Razor>().used && Find("Razor5").GetComponent<Razor>().used);
-        WalkTo(-17, 0);
+        Play.WalkTo(-17, 0);
         Strike("d");
         Assert.Equal(2, uise.bossAisacInt);
-        WalkTo(-19, 0);
+        Play.WalkTo(-19, 0);
         Engine.Step(70);
-        WalkTo(-3, 14);
+        Play.WalkTo(-3, 14);
         Strike("d");
         Assert.Equal(3, uise.bossAisacInt);
-        WalkTo(0, 18);
+        Play.WalkTo(0, 18);
         Engine.Step(250);
         Assert.Equal(5000, Find("NejiCamera").GetComponent<CinemachineVirtualCamera>().Priority);
         Assert.True(Find("FinalBoss").GetComponent<Outline>().enabled);
@@ -141,9 +127,9 @@ public class BossTests
     {
         Play.Load(BossScene.Name);
         Assert.Equal(-6f, Find("WallNeji").localPosition.z);
-        WalkTo(-25, -20);
-        WalkTo(-38, 40);
-        WalkTo(-40, 41);
+        Play.WalkTo(-25, -20);
+        Play.WalkTo(-38, 40);
+        Play.WalkTo(-40, 41);
         Strike("w");
         Assert.Null(Find("InvisibleWall"));
         Assert.Equal(-11f, Find("WallNeji").localPosition.z, 1);

@@ -30,5 +30,19 @@ public static class Play
         Engine.SetAxis(axis, 0f);
     }
 
+    // Walks the player to (x, z) with the direction keys, both axes at once.
+    public static void WalkTo(float x, float z)
+    {
+        for (int i = 0; i < 500; i++)
+        {
+            var d = new Vector3(x, 0, z) - Player.transform.position;
+            var keys = new[] { d.x > 0.2f ? "d" : d.x < -0.2f ? "a" : null, d.z > 0.2f ? "w" : d.z < -0.2f ? "s" : null };
+            if (keys[0] == null && keys[1] == null) return;
+            foreach (var k in keys) if (k != null) Engine.Hold(k);
+            Engine.Step();
+            foreach (var k in keys) if (k != null) Engine.Release(k);
+        }
+    }
+
     public static GameObject Player => GameObject.Find("Matel");
 }

@@ -34,17 +34,6 @@ public class TutorialTests
         Engine.Step(15);
     }
 
-    // Walks by the keys, first along z and then along x, until the player stands at (x, z).
-    static void WalkTo(float x, float z)
-    {
-        for (int i = 0; i < 600; i++)
-        {
-            float dx = x - Player.position.x, dz = z - Player.position.z;
-            if (Mathf.Abs(dx) < 0.2f && Mathf.Abs(dz) < 0.2f) return;
-            Play.Hold(Mathf.Abs(dz) >= 0.2f ? (dz > 0 ? "w" : "s") : (dx > 0 ? "d" : "a"), 1);
-        }
-    }
-
     // A jump and, near its top, a hip drop: a METAL landing strikes what is under and around the player.
     static void Pound()
     {
@@ -108,13 +97,13 @@ public class TutorialTests
     {
         Play.Load(TutorialScene.Name);
         var panel = Find("TextPanel").GetComponent<RectTransform>();
-        WalkTo(0, 8);
+        Play.WalkTo(0, 8);
         Engine.Step(30);
         Assert.True(Find("HintObject") != null);
         Assert.Equal(-330f, panel.anchoredPosition.y, 0);
-        WalkTo(11, 8);
+        Play.WalkTo(11, 8);
         Assert.False(Find("HintObject") != null);
-        WalkTo(0, 8);
+        Play.WalkTo(0, 8);
         Engine.Step(30);
         Assert.True(Find("Banner_METAL") != null && Find("HintObject") != null);
         Assert.Equal(-700f, panel.anchoredPosition.y, 0);
@@ -189,21 +178,21 @@ public class TutorialTests
         Play.Load(TutorialScene.Name);
         for (int f = 0; f < 4; f++)
         {
-            WalkTo(20f * f + 11, 0);
+            Play.WalkTo(20f * f + 11, 0);
             Engine.Step(170);
             ReadAndClose(3);
-            for (int i = 0; i < TutorialScene.NutCounts[f]; i++) WalkTo(20f * f + 16, 5 * i + 3);
+            for (int i = 0; i < TutorialScene.NutCounts[f]; i++) Play.WalkTo(20f * f + 16, 5 * i + 3);
         }
-        WalkTo(73.5f, 0);
+        Play.WalkTo(73.5f, 0);
         Engine.Step(30);
         Pound();
         Assert.NotNull(Find("Trap0Star"));
-        WalkTo(Find("Trap0").transform.position.x, Find("Trap0").transform.position.z);
+        Play.WalkTo(Find("Trap0").transform.position.x, Find("Trap0").transform.position.z);
         Pound();
         Assert.Null(Find("Trap0"));
         Pound();
         Assert.NotNull(Find("Trap1Star"));
-        WalkTo(Find("Trap1").transform.position.x, Find("Trap1").transform.position.z);
+        Play.WalkTo(Find("Trap1").transform.position.x, Find("Trap1").transform.position.z);
         Pound();
         Assert.Null(Find("Trap1"));
         Engine.Step(170);
@@ -213,7 +202,7 @@ public class TutorialTests
         ReadAndClose(2);
 
         // The raised screw is out of METAL's jump: a RUBBER jump over it, METAL again at the top, and a hip drop.
-        WalkTo(85, 4);
+        Play.WalkTo(85, 4);
         Play.Axis("Mouse ScrollWheel", 0.2f, 1);
         Engine.Step(5);
         Press("space");
