@@ -28,14 +28,6 @@ public class GimmickTests
         Walk("w", () => Player.position.z > z - 0.1f);
     }
 
-    static void HipDrop()
-    {
-        Play.Hold("space", 1);
-        Engine.Step(25);
-        Play.Hold("LeftShift", 1);
-        Engine.Step(40);
-    }
-
     static void Glass()
     {
         Engine.Step(8);
@@ -72,7 +64,7 @@ public class GimmickTests
         Play.Load(GimmicksScene.Name);
         WalkTo(27, -2);
         Assert.NotNull(Find("Breakable"));
-        HipDrop();
+        Play.HipDrop();
         Assert.Null(Find("Breakable"));
     }
 
@@ -187,7 +179,7 @@ public class GimmickTests
         WalkTo(180, -5);
         var camera = Find("PipeCamera").GetComponent<Cinemachine.CinemachineVirtualCamera>();
         Assert.Equal(0, camera.Priority);
-        HipDrop();
+        Play.HipDrop();
         Assert.Equal(500, camera.Priority);
         var heart = Find("MochiHeart");
         Assert.Equal(-5f, heart.position.z, 2);
@@ -207,7 +199,7 @@ public class GimmickTests
         Play.Load(GimmicksScene.Name);
         Glass();
         WalkTo(200, 30);
-        HipDrop();
+        Play.HipDrop();
         var camera = Find("AreaPipeCamera").GetComponent<Cinemachine.CinemachineVirtualCamera>();
         Assert.Equal(700, camera.Priority);
         var heart = Find("MochiHeart");
@@ -228,7 +220,7 @@ public class GimmickTests
     {
         Play.Load(GimmicksScene.Name);
         WalkTo(210, 0);
-        HipDrop();
+        Play.HipDrop();
         Engine.Step(30);
         Assert.Null(Find("GarbageBag"));
         Walk("s", () => Player.position.z < -3f);

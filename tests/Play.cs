@@ -44,5 +44,14 @@ public static class Play
         }
     }
 
+    // A jump and, near its top, a hip drop: a METAL landing strikes what is under and around the player.
+    public static void HipDrop()
+    {
+        Hold("space", 1);
+        Engine.Step(25);
+        Hold("LeftShift", 1);
+        Engine.Step(40);
+    }
+
     public static GameObject Player => GameObject.Find("Matel");
 }

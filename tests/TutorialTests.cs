@@ -34,15 +34,6 @@ public class TutorialTests
         Engine.Step(15);
     }
 
-    // A jump and, near its top, a hip drop: a METAL landing strikes what is under and around the player.
-    static void Pound()
-    {
-        Press("space");
-        Engine.Step(23);
-        Press("LeftShift");
-        Engine.Step(40);
-    }
-
     static void Collect(int floor)
     {
         for (int i = 0; i < TutorialScene.NutCounts[floor]; i++)
@@ -185,15 +176,15 @@ public class TutorialTests
         }
         Play.WalkTo(73.5f, 0);
         Engine.Step(30);
-        Pound();
+        Play.HipDrop();
         Assert.NotNull(Find("Trap0Star"));
         Play.WalkTo(Find("Trap0").transform.position.x, Find("Trap0").transform.position.z);
-        Pound();
+        Play.HipDrop();
         Assert.Null(Find("Trap0"));
-        Pound();
+        Play.HipDrop();
         Assert.NotNull(Find("Trap1Star"));
         Play.WalkTo(Find("Trap1").transform.position.x, Find("Trap1").transform.position.z);
-        Pound();
+        Play.HipDrop();
         Assert.Null(Find("Trap1"));
         Engine.Step(170);
         Assert.Equal(1.8f, Find("TutrialScrew").transform.position.y, 2);
