@@ -29,10 +29,12 @@ public static class Program
         "status                print the status line\n" +
         "quit                  leave";
 
+    static readonly string PrefsFile = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Platformer", "PlayerPrefs.txt");
     static readonly string[] FixedWalk = { "click StartButton", "hold W 50", "hold space 1", "wait 60", "hold D 25" };
 
     public static int Main(string[] args)
     {
+        Engine.KeepPlayerPrefs(PrefsFile);
         Scenes.RegisterAll();
         SceneManager.LoadScene(TitleScene.Name);
         Engine.Step();
@@ -92,7 +94,8 @@ public static class Program
                 Engine.Step();
                 break;
             case "event":
-                (GameObject.Find(w[1]) ?? throw new ArgumentException("no active object " + w[1])).SendMessage(w[2]);
+                var receiver = GameObject.Find(w[1]) ?? throw new ArgumentException("no active object " + w[1]);
+                Engine.Command(() => receiver.SendMessage(w[2]));
                 Engine.Step();
                 break;
             case "wait":
@@ -100,15 +103,18 @@ public static class Program
                 break;
             case "click":
                 var target = GameObject.Find(w[1]) ?? throw new ArgumentException("no active object " + w[1]);
-                target.GetComponent<Button>().onClick.Invoke();
+                Engine.Command(target.GetComponent<Button>().onClick.Invoke);
                 Engine.Step();
                 break;
             case "set":
                 var control = GameObject.Find(w[1]) ?? throw new ArgumentException("no active object " + w[1]);
                 var slider = control.GetComponent<Slider>();
-                if (slider != null) slider.value = float.Parse(w[2], CultureInfo.InvariantCulture);
-                else if (control.GetComponent<Dropdown>() is Dropdown dropdown) dropdown.value = int.Parse(w[2]);
-                else control.GetComponent<TMPro.TMP_Dropdown>().value = int.Parse(w[2]);
+                Engine.Command(() =>
+                {
+                    if (slider != null) slider.value = float.Parse(w[2], CultureInfo.InvariantCulture);
+                    else if (control.GetComponent<Dropdown>() is Dropdown dropdown) dropdown.value = int.Parse(w[2]);
+                    else control.GetComponent<TMPro.TMP_Dropdown>().value = int.Parse(w[2]);
+                });
                 Engine.Step();
                 break;
             case "scene":

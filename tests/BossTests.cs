@@ -56,7 +56,7 @@ public class BossTests
         Assert.Equal(5000, Find("NejiCamera").GetComponent<CinemachineVirtualCamera>().Priority);
         Assert.True(Find("FinalBoss").GetComponent<Outline>().enabled);
         Assert.True(Find("BossExplode0").GetComponent<BossExplode>().explosion);
-        Assert.EndsWith("/28", Cue("BossConfuse"));
+        Assert.Equal("Enemy_SFX/28", Cue("BossConfuse"));
         Assert.Equal(3, uise.bossAisacInt);
         Engine.Step(30);
         Assert.True(System.Array.Exists(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("ExplosionLarge")));
@@ -202,7 +202,7 @@ public class BossTests
         Assert.Equal(0.22f, uise.cas.AisacControls["AisacControl_00"]);
         float pipe = uise.cas.AisacControls["AisacControl_02"];
         uise.pipeAisac = false;
-        GameObject.Find("FirstButton").GetComponent<Button>().onClick.Invoke();
+        Engine.Command(GameObject.Find("FirstButton").GetComponent<Button>().onClick.Invoke);
         Assert.Equal("MATEL_SFX/0", uise.cas.LastPlayed);
         Engine.Step(10);
         Assert.True(uise.cas.AisacControls["AisacControl_05"] > pipe);
@@ -212,5 +212,9 @@ public class BossTests
         float wind = uise.cas.AisacControls["AisacControl_01"];
         Engine.Step(10);
         Assert.True(uise.cas.AisacControls["AisacControl_01"] < wind);
+        Play.Hold("escape", 1);
+        Engine.Command(GameObject.Find("SecondButton").GetComponent<Button>().onClick.Invoke);
+        Assert.Equal("MATEL_SFX/1", uise.cas.LastPlayed);
+        Assert.NotSame(uise, Find("UISE").GetComponent<UISE>());
     }
 }

@@ -35,7 +35,7 @@ public static class BossScene
         var mouth = PlayerRig.Obj("BossMouth", boss.transform, new Vector3(0, 2, 4));
         var checker = PlayerRig.Obj("CheckerPos", boss.transform, new Vector3(0, 1, 8));
         var confuse = PlayerRig.Obj("BossConfuse", boss.transform, new Vector3(0, 5, 0), false);
-        Source(confuse);
+        Source(confuse).cueSheet = "Enemy_SFX";
         var explodes = new BossExplode[2];
         for (int i = 0; i < 2; i++)
             explodes[i] = PlayerRig.Add<BossExplode>(PlayerRig.Obj("BossExplode" + i, boss.transform, new Vector3(0, 3, 0)),

@@ -1,6 +1,9 @@
 // Stand-in for Unity's engine services (Time, Debug, Gizmos, Cursor, the inspector attributes) and its data-only rendering and animation components.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -244,9 +247,26 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         internal static readonly Dictionary<string, float> s_Floats = new Dictionary<string, float>();
+        static string s_File;
 
         public static float GetFloat(string key, float defaultValue) => s_Floats.TryGetValue(key, out var v) ? v : defaultValue;
-        public static void SetFloat(string key, float value) => s_Floats[key] = value;
+
+        public static void SetFloat(string key, float value)
+        {
+            if (s_Floats.TryGetValue(key, out var old) && old == value) return;
+            s_Floats[key] = value;
+            if (s_File != null) File.WriteAllLines(s_File, s_Floats.Select(kv => kv.Key + "=" + kv.Value.ToString("R", CultureInfo.InvariantCulture)));
+        }
+
+        // The host keeps the values in a file between starts, as Unity does; the tests keep them in memory.
+        internal static void Keep(string file)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            s_File = file;
+            if (File.Exists(file))
+                foreach (var kv in File.ReadAllLines(file).Select(line => line.Split('=')))
+                    s_Floats[kv[0]] = float.Parse(kv[1], CultureInfo.InvariantCulture);
+        }
     }
 
     // Fades a UI group as a whole.

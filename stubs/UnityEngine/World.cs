@@ -432,6 +432,12 @@ namespace UnityEngine
             CallAll("LateUpdate");
             StepDestroys();
             InFrame = false;
+            LoadPending();
+        }
+
+        // A load asked for in the frame (or in a command) takes effect once its work is done.
+        internal static void LoadPending()
+        {
             if (s_PendingScene != null)
             {
                 var name = s_PendingScene;
