@@ -247,7 +247,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         internal static readonly Dictionary<string, float> s_Floats = new Dictionary<string, float>();
-        static string s_File;
+        internal static string s_File;
 
         public static float GetFloat(string key, float defaultValue) => s_Floats.TryGetValue(key, out var v) ? v : defaultValue;
 
