@@ -138,8 +138,8 @@ public class BossDefeat : MonoBehaviour
     /// </summary>
     private void BossHeartSE(int cueNum)
     {
-        cas.cueSheet = "Enemy_SFX";
         cas = GetComponent<CriAtomSource>();
+        cas.cueSheet = "Enemy_SFX";
         cas.Play(cueNum);
     }
 }

@@ -107,10 +107,10 @@ public class BossHeartBreak : MonoBehaviour
             {
                 uise.bossAisacFloat = 0;
             }
-            cas.cueSheet = "Enemy_SFX";
             // The source is replaced with the one on this object before playing, so the serialized
             // one only gates whether a sound plays.
             cas = GetComponent<CriAtomSource>();
+            cas.cueSheet = "Enemy_SFX";
             cas.Play(cueNum);
         }
     }

@@ -274,8 +274,8 @@ public class BossStan : MonoBehaviour
     {
         if(cas)
         {
-            cas.cueSheet = "Enemy_SFX";
             cas = (CriAtomSource)GetComponent("CriAtomSource");
+            cas.cueSheet = "Enemy_SFX";
             cas.Play(cueNum);
         }
     }

@@ -302,8 +302,8 @@ public class CanMove : MonoBehaviour
     {
         if (audio)
         {
-            audio.cueSheet = "Enemy_SFX";
             audio = (CriAtomSource)GetComponent("CriAtomSource");
+            audio.cueSheet = "Enemy_SFX";
             audio.Play(cueNum);
         }
     }

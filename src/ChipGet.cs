@@ -78,10 +78,9 @@ public class ChipGet : MonoBehaviour
 
     public void GetChipMusic()
     {
-        cas.cueSheet = "MATEL_SFX";
-        // cueSheet is set on the serialized source, and then cas is replaced with this object's
-        // own source before playing.
+        // cas is replaced with this object's own source, which takes the cue sheet and plays.
         cas = this.GetComponent<CriWare.CriAtomSource>();
+        cas.cueSheet = "MATEL_SFX";
         cas.Play(2);
     }
 

@@ -40,24 +40,24 @@ public class CriMATELManager : MonoBehaviour
         // Footsteps play only while grounded.
         if (ccm.exGround)
         {
-            // The cue sheet is set on the current audio before it is switched to matel's source.
+            // audio is switched to matel's source before the cue sheet is set on it.
             // Metal plays cue 5; rubber and glass both play cue 7.
             if (matel.tag == "METAL")
             {
-                audio.cueSheet = "Metal_SFX";
                 audio = matel.GetComponent<CriAtomSource>();
+                audio.cueSheet = "Metal_SFX";
                 audio.Play(5);
             }
             if (matel.tag == "RUBBER")
             {
-                audio.cueSheet = "Rubber_SFX";
                 audio = matel.GetComponent<CriAtomSource>();
+                audio.cueSheet = "Rubber_SFX";
                 audio.Play(7);
             }
             if (matel.tag == "GLASS")
             {
-                audio.cueSheet = "Glass_SFX";
                 audio = matel.GetComponent<CriAtomSource>();
+                audio.cueSheet = "Glass_SFX";
                 audio.Play(7);
             }
         }

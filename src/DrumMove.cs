@@ -458,7 +458,7 @@ public class DrumMove : MonoBehaviour
         // Plays nothing once the audio reference is null or destroyed.
         if (audio)
         {
-            audio.cueSheet = "Enemy_SFX"; audio = (CriAtomSource)GetComponent("CriAtomSource");
+            audio = (CriAtomSource)GetComponent("CriAtomSource"); audio.cueSheet = "Enemy_SFX";
             audio.Play(cueNum);
         }
     }

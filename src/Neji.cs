@@ -109,8 +109,8 @@ public class Neji : MonoBehaviour
     {
         if (cas)
         {
-            cas.cueSheet = "Enemy_SFX";
             cas = GetComponent<CriAtomSource>();
+            cas.cueSheet = "Enemy_SFX";
             cas.Play(cueNum);
         }
     }

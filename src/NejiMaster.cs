@@ -39,8 +39,8 @@ public class NejiMaster : MonoBehaviour
     }
     public void NejiMasterSE(int cueNum)
     {
-        cas.cueSheet = "Enemy_SFX";
         cas = GetComponent<CriAtomSource>();
+        cas.cueSheet = "Enemy_SFX";
         cas.Play(cueNum);
     }
 }

@@ -99,8 +99,8 @@ public class Razor : MonoBehaviour
     {
         if(cas)
         {
-            cas.cueSheet = "MATEL_SFX";
             cas = transform.Find("Main").gameObject.GetComponent<CriAtomSource>();
+            cas.cueSheet = "MATEL_SFX";
             cas.Play(cueNum);
         }
     }

@@ -77,8 +77,8 @@ public class ScrewPush : MonoBehaviour
     {
         if (cas)
         {
-            cas.cueSheet ="Enemy_SFX";
             cas = GetComponent<CriWare.CriAtomSource>();
+            cas.cueSheet ="Enemy_SFX";
             cas.Play(cueNum);
         }
     }

@@ -77,14 +77,13 @@ public class ToraMouthBreak : MonoBehaviour
         // With no source assigned, nothing plays and breakBool stays false.
         if (cas)
         {
-            //cuesheetをEnemy用に変更する
-            cas.cueSheet = "Enemy_SFX";
-
             /*
              * casにこのオブジェクトのCriAtomSourceを代入する
              * あとCRIWAREのコードを使って再生させる
              */
             cas = GetComponent<CriWare.CriAtomSource>();
+            //cuesheetをEnemy用に変更する
+            cas.cueSheet = "Enemy_SFX";
             cas.Play(cueNum);
             breakBool = true;
         }

@@ -457,14 +457,13 @@ public class TrabasamiNav : MonoBehaviour
     
     public void ToraAttackSE(int cueNum)
     {
-        //cuesheetをEnemy用に変更する
-        cas.cueSheet = "Enemy_SFX";
-
         /*
          * casにcasObjのCriAtomSourceを代入する
          * あとCRIWAREのコードを使って再生させる
          */
         cas = casObj.GetComponent<CriAtomSource>();
+        //cuesheetをEnemy用に変更する
+        cas.cueSheet = "Enemy_SFX";
         cas.Play(cueNum);
     }
 

@@ -111,17 +111,16 @@ public class UISE : MonoBehaviour
 
     public void UserInterfaceSE(int cueNum)
     {
-        // The cue sheet is set on the current source before cas is reassigned to this object's
-        // source.
-        cas.cueSheet = "MATEL_SFX";
+        // cas is reassigned to this object's source before the cue sheet is set on it.
         cas = GetComponent<CriAtomSource>();
+        cas.cueSheet = "MATEL_SFX";
         cas.Play(cueNum);
     }
 
     public void BackGroundMusic(int cueNum)
     {
-        cas.cueSheet = "MATEL_MUSIC";
         cas = GetComponent<CriAtomSource>();
+        cas.cueSheet = "MATEL_MUSIC";
         cas.Play(cueNum);
     }
 }

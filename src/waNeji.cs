@@ -64,8 +64,8 @@ public class waNeji : MonoBehaviour
     {
         if (cas)
         {
-            cas.cueSheet = "MATEL_SFX";
             cas = GetComponent<CriAtomSource>();
+            cas.cueSheet = "MATEL_SFX";
             cas.Play(cueNum);
             warpBool = true;
         }
