@@ -5,7 +5,7 @@ using DG.Tweening;
 
 /// <summary>
 /// Bird enemy: idles and shakes its head, notices the player through the patrol script, then flies
-/// and fires at the player every 3 s until hit.
+/// and fires at the player every shotInterval seconds until hit.
 /// </summary>
 public class BirdEnemy : MonoBehaviour
 {
@@ -28,6 +28,7 @@ public class BirdEnemy : MonoBehaviour
 
     [Header("弾を撃つ間隔")]
     [SerializeField] public float shotInterval = 3.0f;
+    private float setInterval;
 
     [Header("弾の発射口")]
     public Transform muzzle;
@@ -61,6 +62,7 @@ public class BirdEnemy : MonoBehaviour
         DOTween.SetTweensCapacity(800, 200);
 
         lifeResource = GetComponent<LifeResource>();
+        setInterval = shotInterval;
     }
 
     // Update is called once per frame
@@ -109,8 +111,8 @@ public class BirdEnemy : MonoBehaviour
                 {
                     GameObject shot = Instantiate(bullet, muzzle.transform.position, Quaternion.identity);
                     shot.GetComponent<BirdBullet>().player = player;
-                    // The reset is a fixed 3, not the Inspector shotInterval.
-                    shotInterval = 3.0f;
+                    // The reset is the Inspector shotInterval.
+                    shotInterval = setInterval;
                 }
 
                 break;

@@ -43,7 +43,7 @@ public class BossExplode : MonoBehaviour
             // Offset is drawn per axis from -boundSize to +boundSize, so it stays inside a box
             // twice boundSize wide.
             Vector3 pos = new Vector3(Random.Range(-boundSize.x,boundSize.x),Random.Range(-boundSize.y,boundSize.y),Random.Range(-boundSize.z,boundSize.z));
-            GameObject aho = new GameObject();
+            GameObject aho;
             if(last)
             {
                 aho = Instantiate(ExplodeParticle_L,this.transform.position + pos,Quaternion.identity);

@@ -84,7 +84,7 @@ public class BossStan : MonoBehaviour
             }
             target = target.normalized;
 
-            if(target == Vector3.up)
+            if(target == Vector3.zero)
             {
                 target.x = 1;
             }
@@ -119,9 +119,16 @@ public class BossStan : MonoBehaviour
                     // used and marks that too.
                     wallsPos[kokono].GetComponent<Razor>().used = true;
                     int pKokono = kokono;
-                    // Indices wrap 0..7, so this assumes exactly eight walls in wallsPos.
+                    int aa = 0;
+                    // Indices wrap 0..7, so this assumes exactly eight walls in wallsPos; aa stops
+                    // the search after eight steps once all are used.
                     while(wallsPos[pKokono].GetComponent<Razor>().used)
                     {
+                        aa++;
+                        if(aa >= 8)
+                        {
+                            break;
+                        }
                         pKokono--;
                         if(pKokono < 0)
                         {
@@ -130,7 +137,7 @@ public class BossStan : MonoBehaviour
                     }
                     wallsPos[pKokono].GetComponent<Razor>().used = true;
                     
-                    int aa = 0;
+                    aa = 0;
                     pKokono = kokono;
                     // Walks forward from the hit wall to the next unused one and marks it; aa
                     // stops the search after eight steps once all are used.

@@ -146,7 +146,7 @@ public class CanMove : MonoBehaviour
             if (!float.IsInfinity(navHitPos.x) && !float.IsInfinity(navHitPos.y) && !float.IsInfinity(navHitPos.z))
             { nmA.CalculatePath(navMesh.position, navMeshPath); }///点の数が計算できないため無効だと不具合になる
         }
-        while (navMeshPath.corners.Length > 2);
+        while (navMeshPath.corners.Length > 2 || float.IsInfinity(navHitPos.x));
         if (isActive)
         {
             DOTween.Sequence()

@@ -37,9 +37,8 @@ public class DamageTest : MonoBehaviour
             {
                 inst = Instantiate(effect, transform.position, Quaternion.identity);
                 inst.transform.localScale = transform.localScale * 5.0f + new Vector3(0.1f, 0.1f, 0.1f);
-                // The effect lives for 0.1 s; a new hit before then replaces inst and the earlier
-                // effect is not destroyed.
-                Invoke("Destoyer", 0.1f);
+                // Each effect lives for 0.1 s, also when a new hit replaces inst before then.
+                Destroy(inst.gameObject, 0.1f);
             }
 
             lr.responce = false;

@@ -199,9 +199,9 @@ public class DrumMove : MonoBehaviour
             UnityEngine.AI.NavMesh.SamplePosition(rand, out hit, randomMaxArea, -1);
             navHitPos = hit.position;
             // SamplePosition returns infinite coordinates when nothing lies within randomMaxArea;
-            // those samples skip path calculation so path keeps its previous corners.
+            // those samples skip path calculation and the search goes on.
             if (!float.IsInfinity(navHitPos.x) && !float.IsInfinity(navHitPos.y) && !float.IsInfinity(navHitPos.z)) nmA.CalculatePath(hit.position, path);
-        } while (path.corners.Length > 2);
+        } while (path.corners.Length > 2 || float.IsInfinity(navHitPos.x));
 
         if (f)
         {
@@ -389,7 +389,8 @@ public class DrumMove : MonoBehaviour
             DrumSE(9);
             chasers.Pause(true);
 
-            // Mode 7 keeps Update idle until the shrink finishes and returns to mode 0.
+            // Mode 7 keeps Update idle until the shrink finishes and returns to mode 0 with the
+            // normal eyes.
             mode = 7;
             Sequence ss = DOTween.Sequence();
             ss.Append(scaleObj.transform.DOLocalRotate(new Vector3(90, 0, 0), .1f, RotateMode.FastBeyond360).SetEase(Ease.Linear));
@@ -399,6 +400,7 @@ public class DrumMove : MonoBehaviour
                 // shrunken body; with pressCount 3 and one squash left, Y becomes 3.
                 confuseObj.transform.localScale = new Vector3(1, 1f * pressCount / nowPressCount, 1);
                 mode = 0;
+                EyeChange(0);
             }));
         }
         else

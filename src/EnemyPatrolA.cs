@@ -42,10 +42,10 @@ public class EnemyPatrolA : MonoBehaviour
 	void Update()
 	{
 		var playerDirection = Player.transform.position - this.transform.position;
-		// SignedAngle returns -180 to 180, and only the upper bound is checked below, so any
-		// player on the negative side within range also triggers a chase.
+		// SignedAngle returns -180 to 180, so its size is checked against the search angle on
+		// either side.
 		var angle = Vector3.SignedAngle(this.transform.forward, playerDirection, Vector3.up);
-		if (playerDirection.magnitude <= enemySeachDirection && angle <= enemySearchAngle)
+		if (playerDirection.magnitude <= enemySeachDirection && Mathf.Abs(angle) <= enemySearchAngle)
 		{
 			enemyStatus = EnemyStatus.Chase;
 			isChase = true;
@@ -63,10 +63,9 @@ public class EnemyPatrolA : MonoBehaviour
 				isChase = false;
 			}
 		}
-		else
+		else if (PatrolRoute.Length > 0)
 		{
-			// This indexes PatrolRoute without a length check, so an empty route throws here even
-			// though ChangeRoute guards against it.
+			// With no route, as in ChangeRoute, the enemy stays where it is.
 			navMesh.destination = PatrolRoute[routeNo].position;
 			navMesh.speed = walkSpeed;
 		}

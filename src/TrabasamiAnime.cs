@@ -38,7 +38,8 @@ public class TrabasamiAnime : MonoBehaviour
             if (gearAnime)
             {
                 // Resetting to zero before each new infinite spin keeps angles from stacking. Each
-                // pass adds another looping tween without killing the last one.
+                // pass kills the last looping tween before it adds another.
+                gear.transform.DOKill();
                 gear.transform.localEulerAngles = Vector3.zero;
                 gear.transform.DOLocalRotate(new Vector3(0, 0, 360), 3.0f, RotateMode.FastBeyond360)
                     .SetEase(Ease.Linear)

@@ -93,6 +93,15 @@ public class EnemyTests
     }
 
     [Fact]
+    public void RollersAtTheEdgeOfTheGroundHopOnlyOntoGround()
+    {
+        Play.Load(EnemiesScene.Name);
+        Engine.Step(800);
+        Assert.InRange(Find("EdgeCan").position.x + Find("EdgeCan").position.z, 560f, 600f);
+        Assert.InRange(Find("EdgeDrum").position.x + Find("EdgeDrum").position.z, -200f, -160f);
+    }
+
+    [Fact]
     public void LifeOrbsPopOutWaitAndAreCollectedByThePlayer()
     {
         Play.Load(EnemiesScene.Name);
@@ -174,7 +183,10 @@ public class AnimatedEnemyTests
         var bird = Find("Bird");
         Engine.Step(100);
         Assert.NotEqual(0f, bird.position.z);
-        Player.position = new Vector3(155, 1.3f, bird.position.z);
+        Player.position = bird.position - bird.right * 5 + Vector3.up * 0.3f;
+        Engine.Step(2);
+        Assert.False(bird.GetComponent<EnemyPatrolA>().isChase);
+        Player.position = bird.position + bird.forward * 5 + Vector3.up * 0.3f;
         Engine.Step(2);
         Assert.True(bird.GetComponent<EnemyPatrolA>().isChase);
         Assert.NotNull(Find("BirdEyes"));
@@ -197,7 +209,7 @@ public class AnimatedEnemyTests
     {
         Play.Load(EnemiesScene.Name);
         Engine.Step(30);
-        OtherEnemyTests.Land(Find("Bird").position);
+        OtherEnemyTests.Land(Find("Bird").position + Find("Bird").forward * 1.4f);
         Assert.True(Find("Bird").GetComponent<Animator>().GetBool("Death"));
         Program.Run("event Bird DeathEnemy");
         Assert.Null(Find("Bird"));
@@ -371,6 +383,18 @@ public class BrivariaTests
 {
     static Transform Find(string name) => GameObject.Find(name)?.transform;
     static Transform Player => Find("Matel");
+
+    // The roller's axis lines up with the player across the ground, off to one side as the player stands.
+    [Fact]
+    public void TheRollerTurnsOnTheGroundTowardThePlayer()
+    {
+        Play.Load(EnemiesScene.Name);
+        Engine.Step(160);
+        var roller = Find("BrivariaRoller");
+        var away = roller.position - Player.position;
+        away.y = 0;
+        Assert.InRange(Vector3.Angle(roller.right, away), 0f, 0.5f);
+    }
 
     [Fact]
     public void TheRollerTurnsThenRollsToThePlayerAndTheJawsAndGearMoveInCycles()

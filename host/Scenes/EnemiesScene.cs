@@ -22,6 +22,8 @@ public static class EnemiesScene
 
         Roller<CanMove, CanHit>("Can", 40);
         Roller<DrumMove, DrumHit>("Drum", 80);
+        Roller<CanMove, CanHit>("EdgeCan", 499, 99);
+        Roller<DrumMove, DrumHit>("EdgeDrum", -99, -99);
         AnimCan("AnimCan", new Vector3(120, 0.5f, 0), player, damage);
         Animated<EnemyDrum_Dalmemex>("AnimDrum", new Vector3(135, 0.5f, 0), new[] { "Eye" }, new[] { "AngryEye" }, "DrumArmature", "pressDrum");
         Bird(160);
@@ -256,10 +258,10 @@ public static class EnemiesScene
             ("oagn", new[] { new LifeOrbGenerator.OrbAndGeneratNum { count = count, size = 0.3f, score = 1 },
                 new LifeOrbGenerator.OrbAndGeneratNum { count = 1, size = 0.5f, score = 3 } }));
 
-    // The rolling can and drum: root (agent, mover, orbs, own source) > dir > scale > body (LifeResource, hit trigger).
-    static GameObject Roller<TMove, THit>(string name, float x) where TMove : Component where THit : Component
+    // The rolling can and drum (and a pair at the ground's corners): root (agent, mover, orbs, own source) > dir > scale > body (LifeResource, hit trigger).
+    static GameObject Roller<TMove, THit>(string name, float x, float z = 0) where TMove : Component where THit : Component
     {
-        var root = PlayerRig.Obj(name, null, new Vector3(x, 1.05f, 0));
+        var root = PlayerRig.Obj(name, null, new Vector3(x, 1.05f, z));
         root.AddComponent<NavMeshAgent>();
         root.AddComponent<CriAtomSource>();
         Orbs(root, 3);

@@ -370,11 +370,12 @@ namespace UnityEngine
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) =>
             First(Cast(start, end - start, (end - start).magnitude, 0f, layerMask, false), out hitInfo);
 
-        // The highest solid surface within range above or below the point (the navigation mesh's stand-in).
+        // The highest solid surface within range above or below the point (the navigation mesh's stand-in);
+        // with none, the infinite point of an invalid navigation result.
         internal static Vector3 Surface(Vector3 point, float range)
         {
             var hits = Cast(point + Vector3.up * range, Vector3.down, range * 2f, Vector3.zero, DefaultRaycastLayers, false, false);
-            return hits.Count > 0 ? hits[0].point : point;
+            return hits.Count > 0 ? hits[0].point : new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
         }
 
         public static bool CheckSphere(Vector3 position, float radius, int layerMask)

@@ -165,7 +165,7 @@ namespace UnityEngine.AI
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
             hit = new NavMeshHit { position = Physics.Surface(sourcePosition, maxDistance) };
-            return true;
+            return !float.IsInfinity(hit.position.x);
         }
     }
 }
