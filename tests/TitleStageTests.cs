@@ -149,6 +149,8 @@ public class TitleStageTests
         Assert.Equal(40f, look.m_Lens.FieldOfView);
         Engine.Step(5);
         Assert.Equal(5f, look.m_Lens.FieldOfView);
+        Play.Axis("Mouse X", 1f, 15);
+        Assert.Equal(60f, look.m_Lens.FieldOfView);
 
         var sub = Find("SubCamera").transform;
         Assert.Equal(new Vector3(12, 2, 0), sub.position);

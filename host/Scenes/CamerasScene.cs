@@ -4,9 +4,9 @@ using static PlayerRig;
 
 /// <summary>
 /// The camera helpers around one target, "Target": two orbiting and zooming cameras
-/// (Camera_Manager, Camera_Manager1), one at a fixed offset (CameraController), and two probes
-/// beside an obstacle wall on the ground layer, above a floor tagged "Ground", that pull in a FreeLook's view (Cinemachine_Manager)
-/// or snap above the target (Sub_Cinemachine_Manager).
+/// (Camera_Manager, Camera_Manager1), one at a fixed offset (CameraController), and beside an obstacle
+/// wall on the ground layer, above a floor tagged "Ground", a FreeLook that the brain orbits on Mouse X
+/// and that pulls in its own view (Cinemachine_Manager), and a probe that snaps above the target (Sub_Cinemachine_Manager).
 /// </summary>
 public static class CamerasScene
 {
@@ -29,9 +29,11 @@ public static class CamerasScene
         Add<CameraController>(Camera("CameraController", default), ("targetObj", target), ("x", 16.3f), ("y", 12.6f), ("z", 12.6f));
 
         Ground("Wall", new Vector3(10, 2, 0), new Vector3(1, 4, 4));
-        var freeLook = Obj("CM FreeLook").AddComponent<CinemachineFreeLook>();
+        Obj("Main Camera").AddComponent<CinemachineBrain>();
+        var freeLook = Obj("CM FreeLook", null, new Vector3(9, 2, 0)).AddComponent<CinemachineFreeLook>();
+        freeLook.Follow = freeLook.LookAt = Obj("FreeLookTarget", null, new Vector3(9, -0.5f, 3)).transform;
         freeLook.m_Lens.FieldOfView = 60f;
-        Add<Cinemachine_Manager>(Obj("CameraProbe", null, new Vector3(9, 2, 0)), ("PlayerCamera", Obj("PlayerCamera")), ("PlayerPosition", target.transform),
+        Add<Cinemachine_Manager>(freeLook.gameObject, ("PlayerCamera", Obj("PlayerCamera")), ("PlayerPosition", target.transform),
             ("ObstacleLlayermask", (LayerMask)(1 << GroundLayer)), ("Cameraradius", 1f), ("OverLook", OverLook), ("_cinemachineFreeLook", freeLook));
         Box("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40)).tag = "Ground";
         var sub = Obj("SubCamera", null, new Vector3(12, 2, 0));
