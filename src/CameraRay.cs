@@ -5,15 +5,14 @@ public class CameraRay : MonoBehaviour
     [Header("メインカメラ")]
     public Camera MainCamera;
     /// <summary>
-    /// The centre is taken once when the component is created, so a later window resize does not
-    /// move it.
+    /// The centre is taken once at Start, so a later window resize does not move it.
     /// </summary>
-    private Vector3 cameraCenter = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+    private Vector3 cameraCenter;
     private GameObject rayColider;
 
     void Start()
     {
-
+        cameraCenter = new Vector3(Screen.width / 2, Screen.height / 2, 0);
     }
 
     void Update()
