@@ -261,10 +261,11 @@ public class CameraPaform_Manager : MonoBehaviour
         yield return new WaitForSeconds(0);
         ON_Chip = false;
         yield return new WaitForSeconds(0);
-        // Reset so the next floor's fade starts again from zero.
+        // Reset so the next floor's fade starts again from zero, and its fade-in from black.
         fo_time = 0;
         yield return new WaitForSeconds(0);
         fi_time = 0;
+        rgb = 0;
         yield return new WaitForSeconds(0);
     }
 
@@ -302,6 +303,7 @@ public class CameraPaform_Manager : MonoBehaviour
         fo_time = 0;
         yield return new WaitForSeconds(0);
         fi_time = 0;
+        rgb = 0;
         yield return new WaitForSeconds(0);
     }
 
@@ -339,6 +341,7 @@ public class CameraPaform_Manager : MonoBehaviour
         fo_time = 0;
         yield return new WaitForSeconds(0);
         fi_time = 0;
+        rgb = 0;
         yield return new WaitForSeconds(0);
     }
 
@@ -382,6 +385,7 @@ public class CameraPaform_Manager : MonoBehaviour
         fo_time = 0;
         yield return new WaitForSeconds(0f);
         fi_time = 0;
+        rgb = 0;
         yield return new WaitForSeconds(0f);
     }
 }
