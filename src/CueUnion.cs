@@ -33,4 +33,12 @@ public class CueUnion : MonoBehaviour
             atomExPlayer.SetCue(atomExAcb, cueInfoList[i].name);
         }
     }
+
+    void OnDestroy()
+    {
+        if (atomExPlayer != null)
+        {
+            atomExPlayer.Dispose();
+        }
+    }
 }

@@ -65,6 +65,9 @@ namespace CriWare
         public string Cue { get; private set; }
 
         public void SetCue(CriAtomExAcb acb, string name) => Cue = name;
+
+        // Releases the player; there is no native one here.
+        public void Dispose() { }
     }
 
     public class CriAtomSource : MonoBehaviour
