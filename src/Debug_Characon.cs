@@ -50,6 +50,7 @@ public class Debug_Characon : MonoBehaviour
         if (_characont.isGrounded)
         {
             isFlying = false;
+            MoveDirection.y = 0;
             if (Input.GetKeyDown(KeyCode.Space))
             {
                 MoveDirection.y = jumpSpeed;
@@ -75,7 +76,8 @@ public class Debug_Characon : MonoBehaviour
             // player.
             MoveDirection.y = (Input.GetKeyDown(KeyCode.Space)) ? jumpSpeed * 0.8f : 0;
         }
-        // Gravity accumulates in MoveDirection.y, so falling speeds up until grounded.
+        // Gravity accumulates in MoveDirection.y, so falling speeds up until grounded, where it
+        // starts again from 0.
         MoveDirection.y -= Gravity * Time.deltaTime;
         _characont.Move(MoveDirection * Time.deltaTime);
     }

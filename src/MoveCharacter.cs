@@ -30,8 +30,8 @@ public class MoveCharacter : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // Input is read in Update and applied here each physics step, with vertical velocity set
-        // to 0.
-        rb.velocity = new Vector3(moveX, 0, moveZ);
+        // Input is read in Update and applied here each physics step; vertical velocity is kept,
+        // so the jump and gravity act.
+        rb.velocity = new Vector3(moveX, rb.velocity.y, moveZ);
     }
 }

@@ -119,4 +119,18 @@ public class PrototypeTests
         Engine.Step(20);
         Assert.InRange(body.position.y, y - 0.3f, y + 0.01f);
     }
+
+    [Fact]
+    public void MoveCharacterJumpsAndFallsBackAndDebugCharaconWalksOffTheEdgeAtAFallingPace()
+    {
+        Play.Load(PrototypesScene.Name);
+        Play.Hold("space", 1);
+        Assert.True(TopAfter("MoveCharacter", 30) > 0.6f);
+        Engine.Step(30);
+        Assert.Equal(0.5f, Find("MoveCharacter").position.y, 2);
+
+        Play.Hold("d", 720);
+        Assert.True(Find("Debug_Characon").position.x > 131f);
+        Assert.True(Find("Debug_Characon").position.y > -2f, Find("Debug_Characon").position.ToString());
+    }
 }
