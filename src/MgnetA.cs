@@ -58,12 +58,11 @@ public class MgnetA : MonoBehaviour
             }
 
             //上が鉄なら
-            if (Physics.Raycast(ray2, out hit, 1f))
+            if (Physics.Raycast(ray2, out hit, 1f) && hit.collider.gameObject.tag == "Magnet")
             {
                 Vector3 pos1 = hit.collider.gameObject.transform.position;
                 Vector3 pos2 = transform.position;
-                // Any collider within 1 unit overhead holds the vertical speed at 1, whatever its
-                // tag.
+                // A magnet within 1 unit overhead holds the vertical speed at 1.
                 rigidbody.velocity = new Vector3(rigidbody.velocity.x, 1, rigidbody.velocity.z);
             }
         }

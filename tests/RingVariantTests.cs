@@ -87,4 +87,15 @@ public class RingVariantTests
         Engine.Step(10);
         Assert.True(Player.transform.position.z < 0.3f);
     }
+
+    [Fact]
+    public void UnderAnUntaggedLedgeTheClimberSlidesBackWhenWIsReleased()
+    {
+        Play.Load(MagnetPlayerScene.Name);
+        Engine.Step(60);
+        Play.Hold("w", 60);
+        float top = Player.transform.position.y;
+        Engine.Step(60);
+        Assert.True(Player.transform.position.y < top - 0.2f);
+    }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The ring variant MaterialChange with MgnetA: a player facing a wall tagged "Magnet", which the
-/// iron form ("鉄") sticks to and climbs.
+/// iron form ("鉄") sticks to and climbs, up to an untagged ledge on the wall above the player.
 /// </summary>
 public static class MagnetPlayerScene
 {
@@ -24,5 +24,8 @@ public static class MagnetPlayerScene
         wall.tag = "Magnet";
         wall.transform.localScale = new Vector3(4, 10, 1);
         wall.AddComponent<BoxCollider>();
+        var ledge = PlayerRig.Obj("Ledge", null, new Vector3(0, 4, 0.5f));
+        ledge.transform.localScale = new Vector3(4, 1, 1);
+        ledge.AddComponent<BoxCollider>();
     }
 }
