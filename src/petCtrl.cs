@@ -51,9 +51,9 @@ public class petCtrl : MonoBehaviour
             // ジャンプの挙動設定
             if (Input.GetKeyDown(KeyCode.Space))
             {
-                // Force mode default: 20 units of force for one step, so the jump height depends
-                // on the mass. Nothing checks for the ground, so it can be repeated in mid-air.
-                rb.AddForce(new Vector3(0, 20, 0));
+                // An impulse of 20 at once, so the jump height depends on the mass. Nothing
+                // checks for the ground, so it can be repeated in mid-air.
+                rb.AddForce(new Vector3(0, 20, 0), ForceMode.Impulse);
             }
 
             //奈落に落ちた時の処理

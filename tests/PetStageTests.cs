@@ -39,6 +39,16 @@ public class PetStageTests
     }
 
     [Fact]
+    public void SpaceLiftsThePetOffTheGround()
+    {
+        Play.Load(PetStageScene.Name);
+        Engine.Step(10);
+        Play.Hold("space", 1);
+        Engine.Step(10);
+        Assert.True(Pet.transform.position.y > 1.5f);
+    }
+
+    [Fact]
     public void WaterSlowsThePetIceSlowsTheMetalWater1SinksItAndAFallRespawns()
     {
         Assert.Equal(1.5f, Run(null, new Vector3(16, 1, 5), 25), 1);
