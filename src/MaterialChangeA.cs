@@ -26,9 +26,8 @@ public class MaterialChangeA : MonoBehaviour
     {
         //360度を表示する素材の数で割ったものをリングの1つ当たりの大きさにする
         partsSize = 1.0f / materialFolder.Length;
-        // This is integer division, so counts that do not divide 360 lose the remainder. For
-        // example, 7 materials give 51 degrees, and the ring slices stop short of a full circle.
-        partsDeg = 360 / materialFolder.Length;
+        // For example, 7 materials give 51.43 degrees, so the slices close the full circle.
+        partsDeg = 360f / materialFolder.Length;
 
         //表示する数だけリングの配列を作る
         rings = new GameObject[materialFolder.Length];
@@ -75,7 +74,7 @@ public class MaterialChangeA : MonoBehaviour
         if (Input.GetMouseButton(1))
         {
             // Time is slowed to one fifth while the menu is held. It returns to normal on any
-            // frame the button is not held.
+            // frame the button is not held, unless time is stopped.
             Time.timeScale = 0.2f;
             Cursor.visible = true;
             Cursor.lockState = CursorLockMode.None;
@@ -104,8 +103,7 @@ public class MaterialChangeA : MonoBehaviour
             for(int i=0;i< materialFolder.Length; ++i)
             {
                 // Slice i covers angles from -i×partsDeg (open end) down to -(i+1)×partsDeg
-                // (closed end). If partsDeg does not divide 360, the leftover angle picks no slice
-                // and keeps the last selection.
+                // (closed end).
                 if(deg <  i * -partsDeg&& deg >= (i+1) * -partsDeg)
                 {
                     rings[i].GetComponent<Image>().color = new Color(1.0f, 1.0f, 1.0f, 0.8f);
@@ -139,9 +137,13 @@ public class MaterialChangeA : MonoBehaviour
             gameObject.tag = materialFolder[selecting].tag;
         }
 
-        Time.timeScale = 1.0f;
-        Cursor.visible = false;
-        Cursor.lockState = CursorLockMode.Locked;
+        // A time scale of 0 (a pause or the death screen) is left as it is, with its free cursor.
+        if (Time.timeScale > 0)
+        {
+            Time.timeScale = 1.0f;
+            Cursor.visible = false;
+            Cursor.lockState = CursorLockMode.Locked;
+        }
         //リングパーツ、カーソル消去デバッグコード(クリックで消滅)
         for (int i = 0; i < rings.Length; ++i)
         {

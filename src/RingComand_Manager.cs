@@ -77,7 +77,7 @@ public class RingComand_Manager : MonoBehaviour
         partsSize = 1.0f/materialFolder.Length;
 
         // partsの角度取得
-        partsDeg = 360 / materialFolder.Length;
+        partsDeg = 360f / materialFolder.Length;
 
         // プレハブを入れる配列の作成
         rings = new GameObject[materialFolder.Length];
@@ -207,11 +207,15 @@ public class RingComand_Manager : MonoBehaviour
         }
 
         // ゲームを通常スロー
-        Time.timeScale = 1f;
+        // A time scale of 0 (a pause or the death screen) is left as it is, with its free cursor.
+        if (Time.timeScale > 0)
+        {
+            Time.timeScale = 1f;
 
-        // カーソル制御
-        Cursor.visible = false;
-        Cursor.lockState = CursorLockMode.Locked;
+            // カーソル制御
+            Cursor.visible = false;
+            Cursor.lockState = CursorLockMode.Locked;
+        }
 
 
         // ループ

@@ -35,10 +35,9 @@ public class RingComand_Manager1 : MonoBehaviour
     {
         scalechange_mag = GetComponent<ScaleChange_Manager>();
 
-        // Each slice gets 1/n of the circle. partsDeg uses integer division, so 7 materials give
-        // 51 instead of 51.43 degrees.
+        // Each slice gets 1/n of the circle, e.g. 51.43 degrees for 7 materials.
         partsSize = 1f / materialFolder.Length;
-        partsDeg = 360 / materialFolder.Length;
+        partsDeg = 360f / materialFolder.Length;
         rings = new GameObject[materialFolder.Length];
         icons = new GameObject[materialFolder.Length];
 
@@ -121,8 +120,7 @@ public class RingComand_Manager1 : MonoBehaviour
             for(int i = 0; i < materialFolder.Length; i++)
             {
 
-                // Slice i covers (-(i+1)*partsDeg, -i*partsDeg]. With integer rounding the last
-                // degrees may match no slice and keep the previous selecting2.
+                // Slice i covers (-(i+1)*partsDeg, -i*partsDeg].
                 if (atan2 < (i*-partsDeg) && atan2 >= (i + 1) * -partsDeg)
                 {
                     rings[i].GetComponent<Image>().color = new Color(1, 1, 1, 0.8f);
@@ -179,9 +177,13 @@ public class RingComand_Manager1 : MonoBehaviour
 
         #region ●マウス右クリック押してないとき
         {
-            Time.timeScale = 1;
-            Cursor.visible = false;
-            Cursor.lockState = CursorLockMode.Locked;
+            // A time scale of 0 (a pause or the death screen) is left as it is, with its free cursor.
+            if (Time.timeScale > 0)
+            {
+                Time.timeScale = 1;
+                Cursor.visible = false;
+                Cursor.lockState = CursorLockMode.Locked;
+            }
             //非表示に
             for (int i = 0; i < rings.Length; i++)
             {
