@@ -71,6 +71,7 @@ public class MetalAction : MonoBehaviour
                     // second downward.
                     player_manager.rgb.velocity = Vector3.down * player_manager.Jump * 2;
 
+                    StopAllCoroutines();
                     StartCoroutine(MetalPowerGraph());
 
                     HipAttacked = false;
@@ -78,10 +79,8 @@ public class MetalAction : MonoBehaviour
                 }
 
                 //ゴム持ち状態ならゴムジャンプになる．
-                if (Input.GetKeyDown(KeyCode.Space) && !flag_Rubber)
+                if (Input.GetKeyDown(KeyCode.Space) && flag_Rubber)
                 {
-                    // The rubber jump runs only while flag_Rubber is false, which is the opposite
-                    // of what the comment above says.
                     player_manager.RubberJump();
                 }
             }
@@ -125,7 +124,7 @@ public class MetalAction : MonoBehaviour
     {
         Debug.Log("PP");
         // The shockwave grows to 4×1×4 over 0.2 s, then snaps back to 0 width and is hidden.
-        // Overlapping coroutines can hide it early.
+        // A landing stops the one started in the air, so that one cannot hide it early.
         power_Metal.SetActive(true);
         power_Metal.transform.DOScale(new Vector3(4, 1, 4), 0.2f);
 

@@ -76,7 +76,7 @@ public class ScaleChange_Manager : MonoBehaviour
                 }
 
                 // Releasing Shift while squashed un-squashes, which launches the big jump.
-                if (!Input.GetKey(KeyCode.LeftShift) && flag_Rubber)
+                if (Input.GetKeyUp(KeyCode.LeftShift) && flag_Rubber)
                 {
                     RubberSkill();
                 }
