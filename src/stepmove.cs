@@ -20,7 +20,7 @@ public class stepmove : MonoBehaviour
     }
 
 
-    private void OnCollisionEnter(Collision collision)
+    private void OnCollisionStay(Collision collision)
     {
         if (collision.gameObject.tag == "Player")
         {
@@ -28,8 +28,6 @@ public class stepmove : MonoBehaviour
 
             if (stepPos.position.y >= 96.5)
             {
-                // This runs only on collision enter, so each contact moves the step only one
-                // frame's worth.
                 stepPos.position += new Vector3(0, -1, 0) * Time.deltaTime;
             }
         }

@@ -89,6 +89,20 @@ public class StagePartsTests
     }
 
     [Fact]
+    public void TheStepKeepsSinkingWhileThePlayerStandsOnIt()
+    {
+        Play.Load(StagePartsScene.Name);
+        // A headbutt while running south carries the player up onto the step; W brakes on it.
+        Engine.Hold("s");
+        Play.Hold("e", 35);
+        Engine.Release("s");
+        Play.Hold("w", 35);
+        Engine.Step(200);
+        Assert.InRange(Player.position.z, 89f, 91f);
+        Assert.InRange(Find("Step").position.y, 96.4f, 96.5f);
+    }
+
+    [Fact]
     public void FootSmokePlaysAndSpeedParticlesFollowThePlayersSpeed()
     {
         Play.Load(StagePartsScene.Name);
