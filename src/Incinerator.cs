@@ -39,8 +39,7 @@ public class Incinerator : MonoBehaviour
 
         if (rayHitColider.hit)
         {//焼却炉に触れているとき
-            // The count only decreases, by one per accepted item. Values below zero match neither
-            // branch, so the text stays as it was.
+            // The count only decreases, by one per accepted item, and stops at zero.
             if (collectItem != 0)
             {
                 DisplayUI.text = "ゴミ袋があと"+collectItem.ToString() + "個必要だ";

@@ -23,7 +23,10 @@ public class IncineratorInObj : MonoBehaviour
         // count.
         if (collision.gameObject.name == incinerator.collectItemName)
         {
-            incinerator.collectItem--;
+            if (incinerator.collectItem > 0)
+            {
+                incinerator.collectItem--;
+            }
             Destroy(collision.gameObject);
         }
     }

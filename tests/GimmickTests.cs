@@ -222,6 +222,7 @@ public class GimmickTests
         WalkTo(210, 0);
         Play.HipDrop();
         Engine.Step(30);
+        // The oven asks for one bag; the second one in leaves the cart usable.
         Assert.Null(Find("GarbageBag"));
         Walk("s", () => Player.position.z < -3f);
         Walk("d", () => Player.position.x > 220f);

@@ -135,7 +135,7 @@ public static class GimmicksScene
         var cart = Box("torokko", default, new Vector3(2, 1, 3));
         cart.AddComponent<RayHitColider>();
         PlayerRig.Add<Minecart>(cart, ("speed", 5f), ("displayUI", label));
-        PlayerRig.Add<Incinerator>(oven, ("collectItem", 2), ("DisplayUI", label), ("rayHitColider", ovenRay), ("collectItemName", "GarbageBag"),
+        PlayerRig.Add<Incinerator>(oven, ("collectItem", 1), ("DisplayUI", label), ("rayHitColider", ovenRay), ("collectItemName", "GarbageBag"),
             ("MineCartObj", StandIn.Engine.Prefab(cart)), ("MineCartManager", dolly), ("Player", player));
         // The mouth on its west face, where a bag hit from the west lands.
         PlayerRig.Add<IncineratorInObj>(Box("IncineratorMouth", new Vector3(218, 2, 0), new Vector3(1, 4, 2.5f)), ("incinerator", oven.GetComponent<Incinerator>()));
