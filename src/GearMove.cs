@@ -14,9 +14,9 @@ public class GearMove : MonoBehaviour
     void Start()
     {
         fRot = transform.localEulerAngles;
+        audio = GetComponent<CriAtomSource>();
         GearSE(23);
         GearControl();
-        audio = GetComponent<CriAtomSource>();
 
     }
 

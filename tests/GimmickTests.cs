@@ -74,8 +74,11 @@ public class GimmickTests
         Play.Load(GimmicksScene.Name);
         var gear = Find("Gear");
         Assert.Equal("Enemy_SFX/23", gear.GetComponent<CriAtomSource>().LastPlayed);
+        // The gear whose audio field is empty plays on its own source and turns too.
+        Assert.Equal("Enemy_SFX/23", Find("BareGear").GetComponent<CriAtomSource>().LastPlayed);
         Engine.Step(50);
         Assert.NotEqual(0f, gear.localEulerAngles.z, 0);
+        Assert.NotEqual(0f, Find("BareGear").localEulerAngles.z, 0);
         Assert.Equal(43f, Find("Orbiter").position.x, 0);
         Assert.Equal(2f * 52, Find("Spinner").eulerAngles.y, 0);
         Assert.True(Find("SwingBlock").position.z > 11f);

@@ -54,6 +54,10 @@ public static class GimmicksScene
         // Moving parts.
         var gear = PlayerRig.Obj("Gear", null, new Vector3(40, 2, 10));
         PlayerRig.Add<GearMove>(gear, ("audio", gear.AddComponent<CriAtomSource>()));
+        // A second gear whose audio field is left empty in the inspector; its own source plays.
+        var bareGear = PlayerRig.Obj("BareGear", null, new Vector3(40, 2, 14));
+        bareGear.AddComponent<CriAtomSource>();
+        bareGear.AddComponent<GearMove>();
         PlayerRig.Add<RotateGImikku>(PlayerRig.Obj("Orbiter", null, new Vector3(47, 1, 10)), ("center", new Vector3(45, 1, 10)), ("period", 2f));
         PlayerRig.Add<csRotate>(PlayerRig.Obj("Spinner", null, new Vector3(50, 1, 10)), ("YRotateSpeed", 2f));
         var swing = Box("SwingBlock", new Vector3(55, 3, 10), new Vector3(2, 0.5f, 2));
