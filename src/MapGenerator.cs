@@ -370,8 +370,8 @@ public class MapGenerator : MonoBehaviour
                     }
                 }
 
-                // A "3" cell begins a vertical collider that runs up to each later "3" in the same
-                // column. Each matched cell is blanked so that it does not also start its own
+                // A "3" cell begins a vertical collider that runs up to the next "3" in the same
+                // column. The matched cell is blanked so that it does not also start its own
                 // collider.
                 if(csvDatas[x][y] == "3")
                 {
@@ -394,6 +394,7 @@ public class MapGenerator : MonoBehaviour
                             generated.transform.localScale = new Vector3(blockSize, blockSize, blockSize);
 
                             generated.transform.parent = parentObj;
+                            break;
                         }
                     }
                 }

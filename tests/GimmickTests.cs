@@ -1,3 +1,4 @@
+using System.Linq;
 using CriWare;
 using StandIn;
 using UnityEngine;
@@ -273,8 +274,10 @@ public class GimmickTests
         var map = Find("MapGenerator").GetComponent<MapGenerator>();
         map.DebugGenerate();
         var root = Find("MapRoot");
-        Assert.Equal(5, root.childCount);
-        Assert.Contains(root.GetComponentsInChildren<Transform>(), t => t.name.StartsWith("Block_collider"));
+        Assert.Equal(6, root.childCount);
+        // The four end markers in the third column make two pillars, with nothing across the gap.
+        Assert.Equal(new[] { "Block_collider[2, 0, 0] - [2, 1, 0]", "Block_collider[2, 2, 0] - [2, 3, 0]" },
+            root.GetComponentsInChildren<Transform>().Select(t => t.name).Where(n => n.StartsWith("Block_collider")));
         map.DebugDelete();
         Assert.Equal(0, root.childCount);
 

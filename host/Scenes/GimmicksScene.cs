@@ -168,7 +168,7 @@ public static class GimmicksScene
         column.AddComponent<BoxCollider>();
         PlayerRig.Add<MapGenerator>(PlayerRig.Obj("MapGenerator", null, new Vector3(300, 0, 0)), ("INFO", "Test map"), ("parentObj", PlayerRig.Obj("MapRoot").transform),
             ("rockBlockObj", rocks), ("desertBlockObj", blocks), ("colliderObj", column),
-            ("csvFile", new TextAsset("1,1,3\n1,2,0\n0,0,3\n0,0,0\n")), ("fieldWidth", 3), ("fieldLength", 2), ("fieldHeight", 2));
+            ("csvFile", new TextAsset("1,1,3\n1,2,0\n0,0,3\n0,0,0\n0,0,3\n0,0,0\n0,0,3\n0,0,0\n")), ("fieldWidth", 3), ("fieldLength", 2), ("fieldHeight", 4));
         var flip = PlayerRig.Obj("FlipMesh");
         flip.AddComponent<MeshFilter>().mesh.triangles = new[] { 0, 1, 2 };
         flip.AddComponent<MeshFlip>();
