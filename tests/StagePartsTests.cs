@@ -106,6 +106,13 @@ public class StagePartsTests
     public void FootSmokePlaysAndSpeedParticlesFollowThePlayersSpeed()
     {
         Play.Load(StagePartsScene.Name);
+        // The smoke runner rests where it stands, without smoke, until the player pushes it along.
+        Engine.Step(50);
+        Assert.Equal(130f, Find("SmokeRunner").position.x, 2);
+        Assert.False(Find("FootSmoke").GetComponent<ParticleSystem>().isPlaying);
+        Play.Hold("s", 48);
+        Play.Hold("w", 28);
+        Play.Hold("d", 125);
         Assert.True(Find("FootSmoke").GetComponent<ParticleSystem>().isPlaying);
         Play.Hold("d", 10);
         float speed = Player.GetComponent<Rigidbody>().velocity.magnitude;
