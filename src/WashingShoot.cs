@@ -35,10 +35,10 @@ public class WashingShoot : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         //四角の中に入ったら
-        if(other.tag == "METAL" || other.tag == "GLASS" || other.tag == "RUBBER")
+        if(!isIn && (other.tag == "METAL" || other.tag == "GLASS" || other.tag == "RUBBER"))
         {
             isIn = true;
-            // Each entry schedules another Shoot, so re-entering within 2 seconds launches twice.
+            // An entry while the player is already held schedules no second Shoot.
             Invoke("Shoot", 2f);
         }
     }
