@@ -93,7 +93,7 @@ public class Minecart : MonoBehaviour
         }
 
         // Before the ride, getOn is 3 and keeps the cart alive. Once it has run down, a stationary
-        // cart is treated as having arrived, so this can start the coroutine on many frames.
+        // cart with the player aboard is treated as having arrived, and the coroutine starts once.
         if ((this.transform.position-MineCartPos)==Vector3.zero&&getOn <= 0)
         {//トロッコがマップの最後まで到達したら
           if(isRide){//乗っていたら
@@ -101,8 +101,8 @@ public class Minecart : MonoBehaviour
                 Player.transform.position = NPos;
                 isRide = false;
 
+                StartCoroutine("DestroyMineCart");
             }
-            StartCoroutine("DestroyMineCart");
            
         }
         MineCartPos = this.transform.position;
