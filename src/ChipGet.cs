@@ -54,6 +54,7 @@ public class ChipGet : MonoBehaviour
     {
         sendLevel = mainSpeaker.mainVolumeControll();
         cas.SetBusSendLevel(0, sendLevel);
+        if (phase == 1 && time < 8) PhaseChange(1);
     }
 
     /// <summary>
@@ -95,8 +96,8 @@ public class ChipGet : MonoBehaviour
             chip.SetActive(true);
             chipColiider.enabled = true;
 
-            // Called once per transition, so time grows by a single frame's delta. The glow is
-            // shown unless time has already reached 8.
+            // Update calls this again each frame until time reaches 8, so the glow shows for the
+            // first 8 seconds of phase 1.
             time += Time.deltaTime;
 
             if (time < 8)
