@@ -1,3 +1,4 @@
+using System.Linq;
 using CriWare;
 using StandIn;
 using UnityEngine;
@@ -74,8 +75,11 @@ public class GimmickTests
         Play.Load(GimmicksScene.Name);
         var gear = Find("Gear");
         Assert.Equal("Enemy_SFX/23", gear.GetComponent<CriAtomSource>().LastPlayed);
+        // The gear whose audio field is empty plays on its own source and turns too.
+        Assert.Equal("Enemy_SFX/23", Find("BareGear").GetComponent<CriAtomSource>().LastPlayed);
         Engine.Step(50);
         Assert.NotEqual(0f, gear.localEulerAngles.z, 0);
+        Assert.NotEqual(0f, Find("BareGear").localEulerAngles.z, 0);
         Assert.Equal(43f, Find("Orbiter").position.x, 0);
         Assert.Equal(2f * 52, Find("Spinner").eulerAngles.y, 0);
         Assert.True(Find("SwingBlock").position.z > 11f);
@@ -222,6 +226,7 @@ public class GimmickTests
         WalkTo(210, 0);
         Play.HipDrop();
         Engine.Step(30);
+        // The oven asks for one bag; the second one in leaves the cart usable.
         Assert.Null(Find("GarbageBag"));
         Walk("s", () => Player.position.z < -3f);
         Walk("d", () => Player.position.x > 220f);
@@ -269,8 +274,10 @@ public class GimmickTests
         var map = Find("MapGenerator").GetComponent<MapGenerator>();
         map.DebugGenerate();
         var root = Find("MapRoot");
-        Assert.Equal(5, root.childCount);
-        Assert.Contains(root.GetComponentsInChildren<Transform>(), t => t.name.StartsWith("Block_collider"));
+        Assert.Equal(6, root.childCount);
+        // The four end markers in the third column make two pillars, with nothing across the gap.
+        Assert.Equal(new[] { "Block_collider[2, 0, 0] - [2, 1, 0]", "Block_collider[2, 2, 0] - [2, 3, 0]" },
+            root.GetComponentsInChildren<Transform>().Select(t => t.name).Where(n => n.StartsWith("Block_collider")));
         map.DebugDelete();
         Assert.Equal(0, root.childCount);
 

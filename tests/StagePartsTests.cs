@@ -89,9 +89,30 @@ public class StagePartsTests
     }
 
     [Fact]
+    public void TheStepKeepsSinkingWhileThePlayerStandsOnIt()
+    {
+        Play.Load(StagePartsScene.Name);
+        // A headbutt while running south carries the player up onto the step; W brakes on it.
+        Engine.Hold("s");
+        Play.Hold("e", 35);
+        Engine.Release("s");
+        Play.Hold("w", 35);
+        Engine.Step(200);
+        Assert.InRange(Player.position.z, 89f, 91f);
+        Assert.InRange(Find("Step").position.y, 96.4f, 96.5f);
+    }
+
+    [Fact]
     public void FootSmokePlaysAndSpeedParticlesFollowThePlayersSpeed()
     {
         Play.Load(StagePartsScene.Name);
+        // The smoke runner rests where it stands, without smoke, until the player pushes it along.
+        Engine.Step(50);
+        Assert.Equal(130f, Find("SmokeRunner").position.x, 2);
+        Assert.False(Find("FootSmoke").GetComponent<ParticleSystem>().isPlaying);
+        Play.Hold("s", 48);
+        Play.Hold("w", 28);
+        Play.Hold("d", 125);
         Assert.True(Find("FootSmoke").GetComponent<ParticleSystem>().isPlaying);
         Play.Hold("d", 10);
         float speed = Player.GetComponent<Rigidbody>().velocity.magnitude;

@@ -54,6 +54,10 @@ public static class GimmicksScene
         // Moving parts.
         var gear = PlayerRig.Obj("Gear", null, new Vector3(40, 2, 10));
         PlayerRig.Add<GearMove>(gear, ("audio", gear.AddComponent<CriAtomSource>()));
+        // A second gear whose audio field is left empty in the inspector; its own source plays.
+        var bareGear = PlayerRig.Obj("BareGear", null, new Vector3(40, 2, 14));
+        bareGear.AddComponent<CriAtomSource>();
+        bareGear.AddComponent<GearMove>();
         PlayerRig.Add<RotateGImikku>(PlayerRig.Obj("Orbiter", null, new Vector3(47, 1, 10)), ("center", new Vector3(45, 1, 10)), ("period", 2f));
         PlayerRig.Add<csRotate>(PlayerRig.Obj("Spinner", null, new Vector3(50, 1, 10)), ("YRotateSpeed", 2f));
         var swing = Box("SwingBlock", new Vector3(55, 3, 10), new Vector3(2, 0.5f, 2));
@@ -135,7 +139,7 @@ public static class GimmicksScene
         var cart = Box("torokko", default, new Vector3(2, 1, 3));
         cart.AddComponent<RayHitColider>();
         PlayerRig.Add<Minecart>(cart, ("speed", 5f), ("displayUI", label));
-        PlayerRig.Add<Incinerator>(oven, ("collectItem", 2), ("DisplayUI", label), ("rayHitColider", ovenRay), ("collectItemName", "GarbageBag"),
+        PlayerRig.Add<Incinerator>(oven, ("collectItem", 1), ("DisplayUI", label), ("rayHitColider", ovenRay), ("collectItemName", "GarbageBag"),
             ("MineCartObj", StandIn.Engine.Prefab(cart)), ("MineCartManager", dolly), ("Player", player));
         // The mouth on its west face, where a bag hit from the west lands.
         PlayerRig.Add<IncineratorInObj>(Box("IncineratorMouth", new Vector3(218, 2, 0), new Vector3(1, 4, 2.5f)), ("incinerator", oven.GetComponent<Incinerator>()));
@@ -164,7 +168,7 @@ public static class GimmicksScene
         column.AddComponent<BoxCollider>();
         PlayerRig.Add<MapGenerator>(PlayerRig.Obj("MapGenerator", null, new Vector3(300, 0, 0)), ("INFO", "Test map"), ("parentObj", PlayerRig.Obj("MapRoot").transform),
             ("rockBlockObj", rocks), ("desertBlockObj", blocks), ("colliderObj", column),
-            ("csvFile", new TextAsset("1,1,3\n1,2,0\n0,0,3\n0,0,0\n")), ("fieldWidth", 3), ("fieldLength", 2), ("fieldHeight", 2));
+            ("csvFile", new TextAsset("1,1,3\n1,2,0\n0,0,3\n0,0,0\n0,0,3\n0,0,0\n0,0,3\n0,0,0\n")), ("fieldWidth", 3), ("fieldLength", 2), ("fieldHeight", 4));
         var flip = PlayerRig.Obj("FlipMesh");
         flip.AddComponent<MeshFilter>().mesh.triangles = new[] { 0, 1, 2 };
         flip.AddComponent<MeshFlip>();
