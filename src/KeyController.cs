@@ -124,6 +124,14 @@ public class KeyController : MonoBehaviour
         }
     }
 
+    // The d-pad axes are kept once a frame, after every Update has read them, so each call in the
+    // next frame compares against this frame's values.
+    void LateUpdate()
+    {
+        lastLR = Input.GetAxis("PadCrossKeyLR");
+        lastUpDown = Input.GetAxis("PadCrossKeyUpDown");
+    }
+
     //メッセージを消すメソッド
     public void DeleteText()
     {
@@ -354,11 +362,6 @@ public class KeyController : MonoBehaviour
             }
         }
 
-
-        // lastLR and lastUpDown update only on the 0 path, so after a 1, 2 or 3 the previous value
-        // stays stale. Several calls in the same frame also share this state.
-        lastLR = LR;
-        lastUpDown = UpDown;
         return 0;//十字キー操作されてない
     }
 }

@@ -68,4 +68,28 @@ public class KeyConfigTests
         Assert.Equal(KeyCode.JoystickButton1, PadKeyConfig.PadJumpKey);
         Assert.Equal("×", Label("PadJumpKeyText"));
     }
+
+    [Fact]
+    public void ADpadJumpHeldDownJumpsOnce()
+    {
+        void PadKeys() { Play.Load(StageScene.Name); Play.Hold("escape", 1); Click("KeyConfigTabButton"); }
+        PadKeys();
+        Click("PadJumpKeyButton");
+        Engine.Step();
+        Play.Axis("PadCrossKeyLR", 1f, 1);
+
+        Play.Load(RigidbodyStage.Name);
+        Engine.SetAxis("PadCrossKeyLR", 1f);
+        float top = 0f;
+        for (int i = 0; i < 60; i++)
+        {
+            Engine.Step();
+            top = System.Math.Max(top, Play.Player.transform.position.y - RigidbodyStage.Start.y);
+        }
+        Engine.SetAxis("PadCrossKeyLR", 0f);
+        Assert.InRange(top, 2.5f, 3.5f);
+
+        PadKeys();
+        Click("PadResetKeyButton");
+    }
 }
