@@ -71,9 +71,8 @@ public class MaterialChange : MonoBehaviour
                 this.rings[i].GetComponent<Image>().color = new Color(1,1,1,0.2f);
                 this.icons[i].GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
             }
-            // The menu centre is taken as screen point (800, 450), so the angle is measured from
-            // there.
-            Vector3 mp = Input.mousePosition - new Vector3(800, 450, 0);
+            // The angle is measured from the screen centre, where the menu sits.
+            Vector3 mp = Input.mousePosition - new Vector3(Screen.width / 2, Screen.height / 2, 0);
             mp.z = 0;
             mp = mp.normalized;
 

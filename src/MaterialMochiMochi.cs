@@ -100,7 +100,7 @@ public class MaterialMochiMochi : MonoBehaviour
                     }
 
                     //　選択機能
-                    var dir = (Input.mousePosition - new Vector3(960, 540, 0)); //　画面中央からのマウスの方向を取る
+                    var dir = (Input.mousePosition - new Vector3(Screen.width / 2, Screen.height / 2, 0)); //　画面中央からのマウスの方向を取る
                     dir.z = 0;
                     dir = dir.normalized;   //　正規化（マウスベクトルを長さ1にする）
                     var deg = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg - 90; //　度数に変換 atan2(y , x) * Rad2Deg

@@ -83,6 +83,23 @@ public class FormChangeTests
     }
 
     [Fact]
+    public void AtAnotherScreenSizeTheRingTakesTheSliceAroundTheScreenCentre()
+    {
+        Play.Load(TitleScene.Name);
+        Program.Run("click OptionButton");
+        Program.Run("set ScreenSizeDropdown 4");
+        Program.Run("click BackTitleButton");
+        Program.Run("click StartButton");
+        Engine.Step(8);
+        Play.Axis("Mouse ScrollWheel", -0.2f, 1);
+        Assert.Equal("GLASS", Play.Player.tag);
+        Engine.SetMousePosition(new Vector3(600, 300, 0));
+        Play.Hold("mouse 1", 2);
+        Engine.Step();
+        AssertForm("METAL");
+    }
+
+    [Fact]
     public void TheHudWheelTurnsToTheNewFormAndPlaysTheSwitchCue()
     {
         Play.Load(StageScene.Name);

@@ -22,7 +22,7 @@ public class RigidbodyPlayerTests
     // The ring: the right button held with the mouse on the form's slice (METAL right, RUBBER below, GLASS left), released the frame after.
     internal static void Ring(string form)
     {
-        Engine.SetMousePosition(form == "GLASS" ? new Vector3(500, 450, 0) : form == "RUBBER" ? new Vector3(800, 100, 0) : new Vector3(1100, 450, 0));
+        Engine.SetMousePosition(form == "GLASS" ? new Vector3(500, 450, 0) : form == "RUBBER" ? new Vector3(800, 100, 0) : new Vector3(1400, 450, 0));
         Play.Hold("mouse 1", 2);
     }
 
@@ -203,6 +203,16 @@ public class RigidbodyPlayerTests
         Assert.True(GameObject.Find("Model_GLASS") != null && GameObject.Find("Model_METAL") == null);
         Assert.Equal("GLASS", Play.Player.GetComponent<Collider>().material.name);
         Assert.True(Move.flag_Glass);
+    }
+
+    [Fact]
+    public void TheRingTakesTheSliceAroundTheScreenCentre()
+    {
+        Load();
+        Engine.SetMousePosition(new Vector3(900, 540, 0));
+        Play.Hold("mouse 1", 2);
+        Engine.Step();
+        Assert.Equal("GLASS", Play.Player.tag);
     }
 
     [Fact]
