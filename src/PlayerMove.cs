@@ -424,6 +424,8 @@ public class PlayerMove : MonoBehaviour
         {
             kbFlying = false;
             timeStaySky = 0;
+            // Coming down on the ground again ends the no-jump time after a rubber spring.
+            if (rb.velocity.y <= 0) canJump = true;
             // Landing checks run in order: a hip-drop landing, then a fast fall, then jump input.
             // Only one of them runs per frame.
             if (hipAttacked)
@@ -692,7 +694,8 @@ public class PlayerMove : MonoBehaviour
         CapsuleCollider ccl = GetComponent<CapsuleCollider>();
 
         // Toggles flattening. The collider is halved to match the 0.5 Y scale. Unflattening
-        // launches upward at 1.5 times jump force and sets canJump false.
+        // launches upward at 1.5 times jump force and sets canJump false until a hip drop or the
+        // landing.
         flag_Rubber = !flag_Rubber;
         if (flag_Rubber)
         {

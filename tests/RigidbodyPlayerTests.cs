@@ -216,6 +216,18 @@ public class RigidbodyPlayerTests
     }
 
     [Fact]
+    public void AfterTheRubberSpringsUpAndLandsAJumpStillLifts()
+    {
+        Load("RUBBER");
+        HipDrop();
+        Ring("METAL");
+        Engine.Step(250);
+        Play.Hold("space", 1);
+        Engine.Step(20);
+        Assert.True(Pos.y - RigidbodyStage.Start.y > 1.5f);
+    }
+
+    [Fact]
     public void TheZonesCansCostHpWhenTheyBumpDieFromALandingWhileConfusedAndTheirOrbsFillTheHealBar()
     {
         Load();
