@@ -361,8 +361,9 @@ public class PlayerMove : MonoBehaviour
         anim.SetBool("hipDrop", hipAttacked);
 
         // A knockback is applied once. After that, kbFlying blocks input-driven velocity until the
-        // player touches ground again.
-        if (kbNow && !kbFlying)
+        // player comes down on the ground again.
+        bool kbStart = kbNow && !kbFlying;
+        if (kbStart)
         {
             rb.velocity = Vector3.zero;
             Debug.Log(kbPow);
@@ -422,7 +423,9 @@ public class PlayerMove : MonoBehaviour
 
         if (exGround)
         {
-            kbFlying = false;
+            // The knockback ends when the body comes down: not while it rises, nor in the frame it
+            // starts, whose push reaches the body at the next step.
+            if (!kbStart && rb.velocity.y <= 0) kbFlying = false;
             timeStaySky = 0;
             // Coming down on the ground again ends the no-jump time after a rubber spring.
             if (rb.velocity.y <= 0) canJump = true;

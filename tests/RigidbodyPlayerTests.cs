@@ -245,6 +245,9 @@ public class RigidbodyPlayerTests
             Program.Run("event " + name + " StartChase");
             for (int i = 0; i < 100 && hp.HPCount > left; i++) Engine.Step();
             Assert.Equal(left, hp.HPCount);
+            var hit = Pos;
+            Engine.Step(12);
+            if (left == 2) Assert.True(new Vector2(Pos.x - hit.x, Pos.z - hit.z).magnitude > 1f, (Pos - hit).ToString());
             Program.Run("event " + name + " EndChase");
             Program.Run("event " + name + " OnConfuse");
             HopOnto(can);
