@@ -815,7 +815,7 @@ public class CharaCont_Manager : MonoBehaviour
         kbNow = true;
 
         hipAttacked = false;
-        if (gameObject.CompareTag("GLASS"))
+        if (flag_Glass)
         {
             GlassSkill();
         }
