@@ -361,8 +361,9 @@ public class PlayerMove : MonoBehaviour
         anim.SetBool("hipDrop", hipAttacked);
 
         // A knockback is applied once. After that, kbFlying blocks input-driven velocity until the
-        // player touches ground again.
-        if (kbNow && !kbFlying)
+        // player comes down on the ground again.
+        bool kbStart = kbNow && !kbFlying;
+        if (kbStart)
         {
             rb.velocity = Vector3.zero;
             Debug.Log(kbPow);
@@ -422,8 +423,12 @@ public class PlayerMove : MonoBehaviour
 
         if (exGround)
         {
-            kbFlying = false;
+            // The knockback ends when the body comes down: not while it rises, nor in the frame it
+            // starts, whose push reaches the body at the next step.
+            if (!kbStart && rb.velocity.y <= 0) kbFlying = false;
             timeStaySky = 0;
+            // Coming down on the ground again ends the no-jump time after a rubber spring.
+            if (rb.velocity.y <= 0) canJump = true;
             // Landing checks run in order: a hip-drop landing, then a fast fall, then jump input.
             // Only one of them runs per frame.
             if (hipAttacked)
@@ -692,7 +697,8 @@ public class PlayerMove : MonoBehaviour
         CapsuleCollider ccl = GetComponent<CapsuleCollider>();
 
         // Toggles flattening. The collider is halved to match the 0.5 Y scale. Unflattening
-        // launches upward at 1.5 times jump force and sets canJump false.
+        // launches upward at 1.5 times jump force and sets canJump false until a hip drop or the
+        // landing.
         flag_Rubber = !flag_Rubber;
         if (flag_Rubber)
         {

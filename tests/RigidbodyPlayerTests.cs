@@ -22,7 +22,7 @@ public class RigidbodyPlayerTests
     // The ring: the right button held with the mouse on the form's slice (METAL right, RUBBER below, GLASS left), released the frame after.
     internal static void Ring(string form)
     {
-        Engine.SetMousePosition(form == "GLASS" ? new Vector3(500, 450, 0) : form == "RUBBER" ? new Vector3(800, 100, 0) : new Vector3(1100, 450, 0));
+        Engine.SetMousePosition(form == "GLASS" ? new Vector3(500, 450, 0) : form == "RUBBER" ? new Vector3(800, 100, 0) : new Vector3(1400, 450, 0));
         Play.Hold("mouse 1", 2);
     }
 
@@ -206,6 +206,28 @@ public class RigidbodyPlayerTests
     }
 
     [Fact]
+    public void TheRingTakesTheSliceAroundTheScreenCentre()
+    {
+        Load();
+        Engine.SetMousePosition(new Vector3(900, 540, 0));
+        Play.Hold("mouse 1", 2);
+        Engine.Step();
+        Assert.Equal("GLASS", Play.Player.tag);
+    }
+
+    [Fact]
+    public void AfterTheRubberSpringsUpAndLandsAJumpStillLifts()
+    {
+        Load("RUBBER");
+        HipDrop();
+        Ring("METAL");
+        Engine.Step(250);
+        Play.Hold("space", 1);
+        Engine.Step(20);
+        Assert.True(Pos.y - RigidbodyStage.Start.y > 1.5f);
+    }
+
+    [Fact]
     public void TheZonesCansCostHpWhenTheyBumpDieFromALandingWhileConfusedAndTheirOrbsFillTheHealBar()
     {
         Load();
@@ -223,6 +245,9 @@ public class RigidbodyPlayerTests
             Program.Run("event " + name + " StartChase");
             for (int i = 0; i < 100 && hp.HPCount > left; i++) Engine.Step();
             Assert.Equal(left, hp.HPCount);
+            var hit = Pos;
+            Engine.Step(12);
+            if (left == 2) Assert.True(new Vector2(Pos.x - hit.x, Pos.z - hit.z).magnitude > 1f, (Pos - hit).ToString());
             Program.Run("event " + name + " EndChase");
             Program.Run("event " + name + " OnConfuse");
             HopOnto(can);
