@@ -112,10 +112,14 @@ public class MaterialChange : MonoBehaviour
                 this.gameObject.tag = this.materialFolder[this.selecting].tag;
             }
             // Runs every frame without the right button, so time scale and cursor lock are forced
-            // back continuously.
-            Time.timeScale = 1;
-            Cursor.visible = false;
-            Cursor.lockState = CursorLockMode.Locked;
+            // back continuously; a time scale of 0 (a pause or the death screen) is left as it is,
+            // with its free cursor.
+            if (Time.timeScale > 0)
+            {
+                Time.timeScale = 1;
+                Cursor.visible = false;
+                Cursor.lockState = CursorLockMode.Locked;
+            }
             for (int i = 0; i < this.rings.Length; i++)
             {
                 this.rings[i].SetActive(false);
