@@ -181,7 +181,7 @@ public class KeyController : MonoBehaviour
             return true;
         }
         // The d-pad is read as an axis rather than buttons, so it goes through CrosskeyDown. This
-        // only works when the binding is one of codes 350 to 353.
+        // only works when the binding is one of Joystick1Button0 to Joystick1Button3.
         if (CrosskeyDown(PadKeyConfig.PadJumpKey) == 1)
         {//デジタル十字操作の×を一回押したとき
             return true;
@@ -272,8 +272,8 @@ public class KeyController : MonoBehaviour
 
     /// <summary>
     /// Returns 1 on the first frame the d-pad direction is pressed, 2 while held, 3 on release and
-    /// 0 otherwise. The meaning of 350 to 353 (right, left, up, down) is shared with PadButtonName
-    /// and PadKeyConfig.
+    /// 0 otherwise. The meaning of Joystick1Button0 to Joystick1Button3 (right, left, up, down) is
+    /// shared with PadButtonName and PadKeyConfig.
     /// </summary>
     public int CrosskeyDown(KeyCode Crosskey)
     {
@@ -281,7 +281,7 @@ public class KeyController : MonoBehaviour
         float LR = Input.GetAxis("PadCrossKeyLR");
         float UpDown = Input.GetAxis("PadCrossKeyUpDown");
         //右
-        if ((int)Crosskey == 350)
+        if (Crosskey == KeyCode.Joystick1Button0)
         {
             if (LR >= 0.1)
             {//いま右が押されているとき
@@ -303,7 +303,7 @@ public class KeyController : MonoBehaviour
         }
 
         //左
-        if ((int)Crosskey == 351)
+        if (Crosskey == KeyCode.Joystick1Button1)
         {
             if (LR <= -0.1)
             {//いま左が押されているとき
@@ -323,7 +323,7 @@ public class KeyController : MonoBehaviour
         }
 
         //上
-        if ((int)Crosskey == 352)
+        if (Crosskey == KeyCode.Joystick1Button2)
         {
             if (UpDown >= 0.1)
             {//いま上が押されているとき
@@ -343,7 +343,7 @@ public class KeyController : MonoBehaviour
         }
 
         //下
-        if ((int)Crosskey == 353)
+        if (Crosskey == KeyCode.Joystick1Button3)
         {
             if (UpDown <= -0.1)
             {//いま下が押されているとき
