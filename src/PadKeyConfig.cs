@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Holds the gamepad bindings in statics, which KeyController reads. The d-pad is captured from its
-/// axes and stored as the codes 350 to 353.
+/// axes and stored as Joystick1Button0 to Joystick1Button3.
 /// </summary>
 public class PadKeyConfig : MonoBehaviour
 {
@@ -64,8 +64,8 @@ public class PadKeyConfig : MonoBehaviour
             float UpDown= Input.GetAxis("PadCrossKeyUpDown");
 
             if (LR >= 0.1){
-                // The d-pad is stored as Joystick1Button0 to 3. These numeric values are then read
-                // as the 350 to 353 range by PadButtonName and CrosskeyDown.
+                // The d-pad is stored as Joystick1Button0 to 3, which PadButtonName and CrosskeyDown
+                // read as right, left, up and down.
                 ChangePadKeyConfigText(KeyCode.Joystick1Button0);
             }
             if (LR <= -0.1)
@@ -169,77 +169,77 @@ public class PadKeyConfig : MonoBehaviour
     //KeyCodeに対応するパッドのボタン名を返す
     public string PadButtonName(KeyCode padkey)
     {
-        // Maps raw KeyCode values to pad labels. Codes 330 to 343 are buttons and 350 to 353 are
-        // d-pad directions, so any other code returns the fallback text.
-        if ((int)padkey == 330)
+        // Maps KeyCode values to pad labels. JoystickButton0 to 13 are buttons and Joystick1Button0
+        // to 3 are d-pad directions, so any other code returns the fallback text.
+        if (padkey == KeyCode.JoystickButton0)
         {
             return "□";
         }
-        if ((int)padkey == 331)
+        if (padkey == KeyCode.JoystickButton1)
         {
             return "×";
         }
-        if ((int)padkey == 332)
+        if (padkey == KeyCode.JoystickButton2)
         {
             return "○";
         }
-        if ((int)padkey == 333)
+        if (padkey == KeyCode.JoystickButton3)
         {
             return "△";
         }
-        if ((int)padkey == 334)
+        if (padkey == KeyCode.JoystickButton4)
         {
             return "L1";
         }
-        if ((int)padkey == 335)
+        if (padkey == KeyCode.JoystickButton5)
         {
             return "R1";
         }
-        if ((int)padkey == 336)
+        if (padkey == KeyCode.JoystickButton6)
         {
             return "L2";
         }
-        if ((int)padkey == 337)
+        if (padkey == KeyCode.JoystickButton7)
         {
             return "R2";
         }
-        if ((int)padkey == 338)
+        if (padkey == KeyCode.JoystickButton8)
         {
             return "Shareボタン";
         }
-        if ((int)padkey == 339)
+        if (padkey == KeyCode.JoystickButton9)
         {
             return "Optionボタン";
         }
-        if ((int)padkey == 340)
+        if (padkey == KeyCode.JoystickButton10)
         {
             return "L3";
         }
-        if ((int)padkey == 341)
+        if (padkey == KeyCode.JoystickButton11)
         {
             return "R3";
         }
-        if ((int)padkey == 342)
+        if (padkey == KeyCode.JoystickButton12)
         {
             return "PSボタン";
         }
-        if ((int)padkey == 343)
+        if (padkey == KeyCode.JoystickButton13)
         {
             return "トラックパッド";
         }
-        if ((int)padkey == 350)
+        if (padkey == KeyCode.Joystick1Button0)
         {
             return "→";
         }
-        if ((int)padkey == 351)
+        if (padkey == KeyCode.Joystick1Button1)
         {
             return "←";
         }
-        if ((int)padkey == 352)
+        if (padkey == KeyCode.Joystick1Button2)
         {
             return "↑";
         }
-        if ((int)padkey == 353)
+        if (padkey == KeyCode.Joystick1Button3)
         {
             return "↓";
         }
