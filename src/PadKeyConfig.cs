@@ -36,7 +36,7 @@ public class PadKeyConfig : MonoBehaviour
     public DefaultKey defaultKey = new DefaultKey();
 
     //キー変更を感知したか
-    bool changKey = false;
+    bool keyChangeRequested = false;
 
     //現在のキーの名前を表示
     public Text JumpKeyText;
@@ -96,10 +96,10 @@ public class PadKeyConfig : MonoBehaviour
         }
         // Capture starts one frame after KeyChange, so the UI click that opened it is not recorded
         // as the new binding.
-        if (changKey)
+        if (keyChangeRequested)
         {//一フレーム立ったらキーの取る設定にする
             keyChangeMode = true;
-            changKey = false;
+            keyChangeRequested = false;
         }
     }
 
@@ -146,7 +146,7 @@ public class PadKeyConfig : MonoBehaviour
         if (!keyChangeMode)
         {//KeyChangeモードじゃないとき
 
-            changKey = true;
+            keyChangeRequested = true;
             KeyConfigText.text = keyName + "のKeyを変更します";
             ChangeKeyName = keyName;
         }
