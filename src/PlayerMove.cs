@@ -270,13 +270,13 @@ public class PlayerMove : MonoBehaviour
     public void  MainMove() 
     {
         Vector3 movePos = new Vector3(0.0f, 0.0f, 0.0f);
-        float hnum = Input.GetAxis("RStickLR");
-        float vnum = Input.GetAxis("RStickUpDown");
+        float rStickX = Input.GetAxis("RStickLR");
+        float rStickY = Input.GetAxis("RStickUpDown");
         float horizontal = Input.GetAxis("Mouse X");
         float vertical = Input.GetAxis("Mouse Y");
         // Any right-stick motion past 0.01 switches to the pad camera. Mouse motion past 0.1
         // switches back. Priority 10 against 1 decides which FreeLook is live.
-        if (hnum >= 0.01 || hnum <= -0.01 || vnum >= 0.01 || vnum <= -0.01)
+        if (rStickX >= 0.01 || rStickX <= -0.01 || rStickY >= 0.01 || rStickY <= -0.01)
         {
             if (!usePad)
             {
@@ -331,7 +331,7 @@ public class PlayerMove : MonoBehaviour
         dir.Normalize();
 
 
-        bool ac = false;
+        bool walking = false;
 
         float h = Input.GetAxis("Horizontal");
         float v = Input.GetAxis("Vertical");
@@ -339,25 +339,25 @@ public class PlayerMove : MonoBehaviour
         if (Input.GetKey(KeyController.MoveFowordKey) || v >= 0.5)
         {
             movePos += dir;
-            ac = true;
+            walking = true;
         }
         if (Input.GetKey(KeyController.MoveBackKey) || v <= -0.5)
         {
             movePos -= dir;
-            ac = true;
+            walking = true;
         }
         if (Input.GetKey(KeyController.MoveLeftKey) || h <= -0.5)
         {
             movePos += MoveAD(true, dir);
-            ac = true;
+            walking = true;
         }
         if (Input.GetKey(KeyController.MoveRightKey) || h >= 0.5)
         {
             movePos += MoveAD(false, dir);
-            ac = true;
+            walking = true;
         }
 
-        anim.SetBool("walk", ac);    
+        anim.SetBool("walk", walking);    
         anim.SetBool("hipDrop", hipAttacked);
 
         // A knockback is applied once. After that, kbFlying blocks input-driven velocity until the
@@ -538,10 +538,10 @@ public class PlayerMove : MonoBehaviour
     }
 
     // 引数に入れた値で横移動
-    private Vector3 MoveAD(bool trueA, Vector3 dir)
+    private Vector3 MoveAD(bool left, Vector3 dir)
     {
         Vector3 movePos = new Vector3(0.0f, 0.0f, 0.0f);
-        if (true == trueA)
+        if (true == left)
         {
             movePos.x = -dir.z;
             movePos.z = dir.x;
@@ -584,16 +584,16 @@ public class PlayerMove : MonoBehaviour
         // radius 1.5: hits get Attacked(true) first, so those near the player are also hit by the
         // outer pass.
         RaycastHit[] hit = SphereColliderGetter(this.transform.position, 4f, 1f);
-        RaycastHit[] hit2 = SphereColliderGetter(this.transform.position, 1.5f, 1f);
-        string nal = "周囲のオブジェクト";
+        RaycastHit[] innerHit = SphereColliderGetter(this.transform.position, 1.5f, 1f);
+        string hitNames = "周囲のオブジェクト";
 
-        for (int i = 0; i < hit2.Length; i++)
+        for (int i = 0; i < innerHit.Length; i++)
         {
             
             Debug.Log("direct");
-            if (hit2[i].transform.gameObject.GetComponent<LifeResource>())
+            if (innerHit[i].transform.gameObject.GetComponent<LifeResource>())
             {
-                hit2[i].transform.gameObject.GetComponent<LifeResource>().Attacked(true);
+                innerHit[i].transform.gameObject.GetComponent<LifeResource>().Attacked(true);
             }
         }
 
@@ -603,7 +603,7 @@ public class PlayerMove : MonoBehaviour
             {
                 hit[i].transform.gameObject.GetComponent<LifeResource>().Attacked(false);
             }
-            nal = nal + "/" + hit[i].transform.gameObject.name;
+            hitNames = hitNames + "/" + hit[i].transform.gameObject.name;
         }
         for (int i = 0; i < hit.Length; i++)
         {
@@ -619,7 +619,7 @@ public class PlayerMove : MonoBehaviour
 
         MetHipCT = 30;
 
-        Debug.Log(nal);
+        Debug.Log(hitNames);
     }
 
 
