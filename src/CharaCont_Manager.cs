@@ -479,12 +479,12 @@ public class CharaCont_Manager : MonoBehaviour
         }
 
         // Ground is any non-trigger hit of a 0.9-radius sphere swept 1.5 units down on GroundLM.
-        var TestCollider = SphereColliderGetter(transform.position, 0.9f, 1.5f);
+        var groundHits = SphereColliderGetter(transform.position, 0.9f, 1.5f);
 
         exGround = false;
-        for (int i = 0; i < TestCollider.Length; i++)
+        for (int i = 0; i < groundHits.Length; i++)
         {
-            if (TestCollider[i].collider != null && !TestCollider[i].collider.transform.GetComponent<Collider>().isTrigger)
+            if (groundHits[i].collider != null && !groundHits[i].collider.transform.GetComponent<Collider>().isTrigger)
             {
                 exGround = true;
             }
@@ -652,16 +652,16 @@ public class CharaCont_Manager : MonoBehaviour
     {
         StartCoroutine(MetalPowerGraph());
         var hitColliders = SphereColliderGetter(transform.position, 4f, 1f);
-        var TestCollider = SphereColliderGetter(transform.position, 0.9f, 1.5f);
+        var directHits = SphereColliderGetter(transform.position, 0.9f, 1.5f);
 
         // Things straight under the player get Attacked(true). Things within the wider 4-unit
         // sweep get Attacked(false) and then Unlock, so an object directly below gets both calls.
-        for (int i = 0; i < TestCollider.Length; i++)
+        for (int i = 0; i < directHits.Length; i++)
         {
             Debug.Log("direct");
-            if (TestCollider[i].transform.gameObject.GetComponent<LifeResource>())
+            if (directHits[i].transform.gameObject.GetComponent<LifeResource>())
             {
-                TestCollider[i].transform.gameObject.GetComponent<LifeResource>().Attacked(true);
+                directHits[i].transform.gameObject.GetComponent<LifeResource>().Attacked(true);
             }
         }
         for (int i = 0; i < hitColliders.Length; i++)
