@@ -132,7 +132,7 @@ public class CharaCont_Manager : MonoBehaviour
     CriWare.CriAtomSource _audio;
     CriWare.CriAtomSource dropEffectAtom;
     CriWare.CriAtomSource staS;
-    bool setDrapEffect;
+    bool setDropEffect;
     RaycastHit r_hit;
     void Start()
     {
@@ -164,7 +164,7 @@ public class CharaCont_Manager : MonoBehaviour
         dropEffectAtom.SetBusSendLevel(0, sendLevel);
 
         //ゴムの天井の障害物判定
-        setDrapEffect = hipAttacked || MoveDirection.y * -1 > FallSpeed;
+        setDropEffect = hipAttacked || MoveDirection.y * -1 > FallSpeed;
         if(gameObject.CompareTag("RUBBER") && flag_Rubber) {
             RaycastHit ceilingHit;
             // Rubber form is squashed, so a ceiling within one unit above the body blocks turning
@@ -191,13 +191,13 @@ public class CharaCont_Manager : MonoBehaviour
             }
         }
 
-        if(!setDrapEffect) {
+        if(!setDropEffect) {
             dropEffectAtom.Pause(true);
-            dropEffect.SetActive(setDrapEffect);
+            dropEffect.SetActive(setDropEffect);
         }
         else if(!flag_Glass) {
             dropEffectAtom.Pause(false);
-            dropEffect.SetActive(setDrapEffect);
+            dropEffect.SetActive(setDropEffect);
         }
 
         // While broken into glass, normal movement is skipped entirely. The jump key only rebuilds
@@ -545,7 +545,7 @@ public class CharaCont_Manager : MonoBehaviour
                 }
                 hipAttacked = false;
             }
-            else if (setDrapEffect && !flag_Rubber && !flag_Glass && !_pauseUI.GetComponent<PauseUI>().OnPause)
+            else if (setDropEffect && !flag_Rubber && !flag_Glass && !_pauseUI.GetComponent<PauseUI>().OnPause)
             {
                 if (gameObject.CompareTag("METAL") && MetHipCT <= 0)
                 {
