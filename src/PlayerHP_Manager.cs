@@ -163,9 +163,9 @@ public class PlayerHP_Manager : MonoBehaviour
 
         }
         // A HealItemNum_Max of 0 divides by zero here.
-        Heal_Item_HPBar.fillAmount = (float)HealItemNum / (float)HealItemNum_Max;
+        Heal_Item_HPBar.fillAmount = HealItemNum / HealItemNum_Max;
 
-        HP_ProgressBar.fillAmount = (float)HPCount / (float)HPCountMax;
+        HP_ProgressBar.fillAmount = (float)HPCount / HPCountMax;
         HP_Text.text = HPCount.ToString();
     }
 
