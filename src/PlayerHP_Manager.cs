@@ -134,11 +134,11 @@ public class PlayerHP_Manager : MonoBehaviour
 
 
     //アイテムバー回復
-    public void Item_HealHP (int num)
+    public void Item_HealHP (int amount)
     {
         // Item points carry over. With max 10, a total of 12 gives one HP and leaves 2. Only one
-        // HP is granted per call, even if num covers several.
-        HealItemNum += num;
+        // HP is granted per call, even if amount covers several.
+        HealItemNum += amount;
 
         if(HealItemNum>=HealItemNum_Max)
         {
