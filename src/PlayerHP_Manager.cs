@@ -77,7 +77,7 @@ public class PlayerHP_Manager : MonoBehaviour
         {
             HP_ProgressBar.fillAmount = 1;
         }
-        // The clamp runs after the test keys of the previous frame, so HPCount can sit one step
+        // The clamp runs after the T and H keys of the previous frame, so HPCount can sit one step
         // outside 0..HPCountMax for a frame.
         HPCount = Mathf.Clamp(HPCount, 0,HPCountMax);
 
