@@ -77,13 +77,14 @@ public class MaterialUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Icon x grows to full size and the other two shrink to half. x must be in the range 0 to 2.
+    /// The icon at index grows to full size and the other two shrink to half. index must be in the
+    /// range 0 to 2.
     /// </summary>
-    void SizeChange(int x)
+    void SizeChange(int index)
     {
         for (int i = 0; i < 3; i++)
         {
-            if (i == x)
+            if (i == index)
             {
                 rti[i].DOScale(Vector3.one, 0.2f);
             }
