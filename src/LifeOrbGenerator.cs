@@ -45,9 +45,9 @@ public class LifeOrbGenerator : MonoBehaviour
     public Vector3 ForceDirection() {
         Vector3 dir = Vector3.zero;
         // The int overload picks a whole degree from 0 to 359.
-        float rad = Random.Range(0, 360);
-        dir.x = Mathf.Cos(rad * Mathf.Deg2Rad);
-        dir.z = Mathf.Sin(rad * Mathf.Deg2Rad);
+        float deg = Random.Range(0, 360);
+        dir.x = Mathf.Cos(deg * Mathf.Deg2Rad);
+        dir.z = Mathf.Sin(deg * Mathf.Deg2Rad);
         // A horizontal unit vector plus 2 up, normalized, tilts about 63 degrees above horizontal;
         // magnitude is pow*highLow.x up to pow*highLow.y.
         dir = (dir.normalized + Vector3.up * 2).normalized * Random.Range(this.pow * this.highLow.x, this.pow * this.highLow.y);
