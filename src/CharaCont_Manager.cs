@@ -719,9 +719,7 @@ public class CharaCont_Manager : MonoBehaviour
             Debug.DrawRay(Heart.transform.position, Vector3.down * 50, Color.black, 0.1f);
             if (Physics.Raycast(Heart.transform.position, Vector3.down, out r_hit, 50f,Exclusion_BreakGrass_mask))
             {
-                Vector3 Middle_ofTheSkin;
-                Middle_ofTheSkin = Vector3.Lerp(Broke_Glass_eye.transform.position, Broke_Glass_body.transform.position, 0.5f);
-                Heart.transform.position = Middle_ofTheSkin;
+                Heart.transform.position = Vector3.Lerp(Broke_Glass_eye.transform.position, Broke_Glass_body.transform.position, 0.5f);
             }
             hrgb.isKinematic = false;
             Heart_collider.isTrigger = false;
