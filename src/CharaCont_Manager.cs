@@ -410,10 +410,10 @@ public class CharaCont_Manager : MonoBehaviour
                     flyingTime = 0;
                 }
             }
-            Ray ray1 = new Ray(transform.position, transform.up);
-            RaycastHit hit1;
+            Ray ceilingRay = new Ray(transform.position, transform.up);
+            RaycastHit ceilingHit;
 
-            if (Physics.SphereCast(transform.position, 1.0f, ray1.direction, out hit1, 0.3f))
+            if (Physics.SphereCast(transform.position, 1.0f, ceilingRay.direction, out ceilingHit, 0.3f))
             {
                 Debug.Log("天井");
                 // Hitting a ceiling while airborne forces a downward speed of 10 so the jump stops
