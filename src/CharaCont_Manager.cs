@@ -132,7 +132,7 @@ public class CharaCont_Manager : MonoBehaviour
     CriWare.CriAtomSource _audio;
     CriWare.CriAtomSource dropEffectAtom;
     CriWare.CriAtomSource staS;
-    bool setDrapEffect;
+    bool setDropEffect;
     RaycastHit r_hit;
     void Start()
     {
@@ -164,7 +164,7 @@ public class CharaCont_Manager : MonoBehaviour
         dropEffectAtom.SetBusSendLevel(0, sendLevel);
 
         //ゴムの天井の障害物判定
-        setDrapEffect = hipAttacked || MoveDirection.y * -1 > FallSpeed;
+        setDropEffect = hipAttacked || MoveDirection.y * -1 > FallSpeed;
         if(gameObject.CompareTag("RUBBER") && flag_Rubber) {
             RaycastHit ceilingHit;
             // Rubber form is squashed, so a ceiling within one unit above the body blocks turning
@@ -191,13 +191,13 @@ public class CharaCont_Manager : MonoBehaviour
             }
         }
 
-        if(!setDrapEffect) {
+        if(!setDropEffect) {
             dropEffectAtom.Pause(true);
-            dropEffect.SetActive(setDrapEffect);
+            dropEffect.SetActive(setDropEffect);
         }
         else if(!flag_Glass) {
             dropEffectAtom.Pause(false);
-            dropEffect.SetActive(setDrapEffect);
+            dropEffect.SetActive(setDropEffect);
         }
 
         // While broken into glass, normal movement is skipped entirely. The jump key only rebuilds
@@ -410,10 +410,10 @@ public class CharaCont_Manager : MonoBehaviour
                     flyingTime = 0;
                 }
             }
-            Ray ray1 = new Ray(transform.position, transform.up);
-            RaycastHit hit1;
+            Ray ceilingRay = new Ray(transform.position, transform.up);
+            RaycastHit ceilingHit;
 
-            if (Physics.SphereCast(transform.position, 1.0f, ray1.direction, out hit1, 0.3f))
+            if (Physics.SphereCast(transform.position, 1.0f, ceilingRay.direction, out ceilingHit, 0.3f))
             {
                 Debug.Log("天井");
                 // Hitting a ceiling while airborne forces a downward speed of 10 so the jump stops
@@ -479,12 +479,12 @@ public class CharaCont_Manager : MonoBehaviour
         }
 
         // Ground is any non-trigger hit of a 0.9-radius sphere swept 1.5 units down on GroundLM.
-        var TestCollider = SphereColliderGetter(transform.position, 0.9f, 1.5f);
+        var groundHits = SphereColliderGetter(transform.position, 0.9f, 1.5f);
 
         exGround = false;
-        for (int i = 0; i < TestCollider.Length; i++)
+        for (int i = 0; i < groundHits.Length; i++)
         {
-            if (TestCollider[i].collider != null && !TestCollider[i].collider.transform.GetComponent<Collider>().isTrigger)
+            if (groundHits[i].collider != null && !groundHits[i].collider.transform.GetComponent<Collider>().isTrigger)
             {
                 exGround = true;
             }
@@ -545,7 +545,7 @@ public class CharaCont_Manager : MonoBehaviour
                 }
                 hipAttacked = false;
             }
-            else if (setDrapEffect && !flag_Rubber && !flag_Glass && !_pauseUI.GetComponent<PauseUI>().OnPause)
+            else if (setDropEffect && !flag_Rubber && !flag_Glass && !_pauseUI.GetComponent<PauseUI>().OnPause)
             {
                 if (gameObject.CompareTag("METAL") && MetHipCT <= 0)
                 {
@@ -652,16 +652,16 @@ public class CharaCont_Manager : MonoBehaviour
     {
         StartCoroutine(MetalPowerGraph());
         var hitColliders = SphereColliderGetter(transform.position, 4f, 1f);
-        var TestCollider = SphereColliderGetter(transform.position, 0.9f, 1.5f);
+        var directHits = SphereColliderGetter(transform.position, 0.9f, 1.5f);
 
         // Things straight under the player get Attacked(true). Things within the wider 4-unit
         // sweep get Attacked(false) and then Unlock, so an object directly below gets both calls.
-        for (int i = 0; i < TestCollider.Length; i++)
+        for (int i = 0; i < directHits.Length; i++)
         {
             Debug.Log("direct");
-            if (TestCollider[i].transform.gameObject.GetComponent<LifeResource>())
+            if (directHits[i].transform.gameObject.GetComponent<LifeResource>())
             {
-                TestCollider[i].transform.gameObject.GetComponent<LifeResource>().Attacked(true);
+                directHits[i].transform.gameObject.GetComponent<LifeResource>().Attacked(true);
             }
         }
         for (int i = 0; i < hitColliders.Length; i++)
@@ -719,9 +719,7 @@ public class CharaCont_Manager : MonoBehaviour
             Debug.DrawRay(Heart.transform.position, Vector3.down * 50, Color.black, 0.1f);
             if (Physics.Raycast(Heart.transform.position, Vector3.down, out r_hit, 50f,Exclusion_BreakGrass_mask))
             {
-                Vector3 Middle_ofTheSkin;
-                Middle_ofTheSkin = Vector3.Lerp(Broke_Glass_eye.transform.position, Broke_Glass_body.transform.position, 0.5f);
-                Heart.transform.position = Middle_ofTheSkin;
+                Heart.transform.position = Vector3.Lerp(Broke_Glass_eye.transform.position, Broke_Glass_body.transform.position, 0.5f);
             }
             hrgb.isKinematic = false;
             Heart_collider.isTrigger = false;

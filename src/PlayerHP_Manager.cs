@@ -77,7 +77,7 @@ public class PlayerHP_Manager : MonoBehaviour
         {
             HP_ProgressBar.fillAmount = 1;
         }
-        // The clamp runs after the test keys of the previous frame, so HPCount can sit one step
+        // The clamp runs after the T and H keys of the previous frame, so HPCount can sit one step
         // outside 0..HPCountMax for a frame.
         HPCount = Mathf.Clamp(HPCount, 0,HPCountMax);
 
@@ -134,11 +134,11 @@ public class PlayerHP_Manager : MonoBehaviour
 
 
     //アイテムバー回復
-    public void Item_HealHP (int num)
+    public void Item_HealHP (int amount)
     {
         // Item points carry over. With max 10, a total of 12 gives one HP and leaves 2. Only one
-        // HP is granted per call, even if num covers several.
-        HealItemNum += num;
+        // HP is granted per call, even if amount covers several.
+        HealItemNum += amount;
 
         if(HealItemNum>=HealItemNum_Max)
         {
@@ -163,9 +163,9 @@ public class PlayerHP_Manager : MonoBehaviour
 
         }
         // A HealItemNum_Max of 0 divides by zero here.
-        Heal_Item_HPBar.fillAmount = (float)HealItemNum / (float)HealItemNum_Max;
+        Heal_Item_HPBar.fillAmount = HealItemNum / HealItemNum_Max;
 
-        HP_ProgressBar.fillAmount = (float)HPCount / (float)HPCountMax;
+        HP_ProgressBar.fillAmount = (float)HPCount / HPCountMax;
         HP_Text.text = HPCount.ToString();
     }
 
