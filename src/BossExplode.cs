@@ -17,7 +17,7 @@ public class BossExplode : MonoBehaviour
     [SerializeField]
     private Vector3 boundPos;
     public bool explosion;
-    bool sub;
+    bool spawning;
     public bool last;
     public Vector2 wait;
     // Start is called before the first frame update
@@ -29,9 +29,9 @@ public class BossExplode : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(explosion && !sub)
+        if(explosion && !spawning)
         {
-            sub = true;
+            spawning = true;
             StartCoroutine(effectDasu());
         }
     }
@@ -43,27 +43,26 @@ public class BossExplode : MonoBehaviour
             // Offset is drawn per axis from -boundSize to +boundSize, so it stays inside a box
             // twice boundSize wide.
             Vector3 pos = new Vector3(Random.Range(-boundSize.x,boundSize.x),Random.Range(-boundSize.y,boundSize.y),Random.Range(-boundSize.z,boundSize.z));
-            GameObject aho;
+            GameObject particle;
             if(last)
             {
-                aho = Instantiate(ExplodeParticle_L,this.transform.position + pos,Quaternion.identity);
+                particle = Instantiate(ExplodeParticle_L,this.transform.position + pos,Quaternion.identity);
             }
             else
             {
-                aho = Instantiate(ExplodeParticle,this.transform.position + pos,Quaternion.identity);
+                particle = Instantiate(ExplodeParticle,this.transform.position + pos,Quaternion.identity);
             }
 
             // Each particle object is destroyed three seconds after it spawns.
-            Destroy(aho,3f);
+            Destroy(particle,3f);
             // wait.x and wait.y are the min and max delay in seconds; wait (0,1) gives a gap of 0
             // to 1 second.
-            float t = Random.Range(wait.x,wait.y);
-            yield return new WaitForSeconds(t);
-            // sub is reset only on this path, so Update can start the loop again once explosion
-            // goes true.
+            yield return new WaitForSeconds(Random.Range(wait.x,wait.y));
+            // spawning is reset only on this path, so Update can start the loop again once
+            // explosion goes true.
             if(!explosion)
             {
-                sub = false;
+                spawning = false;
                 break;
             }
         }
