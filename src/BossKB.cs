@@ -42,8 +42,8 @@ public class BossKB : MonoBehaviour
                 {
                     
                     // Direction points from this object toward the hit object, away from it.
-                    Vector3 aho = (hits[i].transform.position - transform.position).normalized;
-                    StartCoroutine(ccm.KnockBack(aho,pow,2f,2f));
+                    Vector3 dir = (hits[i].transform.position - transform.position).normalized;
+                    StartCoroutine(ccm.KnockBack(dir,pow,2f,2f));
                 }
             }
         }
