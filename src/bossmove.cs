@@ -6,14 +6,14 @@ using UnityEngine;
 public class bossmove : MonoBehaviour
 {
     public float force = 80;
-    Rigidbody rrbb;
+    Rigidbody rb;
     public int waitTime;
     public GameObject target;
 
     // Start is called before the first frame update
     void Start()
     {
-        rrbb = GetComponent<Rigidbody>();
+        rb = GetComponent<Rigidbody>();
     }
 
     // Update is called once per frame
@@ -29,11 +29,11 @@ public class bossmove : MonoBehaviour
             // The countdown is per frame. A push lands every 120 frames, about 2 s at 60 fps.
             waitTime--;
             // The direction is normalized so every push has the same strength, force.
-            Vector3 v3 = new Vector3(distanceX, 0, distanceZ).normalized;
+            Vector3 dir = new Vector3(distanceX, 0, distanceZ).normalized;
             if (waitTime <= 0)
             {
                 waitTime = 120;
-                rrbb.AddForce(v3 * force);
+                rb.AddForce(dir * force);
             }
         }
     }
