@@ -104,11 +104,11 @@ public class BossStan : MonoBehaviour
             {
                 BossKB();
             }
-            bool aho = false;
-            int kokono = -1;
+            bool liveWallNear = false;
+            int wallIndex = -1;
             foreach(Transform tr in wallsPos)
             {
-                kokono++;
+                wallIndex++;
                 // A Razor wall counts only while its nowTime is above zero and it is within 5
                 // units of CheckerPos.
                 if(Vector3.Distance(tr.position,CheckerPos.position) <= 5 && tr.GetComponent<Razor>().nowTime > 0)
@@ -117,44 +117,44 @@ public class BossStan : MonoBehaviour
                     tr.GetComponent<Razor>().StanEffect();
                     // Marks the hit wall used, then walks backward to the nearest wall not yet
                     // used and marks that too.
-                    wallsPos[kokono].GetComponent<Razor>().used = true;
-                    int pKokono = kokono;
-                    int aa = 0;
-                    // Indices wrap 0..7, so this assumes exactly eight walls in wallsPos; aa stops
-                    // the search after eight steps once all are used.
-                    while(wallsPos[pKokono].GetComponent<Razor>().used)
-                    {
-                        aa++;
-                        if(aa >= 8)
-                        {
-                            break;
-                        }
-                        pKokono--;
-                        if(pKokono < 0)
-                        {
-                            pKokono = 7;
-                        }
-                    }
-                    wallsPos[pKokono].GetComponent<Razor>().used = true;
-                    
-                    aa = 0;
-                    pKokono = kokono;
-                    // Walks forward from the hit wall to the next unused one and marks it; aa
+                    wallsPos[wallIndex].GetComponent<Razor>().used = true;
+                    int searchIndex = wallIndex;
+                    int steps = 0;
+                    // Indices wrap 0..7, so this assumes exactly eight walls in wallsPos; steps
                     // stops the search after eight steps once all are used.
-                    while(wallsPos[pKokono].GetComponent<Razor>().used)
+                    while(wallsPos[searchIndex].GetComponent<Razor>().used)
                     {
-                        aa++;
-                        if(aa >= 8)
+                        steps++;
+                        if(steps >= 8)
                         {
                             break;
                         }
-                        pKokono++;
-                        if(pKokono > 7)
+                        searchIndex--;
+                        if(searchIndex < 0)
                         {
-                            pKokono = 0;
+                            searchIndex = 7;
                         }
                     }
-                    wallsPos[pKokono].GetComponent<Razor>().used = true;
+                    wallsPos[searchIndex].GetComponent<Razor>().used = true;
+                    
+                    steps = 0;
+                    searchIndex = wallIndex;
+                    // Walks forward from the hit wall to the next unused one and marks it; steps
+                    // stops the search after eight steps once all are used.
+                    while(wallsPos[searchIndex].GetComponent<Razor>().used)
+                    {
+                        steps++;
+                        if(steps >= 8)
+                        {
+                            break;
+                        }
+                        searchIndex++;
+                        if(searchIndex > 7)
+                        {
+                            searchIndex = 0;
+                        }
+                    }
+                    wallsPos[searchIndex].GetComponent<Razor>().used = true;
 
                     MouthPettern(2);
                     phase = true;
@@ -167,10 +167,10 @@ public class BossStan : MonoBehaviour
                 // Any live wall within 40 units keeps the stun camera on.
                 if(tr.GetComponent<Razor>().nowTime > 0 && Vector3.Distance(tr.position,CheckerPos.position) < 40)
                 {
-                    aho = true;
+                    liveWallNear = true;
                 }
             }
-            if(!aho && !staning)StanCamera.Priority = -5;
+            if(!liveWallNear && !staning)StanCamera.Priority = -5;
             else StanCamera.Priority = 2000;
         }
     }
@@ -178,15 +178,15 @@ public class BossStan : MonoBehaviour
     /// <summary>
     /// 0 stops all motion, 1 spins and chomps, 2 plays the stun reaction, 3 is the defeat pose.
     /// </summary>
-    public void MouthPettern(int num)
+    public void MouthPettern(int pattern)
     {
-        if(num == 0)
+        if(pattern == 0)
         {
             fbm.MoveStart(float.PositiveInfinity,Vector3.up * 0,Ease.Linear ,-1);
             mouthObj.transform.DOKill(false);
             mouthObj.transform.localEulerAngles = Vector3.zero;
         }
-        if(num == 1)
+        if(pattern == 1)
         {
             StanSE(26);
             staning = false;
@@ -201,7 +201,7 @@ public class BossStan : MonoBehaviour
             .SetLoops(-1,LoopType.Yoyo)
             .SetEase(Ease.InOutQuart);
         }
-        if(num == 2)
+        if(pattern == 2)
         {
             cas.Stop();
             StanSE(29);
@@ -224,7 +224,7 @@ public class BossStan : MonoBehaviour
                 });
             });
         }
-        if(num == 3)
+        if(pattern == 3)
         {
             staning = true;
             fbm.MoveStart(float.PositiveInfinity,Vector3.up * 0,Ease.Linear ,-1);
