@@ -41,12 +41,12 @@ public class BombeiAction : MonoBehaviour
     {
         RaycastHit[] hits = SphereColliderGetter(transform.position,20,0);
 
-        string te = "Bombei";
+        string hitLog = "Bombei";
         for (int i = 0; i < hits.Length; i++)
         {
             if (hits[i].transform.gameObject.GetComponent<LifeResource>())
                 hits[i].transform.gameObject.GetComponent<LifeResource>().Attacked(false);
-            te += "/" + hits[i].transform.gameObject.name;
+            hitLog += "/" + hits[i].transform.gameObject.name;
         }
         for (int i = 0; i < hits.Length; i++)
         {
@@ -54,7 +54,7 @@ public class BombeiAction : MonoBehaviour
                 hits[i].transform.gameObject.GetComponent<LifeResource>().Unlock();
          }
 
-        Debug.Log(te);
+        Debug.Log(hitLog);
     }
 
     /// <summary>
