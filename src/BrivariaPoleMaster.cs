@@ -46,17 +46,17 @@ public class BrivariaPoleMaster : MonoBehaviour
     /// <summary>
     /// 出口側の階段
     /// </summary>
-    BrivariaPoleMaster pearMaster;
+    BrivariaPoleMaster pairMaster;
 
     // Start is called before the first frame update
     void Start()
     {
         lr = GetComponent<LifeResource>();
         bc = GetComponent<BoxCollider>();
-        pearMaster = pearPole.GetComponent<BrivariaPoleMaster>();
+        pairMaster = pearPole.GetComponent<BrivariaPoleMaster>();
         for (int i = 0; i < Mstatus.Length; i++)
         {
-            GameObject li = Instantiate(mainBody, transform.position + new Vector3(0, i * -8, 0), Quaternion.Euler(rot));
+            GameObject section = Instantiate(mainBody, transform.position + new Vector3(0, i * -8, 0), Quaternion.Euler(rot));
             bool Flat = !Mstatus[i].flameOnly;
             bool isTopNeedle = false, isSideNeedle = false, isFlame = false, isMark = false;
             //据え付けニードル
@@ -72,8 +72,8 @@ public class BrivariaPoleMaster : MonoBehaviour
             if (i == 0)
                 isMark = true;
 
-            li.GetComponent<BrivariaPoleNeedleControl>().PartsSetting(Flat, isTopNeedle, isSideNeedle, isFlame, isMark);
-            li.transform.parent = transform;
+            section.GetComponent<BrivariaPoleNeedleControl>().PartsSetting(Flat, isTopNeedle, isSideNeedle, isFlame, isMark);
+            section.transform.parent = transform;
         }
 
         bc.size = new Vector3(8, 8 * Mstatus.Length, 8);
@@ -92,17 +92,17 @@ public class BrivariaPoleMaster : MonoBehaviour
         if (lr.responce)
         {
             Debug.Log("Poleヒップドロップ");
-            if (lr.direct && pearMaster.nowStep < pearMaster.maxStep && nowStep > 0)
+            if (lr.direct && pairMaster.nowStep < pairMaster.maxStep && nowStep > 0)
             {
                 nowStep--;
-                pearMaster.nowStep++;
+                pairMaster.nowStep++;
                 this.gameObject.transform.DOMoveY(this.gameObject.transform.position.y - 8, 0.2f);
                 pearPole.transform.DOMoveY(pearPole.transform.position.y + 8, 0.2f);
             }
-            else if (!lr.direct && pearMaster.nowStep > 0 && nowStep < maxStep)
+            else if (!lr.direct && pairMaster.nowStep > 0 && nowStep < maxStep)
             {
                 nowStep++;
-                pearMaster.nowStep--;
+                pairMaster.nowStep--;
                 this.gameObject.transform.DOMoveY(this.gameObject.transform.position.y + 8, 0.2f);
                 pearPole.transform.DOMoveY(pearPole.transform.position.y - 8, 0.2f);
             }
