@@ -124,13 +124,13 @@ public class CanMove : MonoBehaviour
         isJump = true;
         Vector3 navHitPos = Vector3.zero;
         NavMeshPath navMeshPath = new NavMeshPath();
-        int roopCount = 0;
+        int loopCount = 0;
         bool isActive = true;
         do
         {
             // After five attempts the search stops and no hop is made this cycle; the else branch
             // at the end clears isJump so the next timer tick can try again.
-            roopCount++; if (roopCount > 5) { isActive = false; break; }
+            loopCount++; if (loopCount > 5) { isActive = false; break; }
             Vector3 randomPos = new Vector3(0, 0, 0);
             // Starting at 0 forces at least one draw, and the loop repeats until the axis lies
             // outside (-randomMinArea, randomMinArea). With min 2 and max 5 each axis ends in
@@ -272,12 +272,12 @@ public class CanMove : MonoBehaviour
         //ノックバック[弾く力(吹っ飛ぶ方向), 弾く力(吹っ飛ぶ距離), 無敵時間, 点滅時間]
         Vector3 targetPos = new Vector3(player.transform.position.x, transform.position.y, player.transform.position.z),//プレイヤーのx,z座標とマモノチビのy座標を合わせた値
             nowPos = transform.position;
-        Vector3 v3 = (targetPos - nowPos).normalized;//マモノチビとプレイヤーの座標の方向を割り出す
-        if (v3 == Vector3.up) { v3.x = 1; }
+        Vector3 knockDir = (targetPos - nowPos).normalized;//マモノチビとプレイヤーの座標の方向を割り出す
+        if (knockDir == Vector3.up) { knockDir.x = 1; }
         // Fixing y at 1 makes the knockback always lift the player as well as push them
         // horizontally.
-        v3.y = 1;//ノックバックの方向をプレイヤーから離れるように調整
-        StartCoroutine(charaConS.KnockBack(v3, 70f, 0.4f, 0));//吹っ飛ばす
+        knockDir.y = 1;//ノックバックの方向をプレイヤーから離れるように調整
+        StartCoroutine(charaConS.KnockBack(knockDir, 70f, 0.4f, 0));//吹っ飛ばす
 
         // Mode 6 matches no branch in Update, so nothing else runs during the death animation.
         mode = 6;
