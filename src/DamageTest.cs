@@ -21,7 +21,7 @@ public class DamageTest : MonoBehaviour
             {
                 // A direct hit shrinks the y scale by one over maxHP, so a scale of 1 reaches zero
                 // after maxHP hits.
-                transform.localScale = transform.localScale - new Vector3(0,1.0f / (float)GetComponent<LifeResource>().maxHP,0);
+                transform.localScale = transform.localScale - new Vector3(0,1.0f / GetComponent<LifeResource>().maxHP,0);
             }
             else
             {
