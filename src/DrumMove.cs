@@ -144,8 +144,8 @@ public class DrumMove : MonoBehaviour
                     if (Physics.Raycast(new Ray(bodyObj.transform.position, -Vector3.up), out hit, 3))
                     {
                         Debug.DrawLine(bodyObj.transform.position, hit.point, Color.red);
-                        Quaternion _Quaternion = Quaternion.FromToRotation(dirObj.transform.up, hit.normal) * dirObj.transform.rotation;
-                        dirObj.transform.rotation = Quaternion.Lerp(dirObj.transform.rotation, _Quaternion, Time.deltaTime * slopeSpeed);
+                        Quaternion newRotate = Quaternion.FromToRotation(dirObj.transform.up, hit.normal) * dirObj.transform.rotation;
+                        dirObj.transform.rotation = Quaternion.Lerp(dirObj.transform.rotation, newRotate, Time.deltaTime * slopeSpeed);
                     }
 
                     // Spin is proportional to horizontal distance moved since last frame, so the
@@ -178,14 +178,14 @@ public class DrumMove : MonoBehaviour
         Vector3 navHitPos = Vector3.zero;
         NavMeshPath path = new NavMeshPath();
         int count = 0;
-        bool f = true;
+        bool found = true;
 
         // Up to five tries to find a target reachable by a straight path (two corners or fewer);
-        // if all fail, f is false and no hop happens this cycle.
+        // if all fail, found is false and no hop happens this cycle.
         do
         {
             count++;
-            if (count > 5) { f = false; break; }
+            if (count > 5) { found = false; break; }
 
             Vector3 rand = new Vector3(0, 0, 0);
             // Each offset is redrawn until its magnitude is at least randomMinArea, so hops are
@@ -203,7 +203,7 @@ public class DrumMove : MonoBehaviour
             if (!float.IsInfinity(navHitPos.x) && !float.IsInfinity(navHitPos.y) && !float.IsInfinity(navHitPos.z)) nmA.CalculatePath(hit.position, path);
         } while (path.corners.Length > 2 || float.IsInfinity(navHitPos.x));
 
-        if (f)
+        if (found)
         {
             Sequence ss = DOTween.Sequence();
             // Every Y scale is multiplied by nowPressCount / pressCount so the squash-and-stretch
@@ -238,23 +238,23 @@ public class DrumMove : MonoBehaviour
         Vector3 target = player.transform.position;
         Vector3 self = bodyObj.transform.position;
 
-        Vector3 dir = Quaternion.LookRotation((target - self).normalized).eulerAngles;
-        dir.x = bodyObj.transform.eulerAngles.x;
-        dir.z = bodyObj.transform.eulerAngles.z;
+        Vector3 targetAngle = Quaternion.LookRotation((target - self).normalized).eulerAngles;
+        targetAngle.x = bodyObj.transform.eulerAngles.x;
+        targetAngle.z = bodyObj.transform.eulerAngles.z;
 
         // Shifts the target yaw by 360 so the rotation tween takes the short way; body at 350 and
         // target at 10 gives a target of 370, a turn of 20 degrees instead of 340.
-        if (dir.y - bodyObj.transform.eulerAngles.y > 180)
+        if (targetAngle.y - bodyObj.transform.eulerAngles.y > 180)
         {
-            dir.y -= 360;
+            targetAngle.y -= 360;
         }
-        else if (bodyObj.transform.eulerAngles.y - dir.y > 180)
+        else if (bodyObj.transform.eulerAngles.y - targetAngle.y > 180)
         {
-            dir.y += 360;
+            targetAngle.y += 360;
         }
 
         Sequence ss = DOTween.Sequence();
-        ss.Append(transform.DORotate(dir, .2f, RotateMode.Fast).SetEase(Ease.InSine));
+        ss.Append(transform.DORotate(targetAngle, .2f, RotateMode.Fast).SetEase(Ease.InSine));
         ss.Append(scaleObj.transform.DOLocalRotate(new Vector3(90, 0, -20), .2f, RotateMode.Fast).SetEase(Ease.InSine));
         ss.Join(scaleObj.transform.DOScaleY(1.2f / pressCount * nowPressCount, 0.2f).SetEase(Ease.InSine));
         ss.Append(scaleObj.transform.DOLocalRotate(new Vector3(90, 0, 0), .2f, RotateMode.Fast).SetEase(Ease.OutSine));
@@ -371,13 +371,13 @@ public class DrumMove : MonoBehaviour
         confuseObj.SetActive(false);
         // Player direction is flattened to the horizontal and given an upward component of 1 for
         // the knockback.
-        Vector3 tim = (new Vector3(player.transform.position.x, transform.position.y, player.transform.position.z) - transform.position).normalized;
-        if (tim == Vector3.up)
+        Vector3 knockDir = (new Vector3(player.transform.position.x, transform.position.y, player.transform.position.z) - transform.position).normalized;
+        if (knockDir == Vector3.up)
         {
-            tim.x = 1;
+            knockDir.x = 1;
         }
-        tim.y = 1;
-        StartCoroutine(charaConS.KnockBack(tim, 70, .4f, 0));
+        knockDir.y = 1;
+        StartCoroutine(charaConS.KnockBack(knockDir, 70, .4f, 0));
 
         // Each squash drops orbs and shrinks the drum; the last one raises the orb counts before
         // spawning, plays a different cue and destroys the object after the fade.
