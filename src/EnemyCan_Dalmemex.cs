@@ -164,10 +164,10 @@ public class EnemyCan_Dalmemex : MonoBehaviour
             // Lerping raw Euler angles is frame-rate dependent at 3 per second and assumes x and z
             // stay fixed, which the rotation constraints keep.
             this.transform.eulerAngles = Vector3.Lerp(this.transform.eulerAngles, lookRot, Time.deltaTime * 3);
-            Vector3 chaceVec = (player.transform.position - this.transform.position).normalized;
+            Vector3 chaseVec = (player.transform.position - this.transform.position).normalized;
             // Halving the vertical part keeps the chase mostly on the ground.
-            chaceVec.y = chaceVec.y / 2;
-            rb.AddForce(chaceVec * chasePower);
+            chaseVec.y = chaseVec.y / 2;
+            rb.AddForce(chaseVec * chasePower);
         }
     }
 

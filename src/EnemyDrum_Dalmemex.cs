@@ -191,9 +191,9 @@ public class EnemyDrum_Dalmemex : MonoBehaviour
                 lookRot.y += 360;
             }
             this.transform.eulerAngles = Vector3.Lerp(this.transform.eulerAngles, lookRot, Time.deltaTime * 3);
-            Vector3 chaceVec = (player.transform.position - this.transform.position).normalized;
-            chaceVec.y = chaceVec.y / 2;
-            rb.AddForce(chaceVec * chasePower);
+            Vector3 chaseVec = (player.transform.position - this.transform.position).normalized;
+            chaseVec.y = chaseVec.y / 2;
+            rb.AddForce(chaseVec * chasePower);
         }
     }
 
