@@ -27,12 +27,12 @@ public class GearMoveBrivaria : MonoBehaviour
     {
         while (true)
         {
-            int numd = Random.Range(0, 2);
-            int base_ = 180;
-            if (numd == 0) base_ *= -1;
+            int coin = Random.Range(0, 2);
+            int angle = 180;
+            if (coin == 0) angle *= -1;
 
             transform.DOLocalRotate(new Vector3(0, -90, 0), 0).SetLoops(1);
-            transform.DOLocalRotate(new Vector3(0, -90, base_), 2).SetLoops(1);
+            transform.DOLocalRotate(new Vector3(0, -90, angle), 2).SetLoops(1);
 
             yield return new WaitForSeconds(2);
         }
