@@ -46,8 +46,8 @@ public class MouthMoveBrivaria : MonoBehaviour
     {
         while (true)
         {
-            int nume = Random.Range(0, 3);
-            if (nume <= 1)
+            int roll = Random.Range(0, 3);
+            if (roll <= 1)
             {
                 if (myStatus == status.On)
                 {
