@@ -32,10 +32,10 @@ public class PlayerChaseBrivaria : MonoBehaviour
             var mPos = transform.position;
             var pPos = player.transform.position;
 
-            // Aims using the angle of the offset in the ground (X/Z) plane; 57.29578 converts radians to
+            // Aims using the angle of the offset in the ground (X/Z) plane; Mathf.Rad2Deg converts radians to
             // degrees, so an offset of (1,1) gives 45, negated to -45.
             transform.DOLocalRotate(
-                    new Vector3(-90, Mathf.Atan2((mPos - pPos).normalized.z, (mPos - pPos).normalized.x) * 57.29578f * -1, 0),
+                    new Vector3(-90, Mathf.Atan2((mPos - pPos).normalized.z, (mPos - pPos).normalized.x) * Mathf.Rad2Deg * -1, 0),
                     3, RotateMode.Fast)
                 .SetLoops(1, LoopType.Restart);
             // Matches the 3-second rotate tween so the move starts only after turning finishes.
