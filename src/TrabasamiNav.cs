@@ -210,15 +210,15 @@ public class TrabasamiNav : MonoBehaviour
 
                     if (bomb)
                     {
-                        // The local count shadows the cooldown field and only indexes mats. mats
-                        // needs at least as many entries as bombParts.
-                        int count = -1;
+                        // Each bomb part takes the material at its own index, so mats needs
+                        // at least as many entries as bombParts.
+                        int matIndex = -1;
 
-                        foreach (var bomb in bombParts)
+                        foreach (var part in bombParts)
                         {
-                            count++;
+                            matIndex++;
                             //bombPartの数だけmatsの内容を参照に使う
-                            bomb.GetComponent<MeshRenderer>().material = mats[count];
+                            part.GetComponent<MeshRenderer>().material = mats[matIndex];
                         }
                     }
                 }
@@ -377,8 +377,8 @@ public class TrabasamiNav : MonoBehaviour
             }
 
             //前方に飛行線を作る
-            Vector3 m_ray = new Vector3(transform.position.x,transform.position.y-1,transform.position.z);
-            Ray ray = new Ray(m_ray, transform.forward);
+            Vector3 rayOrigin = new Vector3(transform.position.x,transform.position.y-1,transform.position.z);
+            Ray ray = new Ray(rayOrigin, transform.forward);
             Debug.DrawRay(ray.origin, ray.direction * 3, Color.red);
 
             // Probes a 1.5-radius sphere 1 unit ahead, starting 1 unit below the center. Knockback
@@ -422,26 +422,26 @@ public class TrabasamiNav : MonoBehaviour
         {
             //各自の情報を入手(Agentの向かっているオブ＾＾)
             Vector3 pos = new Vector3(target.transform.position.x, transform.position.y, target.transform.position.z);
-            Vector3 t_pos = (pos - transform.position).normalized;
+            Vector3 knockDir = (pos - transform.position).normalized;
 
             if (_characont_mag.flag_Glass)
             {
-                Vector3 pos_2 = new Vector3(MochiHeart.transform.position.x, transform.position.y,
+                Vector3 heartPos = new Vector3(MochiHeart.transform.position.x, transform.position.y,
                     MochiHeart.transform.position.z);
-                t_pos = (pos_2 - transform.position).normalized;
+                knockDir = (heartPos - transform.position).normalized;
             }
 
 
-            // t_pos has Y flattened, so it can never equal Vector3.up; Y is forced to 1 on the
+            // knockDir has Y flattened, so it can never equal Vector3.up; Y is forced to 1 on the
             // next line anyway.
-            if (t_pos == Vector3.up)
+            if (knockDir == Vector3.up)
             {
-                t_pos.x = 1;
+                knockDir.x = 1;
             }
 
-            t_pos.y = 1;
+            knockDir.y = 1;
             // Pushes away along the enemy-to-target direction with an upward lift.
-            StartCoroutine(_characont_mag.KnockBack(t_pos, 120, 0.4f, 1));
+            StartCoroutine(_characont_mag.KnockBack(knockDir, 120, 0.4f, 1));
 
             kt = 0;
         }
@@ -474,13 +474,13 @@ public class TrabasamiNav : MonoBehaviour
         // from the prefab. The loop just assigns the same array repeatedly.
         GameObject obj = Instantiate(instObj, fPos, Quaternion.identity);
         //見つけるまで待機する
-        TrabasamiNav swo = obj.GetComponent<TrabasamiNav>();
-        swo.target = target;
-        swo.searchTimeTarget = searchTimeTarget;
-        swo.soundManager = soundManager;
+        TrabasamiNav cloneNav = obj.GetComponent<TrabasamiNav>();
+        cloneNav.target = target;
+        cloneNav.searchTimeTarget = searchTimeTarget;
+        cloneNav.soundManager = soundManager;
         for (int i = 0; i < mouth.Length; i++)
         {
-            swo.mouth = mouth;
+            cloneNav.mouth = mouth;
         }
         
         obj.name = "ToraFireClone";
