@@ -139,12 +139,12 @@ public class CanMove : MonoBehaviour
             while (-randomMinArea < randomPos.z && randomPos.z < randomMinArea) { randomPos.z = Random.Range(-randomMaxArea, randomMaxArea); }
             randomPos += transform.position;
 
-            NavMeshHit navMesh;
-            NavMesh.SamplePosition(randomPos, out navMesh, randomMaxArea, -1);
-            navHitPos = navMesh.position;
+            NavMeshHit navHit;
+            NavMesh.SamplePosition(randomPos, out navHit, randomMaxArea, -1);
+            navHitPos = navHit.position;
             //経路計算:目的地の位置情報(無効な値だとバグるため)
             if (!float.IsInfinity(navHitPos.x) && !float.IsInfinity(navHitPos.y) && !float.IsInfinity(navHitPos.z))
-            { nmA.CalculatePath(navMesh.position, navMeshPath); }///点の数が計算できないため無効だと不具合になる
+            { nmA.CalculatePath(navHit.position, navMeshPath); }///点の数が計算できないため無効だと不具合になる
         }
         while (navMeshPath.corners.Length > 2 || float.IsInfinity(navHitPos.x));
         if (isActive)
