@@ -109,7 +109,7 @@ public class FloorUI : MonoBehaviour
         rectT.DOAnchorMin(new Vector2(0.86f, 0.88f), 1f).SetEase(Ease.OutQuad);
         // now remains true while the banner is moving, and the explanation is shown only after the
         // move completes.
-        rectT.DOScale((Vector2)new Vector2(0.5f, 0.5f), 1f).SetEase(Ease.OutQuad).OnComplete(() =>
+        rectT.DOScale(new Vector2(0.5f, 0.5f), 1f).SetEase(Ease.OutQuad).OnComplete(() =>
         {
             now = false;
             explanationS.DisplayExplanation();
