@@ -24,7 +24,7 @@ public class TutrialLastTHchip : MonoBehaviour
             thchip.GetComponent<ChipGet>().PhaseChange(1);
             audio.cueSheet = "MATEL_SFX";
             audio = thchip.GetComponent<CriWare.CriAtomSource>();
-            audio.Play(14);
+            audio.Play((int)ThChip.appear);
         }
     }
 }
