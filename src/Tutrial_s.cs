@@ -12,7 +12,7 @@ public class Tutrial_s : MonoBehaviour
     [SerializeField] RectTransform panel;
     [SerializeField] FloorUI[] floorUI;
 
-    bool ia, ui;
+    bool inArea, floorUIActive;
     void Start()
     {
         for (int i = 0; i < mas.Length; i++)
@@ -25,18 +25,18 @@ public class Tutrial_s : MonoBehaviour
 
     void Update()
     {
-        ia = false;
+        inArea = false;
         for (int i = 0; i < mas.Length; i++)
         {
-            ia = ia || mas[i].inArea;
+            inArea = inArea || mas[i].inArea;
         }
 
-        ui = false;
-        foreach(FloorUI u in floorUI){ if (u.now) { ui = true; } }
+        floorUIActive = false;
+        foreach(FloorUI u in floorUI){ if (u.now) { floorUIActive = true; } }
 
         // The floor UI takes precedence: the panel stays hidden while any floor UI is active, even
         // inside an area.
-        TextBoxView(ia && !ui);
+        TextBoxView(inArea && !floorUIActive);
     }
 
     public void TextBoxView(bool OnOff)
