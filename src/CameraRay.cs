@@ -22,9 +22,9 @@ public class CameraRay : MonoBehaviour
 
         // The ray reuses the camera's centre direction but starts from this object, so it aims
         // where the camera aims from the holder's position.
-        Ray ray2 = new Ray(transform.position, ray.direction);
+        Ray aimRay = new Ray(transform.position, ray.direction);
 
-        Debug.DrawRay(ray2.origin, ray2.direction*10, Color.red);
+        Debug.DrawRay(aimRay.origin, aimRay.direction*10, Color.red);
 
         RaycastHit hit;
 
@@ -36,7 +36,7 @@ public class CameraRay : MonoBehaviour
         }
 
         //レイが何らかのコライダーに接触した場合
-        if (Physics.Raycast(ray2.origin, ray2.direction, out hit, 10))
+        if (Physics.Raycast(aimRay.origin, aimRay.direction, out hit, 10))
         {
             if(hit.collider.gameObject.GetComponent<RayHitColider>())
             {
