@@ -44,9 +44,9 @@ public class Camera_Manager : MonoBehaviour
 			transform.RotateAround(targetPos, transform.right, x * Time.deltaTime * 200f);
 		}
 		
-		float val = Input.GetAxis("Mouse ScrollWheel");
+		float scroll = Input.GetAxis("Mouse ScrollWheel");
 		// Scrolling up narrows the field of view to zoom in, clamped between MinZoom and MaxZoom.
-		float newFov = MainCamera.fieldOfView - val * ZoomAmount;
+		float newFov = MainCamera.fieldOfView - scroll * ZoomAmount;
 
 		MainCamera.fieldOfView = Mathf.Clamp(newFov, MinZoom, MaxZoom);
 	}

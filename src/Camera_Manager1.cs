@@ -48,9 +48,9 @@ public class Camera_Manager1 : MonoBehaviour
         {
             float scroll = Input.GetAxis("Mouse ScrollWheel");
             // Scrolling up lowers the field of view, clamped between MinZoom and MaxZoom.
-            float partern = camera.fieldOfView - scroll * ZoomAmount;
+            float newFov = camera.fieldOfView - scroll * ZoomAmount;
 
-            camera.fieldOfView = Mathf.Clamp(partern, MinZoom, MaxZoom);
+            camera.fieldOfView = Mathf.Clamp(newFov, MinZoom, MaxZoom);
         }
     }
 }
