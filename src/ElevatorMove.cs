@@ -61,10 +61,10 @@ public class ElevatorMove : MonoBehaviour
 
 
         RaycastHit[] hits = BoxColliderGetter(halfSize, direction,length);
-        string teb = "昇降機判定：";
+        string log = "昇降機判定：";
         for (int i = 0; i < hits.Length; i++)
         {
-            teb += hits[i].transform.gameObject.name + " /";
+            log += hits[i].transform.gameObject.name + " /";
 
             if (hits[i].transform.gameObject.GetComponent<PlayerMove>() && nowPhase == 1)
             {
