@@ -56,7 +56,6 @@ public class GlassPress : MonoBehaviour
 
     public RaycastHit[] BoxColliderGetter(Vector3 HalfSize, Vector3 Direction, float Length) {
         // halfSize is treated as full size and halved here, e.g. (2,2,2) sweeps extents of 1.
-        RaycastHit[] hit = Physics.BoxCastAll(transform.position, HalfSize / 2, Direction, Quaternion.identity, Length, this.mask);
-        return hit;
+        return Physics.BoxCastAll(transform.position, HalfSize / 2, Direction, Quaternion.identity, Length, this.mask);
     }
 }
