@@ -51,8 +51,7 @@ public class Minecart : MonoBehaviour
                 // getting off.
                 getOn = 1;
                 cinemachineDollyCart.m_Speed = speed;
-                var MinePos =new Vector3(this.transform.position.x,this.transform.position.y+3,this.transform.position.z);
-                Player.transform.position = MinePos;
+                Player.transform.position = new Vector3(this.transform.position.x,this.transform.position.y+3,this.transform.position.z);
                 isRide = true;
             }
         }
@@ -77,8 +76,7 @@ public class Minecart : MonoBehaviour
             {//トロッコから降りる
                 Debug.Log("途中");
                 displayUI.text = "";
-                var MinePos = new Vector3(this.transform.position.x + 10, this.transform.position.y + 2, this.transform.position.z);
-                Player.transform.position = MinePos;
+                Player.transform.position = new Vector3(this.transform.position.x + 10, this.transform.position.y + 2, this.transform.position.z);
                 isRide = false;
                 StartCoroutine("DestroyMineCart");
             }
@@ -97,8 +95,7 @@ public class Minecart : MonoBehaviour
         if ((this.transform.position-MineCartPos)==Vector3.zero&&getOn <= 0)
         {//トロッコがマップの最後まで到達したら
           if(isRide){//乗っていたら
-                var NPos = new Vector3(this.transform.position.x + 10, this.transform.position.y + 2, this.transform.position.z);
-                Player.transform.position = NPos;
+                Player.transform.position = new Vector3(this.transform.position.x + 10, this.transform.position.y + 2, this.transform.position.z);
                 isRide = false;
 
                 StartCoroutine("DestroyMineCart");
