@@ -5,7 +5,7 @@ public class ParticleTest : MonoBehaviour
     [SerializeField] private ParticleSystem ps;
     [SerializeField] private Rigidbody rb;
     
-    float dur;
+    float emissionRate;
     
     // Start is called before the first frame update
     void Start()
@@ -18,8 +18,8 @@ public class ParticleTest : MonoBehaviour
     {
         // Emission grows with speed, three particles per second per unit of speed, capped at 300
         // (reached at 100 units/s).
-        dur = Mathf.Min(rb.velocity.magnitude*3, 300.0f);
-        var power = ps.emission;
-        power.rateOverTimeMultiplier = dur;
+        emissionRate = Mathf.Min(rb.velocity.magnitude*3, 300.0f);
+        var emission = ps.emission;
+        emission.rateOverTimeMultiplier = emissionRate;
     }
 }
