@@ -31,8 +31,8 @@ public class GearMove : MonoBehaviour
         audio.Pause(false);
         transform.localEulerAngles = fRot;
         Vector3 targetRot = transform.localEulerAngles;
-        // num runs 1 to 8, so the gear turns 45 to 360 degrees in 1.5 to 12 seconds.
-        int num = Random.Range(1,9);
+        // steps runs 1 to 8, so the gear turns 45 to 360 degrees in 1.5 to 12 seconds.
+        int steps = Random.Range(1,9);
         int wTime = 5;
         // Random.Range with ints excludes the top, giving -1, 0 or 1; 0 is rerolled so the gear
         // always turns.
@@ -41,8 +41,8 @@ public class GearMove : MonoBehaviour
         {
             LorR = Random.Range(-1,2);
         }
-        targetRot.z = num * 45 * LorR;
-        transform.DOLocalRotate(targetRot,num * 1.5f,RotateMode.FastBeyond360)
+        targetRot.z = steps * 45 * LorR;
+        transform.DOLocalRotate(targetRot,steps * 1.5f,RotateMode.FastBeyond360)
         .SetEase(Ease.OutBounce)
         .OnComplete(() => 
         {
