@@ -75,14 +75,14 @@ public class PipeMaster : MonoBehaviour
     /// <summary>
     /// Ignored while already in a pipe, so a second trigger cannot reset the state.
     /// </summary>
-    public void InPipe(int num,Vector3 playerPos)
+    public void InPipe(int pipeNum,Vector3 playerPos)
     {
         if(!inpipe)
         {
-            nowNum = num;
+            nowNum = pipeNum;
             pPos = playerPos;
             // Each pipe index turns the camera rig another 90 degrees, so pipe 2 faces 180.
-            pipeCameraParent.transform.localEulerAngles = Vector3.up * num * 90;
+            pipeCameraParent.transform.localEulerAngles = Vector3.up * pipeNum * 90;
             pipeCamera.Priority = 500;
             ccm.enabled = false;
             fallEf.SetActive(false);
@@ -91,13 +91,13 @@ public class PipeMaster : MonoBehaviour
         }
     }
 
-    public void PipeMove(int num,GameObject point)
+    public void PipeMove(int dir,GameObject point)
     {
         Vector3 pos = point.transform.position;
         pos.y = mochiHeart.transform.position.y;
         pPos = pos;
         // The camera turns 90 degrees over 0.75 seconds while the player is placed instantly.
-        pipeCameraParent.transform.DOLocalRotate(pipeCameraParent.transform.localEulerAngles + Vector3.up * num * 90,0.75f,RotateMode.FastBeyond360);
+        pipeCameraParent.transform.DOLocalRotate(pipeCameraParent.transform.localEulerAngles + Vector3.up * dir * 90,0.75f,RotateMode.FastBeyond360);
         mochiHeart.transform.position = pPos;
     }
 
