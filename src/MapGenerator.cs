@@ -104,16 +104,16 @@ public class MapGenerator : MonoBehaviour
                         aroundBlock[5] = 0;
                     }
 
-                    // interval counts only the solid side neighbours (left, right, front, back);
+                    // sideCount counts only the solid side neighbours (left, right, front, back);
                     // above and below affect the fully-buried test but not which piece is used.
-                    int interval = 0;
+                    int sideCount = 0;
                     //一層目
                     //左右前後
                     if (aroundBlock[0] == 1)
                     {
                         if (csvDatas[x][y - 1] == "1" || csvDatas[x][y - 1] == "2")
                         {
-                            interval++;
+                            sideCount++;
                         }
                         else
                         {
@@ -124,7 +124,7 @@ public class MapGenerator : MonoBehaviour
                     {
                         if (csvDatas[x][y + 1] == "1" || csvDatas[x][y + 1] == "2")
                         {
-                            interval++;
+                            sideCount++;
                         }
                         else
                         {
@@ -135,7 +135,7 @@ public class MapGenerator : MonoBehaviour
                     {
                         if (csvDatas[x - 1][y] == "1" || csvDatas[x - 1][y] == "2")
                         {
-                            interval++;
+                            sideCount++;
                         }
                         else
                         {
@@ -146,7 +146,7 @@ public class MapGenerator : MonoBehaviour
                     {
                         if (csvDatas[x + 1][y] == "1" || csvDatas[x + 1][y] == "2")
                         {
-                            interval++;
+                            sideCount++;
                         }
                         else
                         {
@@ -288,11 +288,11 @@ public class MapGenerator : MonoBehaviour
 
                         // Every prefab is modelled facing left, and FromToRotation turns that left
                         // face toward the connected or missing side.
-                        if (interval == 0)
+                        if (sideCount == 0)
                         {
                             SetBlock(targetObj[0], y, x, Quaternion.identity, "0");
                         }
-                        else if (interval == 1)
+                        else if (sideCount == 1)
                         {
                             if (aroundBlock[0] == 1)
                             {
@@ -311,7 +311,7 @@ public class MapGenerator : MonoBehaviour
                                 SetBlock(targetObj[1], y, x, Quaternion.FromToRotation(Vector3.left, Vector3.back), "1");
                             }
                         }
-                        else if (interval == 2)
+                        else if (sideCount == 2)
                         {
                             // Opposite pairs are checked before corner pairs, so a straight run
                             // always uses the "2||" piece.
@@ -340,7 +340,7 @@ public class MapGenerator : MonoBehaviour
                                 SetBlock(targetObj[3], y, x, Quaternion.FromToRotation(Vector3.left, Vector3.back), "2L");
                             }
                         }
-                        else if (interval == 3)
+                        else if (sideCount == 3)
                         {
                             // With three neighbours, the piece is oriented by the single side that
                             // is open.
@@ -361,7 +361,7 @@ public class MapGenerator : MonoBehaviour
                                 SetBlock(targetObj[4], y, x, Quaternion.FromToRotation(Vector3.left, Vector3.right), "3");
                             }
                         }
-                        else if (interval == 4)
+                        else if (sideCount == 4)
                         {
                             SetBlock(targetObj[5], y, x, Quaternion.identity, "4");
                         }
@@ -383,8 +383,8 @@ public class MapGenerator : MonoBehaviour
                             // The collider centre is the midpoint of the two cell-centre heights.
                             // For example, with blockInterval 2, layer 0 gives height 1 and layer
                             // 3 gives height 7, so the centre is at 4.
-                            float scaleInfo = ((a / fieldLength * blockInterval + blockInterval / 2.0f) + (x / fieldLength * blockInterval + blockInterval / 2.0f)) / 2.0f;
-                            generated = Instantiate(colliderObj, new Vector3(fieldWidth / 2 * blockInterval - 1.0f - blockInterval * y, scaleInfo, -fieldLength / 2 * blockInterval - 1.0f + blockInterval * (x % fieldLength)), Quaternion.identity);
+                            float centerY = ((a / fieldLength * blockInterval + blockInterval / 2.0f) + (x / fieldLength * blockInterval + blockInterval / 2.0f)) / 2.0f;
+                            generated = Instantiate(colliderObj, new Vector3(fieldWidth / 2 * blockInterval - 1.0f - blockInterval * y, centerY, -fieldLength / 2 * blockInterval - 1.0f + blockInterval * (x % fieldLength)), Quaternion.identity);
                             generated.name = string.Format("Block_collider[{0}, {1}, {2}] - [{3}, {4}, {5}]", y, x / fieldLength, x % fieldLength, y, a / fieldLength, a % fieldLength);
                             // The height is the number of layers it covers times 2, in local
                             // units, because the object is scaled by blockSize afterward. Layers 0
