@@ -161,7 +161,7 @@ public class Player_Manager : MonoBehaviour
 		// on selection, and the player to be airborne.
 		if(gameObject.CompareTag("METAL") && !isJump && Input.GetKeyDown(KeyCode.LeftShift))
         {
-            RaycastHit[] hits=Physics.BoxCastAll(transform.position,Vector3.one*1.5f,transform.up * -0.01f,Quaternion.identity,1.0f,(int)layermask);
+            RaycastHit[] hits=Physics.BoxCastAll(transform.position,Vector3.one*1.5f,transform.up * -0.01f,Quaternion.identity,1.0f,layermask);
             for (int i = 0; i < hits.Length; i++)
 			{	
                 // hipAttacked is set only when the cast hits something, and a later grounded frame
@@ -175,7 +175,7 @@ public class Player_Manager : MonoBehaviour
             }
 
 			// 衝撃波
-            RaycastHit[] hits2=Physics.SphereCastAll(transform.position,4.0f,Vector3.down,1.0f,(int)layermask);
+            RaycastHit[] hits2=Physics.SphereCastAll(transform.position,4.0f,Vector3.down,1.0f,layermask);
             for (int i = 0; i < hits2.Length; i++)
 			{	
                 hipAttacked=true;
