@@ -79,8 +79,7 @@ public class Player_Manager : MonoBehaviour
 
 		// The animator is looked up every frame from the selected material's model, because
 		// switching materials swaps the active model.
-		GameObject prefab =GetComponent<RingComand_Manager>().materialFolder[GetComponent<RingComand_Manager>().selecting].playerModel;
-		animator = prefab.GetComponent<Animator>();
+		animator = GetComponent<RingComand_Manager>().materialFolder[GetComponent<RingComand_Manager>().selecting].playerModel.GetComponent<Animator>();
 
 
 		// アニメーション
