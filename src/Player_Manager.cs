@@ -232,16 +232,16 @@ public class Player_Manager : MonoBehaviour
 	public void Move_Cont()
     {
         // Camera forward is flattened to XZ so looking up or down does not slow forward movement.
-        var HV = Vector3.Scale(Camera.main.transform.forward, new Vector3(1, 0, 1)).normalized * InputVertical + Camera.main.transform.right * InputHorizontal;
+        var moveDirection = Vector3.Scale(Camera.main.transform.forward, new Vector3(1, 0, 1)).normalized * InputVertical + Camera.main.transform.right * InputHorizontal;
 
         // Vertical speed is carried over so gravity and jumps survive this overwrite.
-        rgb.velocity = (HV * MoveSpeed + new Vector3(0, rgb.velocity.y, 0));
+        rgb.velocity = (moveDirection * MoveSpeed + new Vector3(0, rgb.velocity.y, 0));
 
-        var rotation = Quaternion.LookRotation(HV);
+        var rotation = Quaternion.LookRotation(moveDirection);
         rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * RotateSpeed);
 
         // The turn is applied only with input, so the body keeps its facing when idle.
-        if(HV != Vector3.zero)
+        if(moveDirection != Vector3.zero)
         {
             transform.rotation = rotation;
         }
