@@ -73,16 +73,14 @@ public class Player_Manager1 : MonoBehaviour
         InputVertical = Input.GetAxisRaw("Vertical");
 
         //アニメーション
-        var Selected = GetComponent<RingComand_Manager1>().materialFolder[GetComponent<RingComand_Manager1>().selecting].playerModel;
-        animator = Selected.GetComponent<Animator>();
+        animator = GetComponent<RingComand_Manager1>().materialFolder[GetComponent<RingComand_Manager1>().selecting].playerModel.GetComponent<Animator>();
         
         //歩くモーション
         animator.SetBool(Walking, isWalk);
 
         if (Input.GetKeyDown(KeyCode.E))
         {
-            string SelectedTag = GetComponent<RingComand_Manager1>().materialFolder[GetComponent<RingComand_Manager1>().selecting].tag;
-            switch (SelectedTag)
+            switch (GetComponent<RingComand_Manager1>().materialFolder[GetComponent<RingComand_Manager1>().selecting].tag)
             {
                 //各の素材のアニメーション及び特殊アクション
 
