@@ -22,7 +22,7 @@ public class Player_Manager1 : MonoBehaviour
     [Header("ゴムのバウンドするスピード（マイナスで記入）")]
     public float RUBBERBoundSpeed;
 
-    private Vector3 BounDistance;
+    private Vector3 BoundDistance;
 
 
 
@@ -167,16 +167,16 @@ public class Player_Manager1 : MonoBehaviour
         {
             // On landing faster than RUBBERBoundSpeed, the previous frame's fall speed is halved
             // and reversed into a bounce. For example, -10 becomes 5 upward.
-            if (isJump && BounDistance.y < RUBBERBoundSpeed)
+            if (isJump && BoundDistance.y < RUBBERBoundSpeed)
             {
 
-                BounDistance.y /= -2;
-                rgb.velocity = BounDistance;
+                BoundDistance.y /= -2;
+                rgb.velocity = BoundDistance;
             }
 
             // Stored after the check so the next frame compares against this frame's velocity
             // before the landing overwrote it.
-            BounDistance = rgb.velocity;
+            BoundDistance = rgb.velocity;
         }
     }
 
