@@ -56,9 +56,7 @@ public class PlayerMoveA : MonoBehaviour
         {
             // The selected entry's tag picks which action list runs. Only the first event in each
             // list is ever called.
-            string tag = GetComponent<MaterialChangeA>().materialFolder[GetComponent<MaterialChangeA>().selecting].tag;
-
-            switch (tag)
+            switch (GetComponent<MaterialChangeA>().materialFolder[GetComponent<MaterialChangeA>().selecting].tag)
             {
                 case "METAL":
                     // An empty list is logged and skipped rather than indexed.
