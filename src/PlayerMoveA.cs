@@ -115,9 +115,8 @@ public class PlayerMoveA : MonoBehaviour
             GetComponent<MaterialChangeA>().materialFolder[GetComponent<MaterialChangeA>().selecting].playerModel.GetComponent<Animator>().SetBool("walk", false);
         }
         //回転(マウス)
-        var rotate_ = Input.GetAxis("Mouse X");
         Vector3 v = transform.eulerAngles;
-        v.y += rotate_;
+        v.y += Input.GetAxis("Mouse X");
 
         {
             // The player's yaw is copied from the camera. The v value calculated above is never
