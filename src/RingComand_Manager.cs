@@ -86,37 +86,37 @@ public class RingComand_Manager : MonoBehaviour
         for (int i = 0; i < materialFolder.Length; i++)
         {
             // リングパーツを生成
-            var cre = Instantiate(ringPartsPrefab, ringpartsParent.transform);
-            cre.transform.parent = ringpartsParent.transform;
+            var ringParts = Instantiate(ringPartsPrefab, ringpartsParent.transform);
+            ringParts.transform.parent = ringpartsParent.transform;
             // リングパーツの長さを設定してオブジェクトの名前も指定
 
             // 回転
-            cre.GetComponent<RectTransform>().rotation = Quaternion.Euler(new Vector3(0, 0, -partsDeg * i));
+            ringParts.GetComponent<RectTransform>().rotation = Quaternion.Euler(new Vector3(0, 0, -partsDeg * i));
             // parts横幅
-            cre.GetComponent<Image>().fillAmount = partsSize * 0.999f;
+            ringParts.GetComponent<Image>().fillAmount = partsSize * 0.999f;
 
-            cre.name = "SelectArea_" + materialFolder[i].tag;
+            ringParts.name = "SelectArea_" + materialFolder[i].tag;
             
             // 配列にpartsを入れる
-            rings[i] = cre;
+            rings[i] = ringParts;
 
             //アイコン作成
-            var cre2 = new GameObject("Icon_" + materialFolder[i].name);
+            var icon = new GameObject("Icon_" + materialFolder[i].name);
             // 親を設定
-            cre2.transform.parent = iconParent.transform;
+            icon.transform.parent = iconParent.transform;
                     
             // コンポーネント たす
-            cre2.AddComponent<RectTransform>();
-            cre2.AddComponent<Image>();
+            icon.AddComponent<RectTransform>();
+            icon.AddComponent<Image>();
             // 座標
-            cre2.GetComponent<RectTransform>().anchoredPosition = new Vector3(Mathf.Cos((-partsDeg * i + -partsDeg/2 + 90) * Mathf.Deg2Rad),Mathf.Sin((-partsDeg * i + -partsDeg/2 + 90) * Mathf.Deg2Rad),0.0f) * 250.0f;
+            icon.GetComponent<RectTransform>().anchoredPosition = new Vector3(Mathf.Cos((-partsDeg * i + -partsDeg/2 + 90) * Mathf.Deg2Rad),Mathf.Sin((-partsDeg * i + -partsDeg/2 + 90) * Mathf.Deg2Rad),0.0f) * 250.0f;
 
             // 大きさ
-            cre2.GetComponent<RectTransform>().localScale = new Vector2(1.5f,1.5f);
+            icon.GetComponent<RectTransform>().localScale = new Vector2(1.5f,1.5f);
             // 画像
-            cre2.GetComponent<Image>().sprite = materialFolder[i].icon;
+            icon.GetComponent<Image>().sprite = materialFolder[i].icon;
 
-            icons[i] = cre2;
+            icons[i] = icon;
 
         }
     }
