@@ -148,19 +148,19 @@ public class RingComand_Manager : MonoBehaviour
             
 
             // マウスの値を中央が0になるようにする
-            var deg = Input.mousePosition - new Vector3(Screen.width/2, Screen.height/2, 0.0f);
-            deg.z = 0;
+            var mousePos = Input.mousePosition - new Vector3(Screen.width/2, Screen.height/2, 0.0f);
+            mousePos.z = 0;
             // ベクトル正規化
-            deg = deg.normalized;
+            mousePos = mousePos.normalized;
             // ベクトル角度
-            float deg2 = Mathf.Atan2(deg.y, deg.x) * Mathf.Rad2Deg - 90.0f;
+            float deg = Mathf.Atan2(mousePos.y, mousePos.x) * Mathf.Rad2Deg - 90.0f;
             // なぜかマイナスに伸びるから
-            if(deg2 >= 0){deg2 = deg2 - 360.0f;}
+            if(deg >= 0){deg = deg - 360.0f;}
 
             // どのパーツがカーソルが当たってるか
             for (int i = 0; i < materialFolder.Length; i++)
             {
-                if(deg2 < i * -partsDeg && deg2 >= (i+1) * -partsDeg)
+                if(deg < i * -partsDeg && deg >= (i+1) * -partsDeg)
                 {
                     rings[i].GetComponent<Image>().color = new Color(1,1,1,0.8f);
                     icons[i].GetComponent<Image>().color = new Color(1,1,1,1);
