@@ -6,7 +6,7 @@ using UnityEngine;
 public class playermove : MonoBehaviour
 {
     public float force = 20;
-    Rigidbody rrbb;
+    Rigidbody rb;
 
     public float zutukiTime = 0;         //頭突きをしている時間
     public int zutukiFlag = 0;           //頭突きをしているかどうか 
@@ -14,7 +14,7 @@ public class playermove : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        rrbb = GetComponent<Rigidbody>();
+        rb = GetComponent<Rigidbody>();
     }
 
     // Update is called once per frame
@@ -22,22 +22,22 @@ public class playermove : MonoBehaviour
     {
         if(Input.GetKey("w"))
         {
-            rrbb.AddForce(new Vector3(0, 0, force));
+            rb.AddForce(new Vector3(0, 0, force));
         }
 
         if(Input.GetKey("s"))
         {
-            rrbb.AddForce(new Vector3(0, 0, -force));
+            rb.AddForce(new Vector3(0, 0, -force));
         }
 
         if (Input.GetKey("a"))
         {
-            rrbb.AddForce(new Vector3(-force, 0, 0));
+            rb.AddForce(new Vector3(-force, 0, 0));
         }
 
         if (Input.GetKey("d"))
         {
-            rrbb.AddForce(new Vector3(force, 0, 0));
+            rb.AddForce(new Vector3(force, 0, 0));
         }
 
         if (Input.GetKey("e") && zutukiFlag == 0)
@@ -45,7 +45,7 @@ public class playermove : MonoBehaviour
             // Holding E ramps forward force and pitch with time, capped after 1 s, when recovery
             // begins.
             zutukiTime += 1 * Time.deltaTime;
-            rrbb.AddForce(new Vector3(0, force, force * zutukiTime));
+            rb.AddForce(new Vector3(0, force, force * zutukiTime));
             transform.Rotate(new Vector3(3 * zutukiTime, 0, 0));
 
             if (zutukiTime >= 1)
@@ -65,7 +65,7 @@ public class playermove : MonoBehaviour
             // Recovery winds zutukiTime back to 0, reversing the pitch and pulling back with
             // -40·t.
             zutukiTime -= 1 * Time.deltaTime;
-            rrbb.AddForce(new Vector3(0, -force/2, -40 *zutukiTime));
+            rb.AddForce(new Vector3(0, -force/2, -40 *zutukiTime));
             transform.Rotate(new Vector3(-3 * zutukiTime, 0, 0));
 
             if (zutukiTime <= 0)
