@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Test movement: WASD forces, and E holds a headbutt that lunges forward and then recovers.
+/// Movement by WASD forces; E holds a headbutt that lunges forward and then recovers.
 /// </summary>
 public class playermove : MonoBehaviour
 {
