@@ -36,13 +36,13 @@ public class Debug_Characon : MonoBehaviour
         H = Input.GetAxis("Horizontal");
         V = Input.GetAxis("Vertical");
 
-        Vector3 h = Cam.transform.TransformDirection(Vector3.forward);
-        Vector3 v = Cam.transform.TransformDirection(Vector3.right);
+        Vector3 camForward = Cam.transform.TransformDirection(Vector3.forward);
+        Vector3 camRight = Cam.transform.TransformDirection(Vector3.right);
 
         // Forward and right come from the camera, so input is relative to where it faces; a tilted
         // camera shortens the horizontal part.
-        MoveDirection.x = Input.GetAxis("Horizontal") * v.x + Input.GetAxis("Vertical") * h.x;
-        MoveDirection.z = Input.GetAxis("Horizontal") * v.z + Input.GetAxis("Vertical") * h.z;
+        MoveDirection.x = Input.GetAxis("Horizontal") * camRight.x + Input.GetAxis("Vertical") * camForward.x;
+        MoveDirection.z = Input.GetAxis("Horizontal") * camRight.z + Input.GetAxis("Vertical") * camForward.z;
 
         MoveDirection.x *= Speed;
         MoveDirection.z *= Speed;
