@@ -56,9 +56,7 @@ public class PlayerMoveA : MonoBehaviour
         {
             // The selected entry's tag picks which action list runs. Only the first event in each
             // list is ever called.
-            string tag = GetComponent<MaterialChangeA>().materialFolder[GetComponent<MaterialChangeA>().selecting].tag;
-
-            switch (tag)
+            switch (GetComponent<MaterialChangeA>().materialFolder[GetComponent<MaterialChangeA>().selecting].tag)
             {
                 case "METAL":
                     // An empty list is logged and skipped rather than indexed.
@@ -117,9 +115,8 @@ public class PlayerMoveA : MonoBehaviour
             GetComponent<MaterialChangeA>().materialFolder[GetComponent<MaterialChangeA>().selecting].playerModel.GetComponent<Animator>().SetBool("walk", false);
         }
         //回転(マウス)
-        var rotate_ = Input.GetAxis("Mouse X");
         Vector3 v = transform.eulerAngles;
-        v.y += rotate_;
+        v.y += Input.GetAxis("Mouse X");
 
         {
             // The player's yaw is copied from the camera. The v value calculated above is never

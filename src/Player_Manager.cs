@@ -79,8 +79,7 @@ public class Player_Manager : MonoBehaviour
 
 		// The animator is looked up every frame from the selected material's model, because
 		// switching materials swaps the active model.
-		GameObject prefab =GetComponent<RingComand_Manager>().materialFolder[GetComponent<RingComand_Manager>().selecting].playerModel;
-		animator = prefab.GetComponent<Animator>();
+		animator = GetComponent<RingComand_Manager>().materialFolder[GetComponent<RingComand_Manager>().selecting].playerModel.GetComponent<Animator>();
 
 
 		// アニメーション
@@ -161,7 +160,7 @@ public class Player_Manager : MonoBehaviour
 		// on selection, and the player to be airborne.
 		if(gameObject.CompareTag("METAL") && !isJump && Input.GetKeyDown(KeyCode.LeftShift))
         {
-            RaycastHit[] hits=Physics.BoxCastAll(transform.position,Vector3.one*1.5f,transform.up * -0.01f,Quaternion.identity,1.0f,(int)layermask);
+            RaycastHit[] hits=Physics.BoxCastAll(transform.position,Vector3.one*1.5f,transform.up * -0.01f,Quaternion.identity,1.0f,layermask);
             for (int i = 0; i < hits.Length; i++)
 			{	
                 // hipAttacked is set only when the cast hits something, and a later grounded frame
@@ -175,7 +174,7 @@ public class Player_Manager : MonoBehaviour
             }
 
 			// 衝撃波
-            RaycastHit[] hits2=Physics.SphereCastAll(transform.position,4.0f,Vector3.down,1.0f,(int)layermask);
+            RaycastHit[] hits2=Physics.SphereCastAll(transform.position,4.0f,Vector3.down,1.0f,layermask);
             for (int i = 0; i < hits2.Length; i++)
 			{	
                 hipAttacked=true;
@@ -233,16 +232,16 @@ public class Player_Manager : MonoBehaviour
 	public void Move_Cont()
     {
         // Camera forward is flattened to XZ so looking up or down does not slow forward movement.
-        var HV = Vector3.Scale(Camera.main.transform.forward, new Vector3(1, 0, 1)).normalized * InputVertical + Camera.main.transform.right * InputHorizontal;
+        var moveDirection = Vector3.Scale(Camera.main.transform.forward, new Vector3(1, 0, 1)).normalized * InputVertical + Camera.main.transform.right * InputHorizontal;
 
         // Vertical speed is carried over so gravity and jumps survive this overwrite.
-        rgb.velocity = (HV * MoveSpeed + new Vector3(0, rgb.velocity.y, 0));
+        rgb.velocity = (moveDirection * MoveSpeed + new Vector3(0, rgb.velocity.y, 0));
 
-        var rotation = Quaternion.LookRotation(HV);
+        var rotation = Quaternion.LookRotation(moveDirection);
         rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * RotateSpeed);
 
         // The turn is applied only with input, so the body keeps its facing when idle.
-        if(HV != Vector3.zero)
+        if(moveDirection != Vector3.zero)
         {
             transform.rotation = rotation;
         }
