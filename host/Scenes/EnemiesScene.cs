@@ -184,8 +184,7 @@ public static class EnemiesScene
     public static GameObject AnimCan(string name, Vector3 at, GameObject target, Damage_Manager hits)
     {
         (player, damage, orb) = (target, hits, OrbPrefab());
-        var can = Animated<EnemyCan_Dalmemex>(name, at, new[] { "LeftEye", "RightEye" }, new[] { "LeftAngryEye", "RightAngryEye" }, "CanArmature", "pressCan");
-        return can;
+        return Animated<EnemyCan_Dalmemex>(name, at, new[] { "LeftEye", "RightEye" }, new[] { "LeftAngryEye", "RightAngryEye" }, "CanArmature", "pressCan");
     }
 
     // The Animator can and drum: the animation events (StartChase, OnConfuse, Death, ...) are the scene's to call;
